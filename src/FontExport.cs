@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class FontExport : MonoBehaviour {
+
+	public void Main () {
+		
+	
+
+	}
+}

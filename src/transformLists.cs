@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class transformLists{
+
+	public UnityEngine.Transform[] transforms;
+}
