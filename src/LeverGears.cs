@@ -68,52 +68,52 @@ public class LeverGears : MonoBehaviour
 		if (MineCartEngine.enginePower >= 29)
 		{
 			gear = 4;
-			MineCartEngine.speedLimit = 95f;
+			MineCartEngine.speedLimit = 95;
 		}
 		else if (MineCartEngine.enginePower >= 13)
 		{
 			gear = 4;
-			MineCartEngine.speedLimit = 56f;
+			MineCartEngine.speedLimit = 56;
 		}
 		else if (MineCartEngine.enginePower >= 9)
 		{
 			gear = 3;
-			MineCartEngine.speedLimit = 45f;
+			MineCartEngine.speedLimit = 45;
 		}
 		else if (MineCartEngine.enginePower >= 6)
 		{
 			gear = 2;
-			MineCartEngine.speedLimit = 23f;
+			MineCartEngine.speedLimit = 23;
 		}
 		else if (MineCartEngine.enginePower >= 2)
 		{
 			gear = 1;
-			MineCartEngine.speedLimit = 12f;
+			MineCartEngine.speedLimit = 12;
 		}
 		else if (MineCartEngine.enginePower <= -13)
 		{
 			gear = -4;
-			MineCartEngine.speedLimit = 12f;
+			MineCartEngine.speedLimit = 12;
 		}
 		else if (MineCartEngine.enginePower <= -9)
 		{
 			gear = -3;
-			MineCartEngine.speedLimit = 12f;
+			MineCartEngine.speedLimit = 12;
 		}
 		else if (MineCartEngine.enginePower <= -6)
 		{
-			MineCartEngine.speedLimit = 12f;
+			MineCartEngine.speedLimit = 12;
 			gear = -2;
 		}
 		else if (MineCartEngine.enginePower < -1)
 		{
 			gear = -1;
-			MineCartEngine.speedLimit = 12f;
+			MineCartEngine.speedLimit = 12;
 		}
 		else if (MineCartEngine.enginePower > -1)
 		{
 			gear = 0;
-			MineCartEngine.speedLimit = 12f;
+			MineCartEngine.speedLimit = 12;
 		}
 		if (gear != lastChange)
 		{

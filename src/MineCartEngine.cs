@@ -448,7 +448,7 @@ public class MineCartEngine : MonoBehaviour {
 	/// Gives the respawned cart a small sideways start push and keeps it in crashed state for one
 	/// more second.
 	/// </summary>
-	IEnumerator StartShift() {
+	public IEnumerator StartShift() {
 		Input.ResetInputAxes();
 		
 		GameMain.gamePaused = false;
@@ -553,7 +553,7 @@ public class MineCartEngine : MonoBehaviour {
 	/// Freezes the cart and switches the camera during the wait. Respawn happens only outside demo
 	/// mode while total lives stay non-negative; otherwise the cart stays disabled.
 	/// </summary>
-	IEnumerator ResetCart(int wait) {
+	public IEnumerator ResetCart(int wait) {
 		enabled = false;
 		((Controller)GameObject.Find("SYSTEM").GetComponent(typeof(Controller))).SwitchCam(1, false);
 		rigidbody.isKinematic = true;
