@@ -11,7 +11,7 @@ using Xunit;
 
 // Shared scene-building helpers: a fresh world per test, objects by path, the game's statics as
 // at a new start of the player.
-public static class World
+public static partial class World
 {
 	static List<KeyValuePair<FieldInfo, object>> statics;
 
