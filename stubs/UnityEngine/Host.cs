@@ -228,7 +228,7 @@ namespace UnityEngine
 			if (c is MonoBehaviour m)
 			{
 				StopCoroutines(m, null); CancelInvoke(m, null);
-				if (m.awoken) { if (m.enabled && m.gameObject.activeInHierarchy) m.Call("OnDisable"); m.Call("OnDestroy"); }
+				if (m.awoken) m.Call("OnDestroy");
 			}
 			c.destroyed = true;
 		}

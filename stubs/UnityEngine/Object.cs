@@ -113,7 +113,7 @@ namespace UnityEngine
 		void DeactivateTree()
 		{
 			foreach (Transform child in transform.children.ToList()) if (child.gameObject.activeSelf) child.gameObject.DeactivateTree();
-			foreach (Component c in components) if (c is MonoBehaviour m) { Host.StopCoroutines(m, null); if (m.enabled && m.awoken) m.Call("OnDisable"); }
+			foreach (Component c in components) if (c is MonoBehaviour m) Host.StopCoroutines(m, null);
 		}
 
 		internal static GameObject CloneTree(GameObject source, Dictionary<object, object> map)
@@ -213,7 +213,7 @@ namespace UnityEngine
 			if (name.Contains('/'))
 			{
 				string[] parts = name.TrimStart('/').Split('/');
-				foreach (GameObject root in scene.Where(g => g.transform.parent == null && g.name == parts[0] && g.activeInHierarchy).ToList())
+				foreach (GameObject root in scene.Where(g => (g.transform.parent == null || name[0] != '/') && g.name == parts[0] && g.activeInHierarchy).ToList())
 				{
 					Transform t = root.transform.Find(string.Join("/", parts.Skip(1)));
 					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
@@ -277,22 +277,11 @@ namespace UnityEngine
 	{
 		internal bool enabledField = true;
 		internal bool awoken, started;
-		public bool enabled
-		{
-			get { return enabledField; }
-			set
-			{
-				if (value == enabledField) return;
-				enabledField = value;
-				if (awoken && gameObject.activeInHierarchy && this is MonoBehaviour m) m.Call(value ? "OnEnable" : "OnDisable");
-			}
-		}
+		public bool enabled { get { return enabledField; } set { enabledField = value; } }
 		public bool isActiveAndEnabled { get { return enabledField && gameObject.activeInHierarchy; } }
 		internal void Activate()
 		{
-			var m = this as MonoBehaviour;
-			if (!awoken) { awoken = true; m?.Call("Awake"); }
-			if (enabledField && !destroyed) m?.Call("OnEnable");
+			if (!awoken) { awoken = true; (this as MonoBehaviour)?.Call("Awake"); }
 		}
 	}
 
