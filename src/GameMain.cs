@@ -267,8 +267,7 @@ public class GameMain : MonoBehaviour
 					StartCoroutine_Auto(BootSetUp());
 					bool actChecked = Settings.ReadBoolean("actChecked");
 					// The persisted actChecked flag makes the genuine check run only once per
-					// install. If the check is unavailable, nothing is written and adsEnabled
-					// keeps its current value.
+					// install. Its stored result then decides adsEnabled below, in this session too.
 					if (!actChecked && Application.genuineCheckAvailable)
 					{
 						if (Application.genuine)
@@ -297,7 +296,7 @@ public class GameMain : MonoBehaviour
 						}
 					}
 				}
-				else if (!Settings.ReadBoolean("genuine"))
+				if (!Settings.ReadBoolean("genuine"))
 				{
 					adsEnabled = true;
 					Debug.Log("Genuine check failed.");

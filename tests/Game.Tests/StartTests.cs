@@ -164,17 +164,13 @@ public class StartTests
 	}
 
 	[Fact]
-	public void ALaterSessionRepeatsTheStoredRefusalWhenTheMenuStartsAgain()
+	public void ALaterSessionRepeatsTheStoredRefusalFromItsFirstMenuStart()
 	{
 		string dir = World.New();
 		Menu();
 		Host.Step();
 
 		World.NextRun(dir);
-		Menu();
-		Host.Step();
-		Application.LoadLevel("MainMenu");
-		Host.Step();
 		Menu();
 		Host.Step();
 		Assert.True(World.Logged("Genuine check failed."));
