@@ -1,0 +1,79 @@
+using UnityEngine;
+using Xunit;
+
+public class TutorialTests
+{
+	// A ride through the tutorial: the start places and stocks the cart, a hint trigger slows
+	// time to a pause with a growing hint and a blinking pointer, "TutorialOK" resumes it with the
+	// step's shift and side-menu action, and "Finish" returns to the menu without saving the
+	// stocked values.
+	[Fact]
+	public void TutorialPausesOnHintsResumesOnOkAndEndsUnsaved()
+	{
+		World.New();
+		World.Level lv;
+		co tutor = World.TutorialLevel(out lv);
+		Assert.Equal(tutor.transform.position, lv.cart.transform.position);
+		Assert.Equal(1000, lv.player.currentPlayer.gold);
+		Assert.Equal(10, lv.player.currentPlayer.inventory.booster);
+		Assert.Equal(-1, Controller.inputType);
+		Assert.Equal("Tutorial", GameMain.returnfromplaying);
+
+		Collider item = World.TrackTrigger("Hint1", "TutorialInfoItem", typeof(TutorialTrigger));
+		item.GetComponent<TutorialTrigger>().info = new tutorialInfo
+		{
+			pauseLength = 1f, message = "Tap right to shift", messagePos = new Vector3(0.5f, 32.5f, 0f),
+			pointerPos = new Vector3(0.5f, 32.3f, -0.3f), switchDir = "R", sideMenu = 2
+		};
+		tutor.SendMessage("OnTriggerEnter", item);
+		Host.Step();
+		Assert.True(Time.timeScale < 1f);
+		Assert.False(GameMain.gamePaused);
+		Assert.True(Host.RunUntil(() => GameMain.gamePaused, 5f));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(item);
+		Assert.Equal("Tap right to shift", tutor.messageText.GetComponentInChildren<TextMesh>().text);
+		Assert.Equal(0.73f, tutor.messageText.localScale.x);
+		bool on = false, off = false;
+		for (int i = 0; i < 40; i++) { Host.Step(); if (tutor.pointer.renderer.enabled) on = true; else off = true; }
+		Assert.True(on && off);
+		Host.Run(1f);
+		Assert.True(GameMain.booster);
+		Assert.Equal(9, lv.player.currentPlayer.inventory.booster);
+		Assert.True(GameMain.gamePaused);
+		Assert.False(lv.engine.miner.animation.IsPlaying("LookRight"));
+
+		lv.Tap(GameObject.Find("TutorialOK"));
+		Assert.False(GameMain.gamePaused);
+		Assert.True(Host.RunUntil(() => lv.engine.miner.animation.IsPlaying("LookRight"), 3f));
+		Assert.Equal(1f, Time.timeScale);
+		Host.Run(0.3f);
+		Assert.Equal(0.001f, tutor.messageText.localScale.x);
+
+		tutor.SendMessage("OnTriggerEnter", World.TrackTrigger("Finish", "Finish"));
+		Assert.True(Host.RunUntil(() => Host.levelRequested != null, 2f));
+		Assert.Equal("MainMenu", Host.levelRequested);
+		Assert.False(GameMain.tutorialMode);
+		Settings.ReadFile();
+		Assert.Equal(500, Settings.ReadNumber("goldPlayer1"));
+		Assert.Equal(10, Settings.ReadNumber("boosterPlayer1"));
+	}
+
+	// A crash in the tutorial costs no life, shows the crash message and returns to the menu
+	// unsaved.
+	[Fact]
+	public void ACrashEndsTheTutorialWithoutSaving()
+	{
+		World.New();
+		World.Level lv;
+		co tutor = World.TutorialLevel(out lv);
+		lv.game.PlayerDead();
+		Host.Step();
+		Assert.Equal("OOPS!..  CRASHED!\nTutorial not completed!", tutor.messageText.GetComponentInChildren<TextMesh>().text);
+		Assert.Equal(10, lv.player.currentPlayer.lifes);
+		Assert.True(Host.RunUntil(() => Host.levelRequested != null, 2f));
+		Assert.Equal("MainMenu", Host.levelRequested);
+		Settings.ReadFile();
+		Assert.Equal(500, Settings.ReadNumber("goldPlayer1"));
+	}
+}
