@@ -247,16 +247,16 @@ public class Controller : MonoBehaviour
                     // Throttle axis -1..1 is scaled to engine power -15..15; for example, 0.6
                     // gives 9. With the booster active and the axis at 0.5 or more, power is
                     // raised to 30.
-                    if (Input.GetAxis("Joystick_Throttle") != 0)
+                    if (SInput.GetAxis("Joystick_Throttle") != 0)
                     {
-                        MineCartEngine.enginePower = Input.GetAxis("Joystick_Throttle") * 15;
-                        if (GameMain.booster && !(Input.GetAxis("Joystick_Throttle") < 0.5f))
+                        MineCartEngine.enginePower = SInput.GetAxis("Joystick_Throttle") * 15;
+                        if (GameMain.booster && !(SInput.GetAxis("Joystick_Throttle") < 0.5f))
                         {
                             MineCartEngine.enginePower = 30;
                         }
                         // Pulling the throttle to -0.5 or below sets the speed limit to 12.
                         // Nothing in this branch restores it.
-                        if (!(Input.GetAxis("Joystick_Throttle") > -0.5f))
+                        if (!(SInput.GetAxis("Joystick_Throttle") > -0.5f))
                         {
                             MineCartEngine.speedLimit = 12;
                         }

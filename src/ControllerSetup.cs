@@ -27,6 +27,8 @@ public class ControllerSetup : MonoBehaviour
 
 	private int joyNum = -1;
 
+	private int index2;
+
 	/// <summary>
 	/// Stays disabled for a second so Update never runs before inputList is filled from PlayerMain.
 	/// </summary>
@@ -65,7 +67,6 @@ public class ControllerSetup : MonoBehaviour
 		else if (this.recState == "getAxis")
 		{
 			int index;
-			int index2 = 0;
 			// Only stick indexes 0 to 2 are checked; a reading above 0.7 on either direction picks
 			// that stick, the horizontal check winning when both qualify.
 			for (index = 0; index < 3; index++)
@@ -74,8 +75,8 @@ public class ControllerSetup : MonoBehaviour
 				{
 					index2 = 1;
 					this.inputList[this.step].linkedKeyCode = index.ToString();
-					// linkedAxis is stored zero-based here (0 for horizontal, 1 for vertical)
-					// while the Axis record below gets the one-based value.
+					// linkedAxis is zero-based (0 for horizontal, 1 for vertical), here and in the
+					// Axis record below.
 					this.inputList[this.step].linkedAxis = string.Empty + (index2 - 1);
 				}
 				else if (Mathf.Abs(SInput.GetAxisVer(index)) > 0.7f)
@@ -86,13 +87,13 @@ public class ControllerSetup : MonoBehaviour
 				}
 				// Nothing is saved until the stick is back in the middle, so one push is recorded
 				// once rather than on every frame it is held.
-				if (index2 > 0 && !(Mathf.Abs(SInput.GetAxisVer(index)) + Mathf.Abs(SInput.GetAxisVer(index)) >= 0.10f))
+				if (index2 > 0 && this.inputList[this.step].linkedKeyCode == index.ToString() && !(Mathf.Abs(SInput.GetAxisHor(index)) + Mathf.Abs(SInput.GetAxisVer(index)) >= 0.10f))
 				{
 					Axis axis = new Axis();
 					string inputName = this.inputList[this.step].inputName;
 					axis.name = "Joystick_" + inputName;
 					axis.joyIndex = index.ToString();
-					axis.linkedAxis = index2.ToString();
+					axis.linkedAxis = (index2 - 1).ToString();
 					SInput.AxisAdd(axis);
 					index2 = 0;
 					this.recState = "newKey";

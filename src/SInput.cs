@@ -115,6 +115,21 @@ public class SInput : MonoBehaviour {
 		return myResult;
 	}
 
+	/// <summary>
+	/// Reads the stick direction bound under this name (the last binding wins; linkedAxis 0 is
+	/// horizontal, 1 vertical), or the input axis of that name when none is bound.
+	/// </summary>
+	public static float GetAxis (string name)
+	{
+		Axis axis = null;
+		for (int i = 0; i < axisList.length; i++) {
+			if ((axisList[i] as Axis).name == name) axis = axisList[i] as Axis;
+		}
+		if (axis == null) return Input.GetAxis(name);
+		if (axis.linkedAxis == "0") return GetAxisHor(int.Parse(axis.joyIndex));
+		return GetAxisVer(int.Parse(axis.joyIndex));
+	}
+
 	public static float GetAxisHor (int joystick)
 	{
 		return Input.GetAxis("Joystick" + joystick + "_Hor");
