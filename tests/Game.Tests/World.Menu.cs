@@ -37,8 +37,6 @@ public static partial class World
 		return main;
 	}
 
-	static levelTimes[] LevelTimes() { return Enumerable.Range(0, 10).Select(i => new levelTimes { levelName = "" }).ToArray(); }
-
 	// A new start of the player that finds the save folder of an earlier run.
 	public static void NextRun(string dir)
 	{
