@@ -175,4 +175,36 @@ public class TrapTests
 		Host.Run(7f);
 		Assert.False(shell);
 	}
+
+	[Fact]
+	public void SawReturnsAfterItsStrokeAndStamperLiftsAfterItsStamp()
+	{
+		World.New();
+		World.Add<PlayerMain>("SYSTEM").currentPlayer.playerSystemSettings.soundfxVolume = 0.4f;
+		var clip = new AudioClip { length = 0.2f };
+		var saw = Trap<Saw>("Saw");
+		saw.sawTransform = saw.sawRotate = World.Make("Saw/Blade", typeof(AudioSource)).transform;
+		saw.sawTransform.GetComponent<AudioSource>().clip = clip;
+		saw.strokeLength = 5f;
+		saw.wait = 0.5f;
+		var stamper = Trap<Stamper>("Stamper", typeof(AudioSource));
+		stamper.audio.clip = clip;
+		stamper.speed = 8f;
+		stamper.wait = 0.5f;
+		Host.Step();
+		GameMain.gamePaused = false;
+		saw.SendMessage("TrapStart");
+		stamper.SendMessage("TrapStart");
+		Host.Run(0.7f);
+		Assert.True(saw.sawTransform.localPosition.x >= 5f);
+		Assert.True(stamper.transform.localPosition.y < 0.1f && stamper.audio.isPlaying);
+		Assert.Equal(0.4f, stamper.audio.volume);
+		Host.Run(1.2f);
+		Assert.True(saw.sawTransform.localPosition.x <= 0f);
+		Assert.Equal(0.4f, saw.sawTransform.GetComponent<AudioSource>().volume);
+		Assert.InRange(stamper.transform.localPosition.y, 0.3f, 1.2f);
+		Assert.True(Host.RunUntil(() => stamper.transform.localPosition.y > 5f, 6f));
+		Host.Run(0.6f);
+		Assert.True(stamper.transform.localPosition.y < 5f);
+	}
 }
