@@ -20,7 +20,7 @@ public class TrapTests
 		saw.sawTransform = saw.sawRotate = World.Make("TRACK/Traps/Saw/Blade", typeof(AudioSource)).transform;
 		saw.strokeLength = 5;
 		var thrower = Trap<BallTrowerTrap>("TRACK/Traps/Thrower");
-		thrower.ball = World.Prefab("Boulder", typeof(SphereCollider), typeof(RollingStones)).transform;
+		thrower.ball = World.NewPrefab("Boulder", typeof(SphereCollider), typeof(RollingStones)).transform;
 		thrower.timerRange = new Vector2(5f, 5f); thrower.powerRange = new Vector2(1f, 1f); thrower.timer = 0.2f;
 		var fire = Trap<FireStream>("TRACK/Traps/Fire", typeof(BoxCollider));
 		fire.pattern = new[] { 1f, -1f };
@@ -101,7 +101,7 @@ public class TrapTests
 		Collider cart = World.TrackCart();
 		var trigger = Trap<TrapTrigger>("TRACK/RockTrigger", typeof(BoxCollider));
 		trigger.transform.position = new Vector3(3f, 0f, 0f);
-		trigger.spawnTrap = World.Prefab("Rock").transform;
+		trigger.spawnTrap = World.NewPrefab("Rock").transform;
 		trigger.count = 1;
 		trigger.resetTime = 1f;
 		var end = Trap<TrapTrigger>("TRACK/EndTrigger", typeof(BoxCollider));

@@ -13,7 +13,7 @@ public static partial class World
 	}
 
 	// A prefab built from the components given (out of the scene, a template for Instantiate).
-	public static GameObject Prefab(string name, params Type[] components)
+	public static GameObject NewPrefab(string name, params Type[] components)
 	{
 		return Host.MakePrefab(new GameObject(name, components));
 	}
