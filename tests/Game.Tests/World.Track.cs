@@ -1,7 +1,9 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
-// Track pieces: the cart's collider as the track's triggers see it, and prefabs.
+// Track pieces: the cart's collider as the track's triggers see it, trigger zones, prefabs, and a
+// level whose round is running.
 public static partial class World
 {
 	// The object tagged "MineCart" that enters the track's triggers.
@@ -15,6 +17,52 @@ public static partial class World
 	// A prefab built from the components given (out of the scene, a template for Instantiate).
 	public static GameObject NewPrefab(string name, params Type[] components)
 	{
-		return Host.MakePrefab(new GameObject(name, components));
+		return Prefab(name, components);
 	}
+
+	// A level whose round has started: the start screen tapped, the cart rolling on the track.
+	public static Level Ride(Action<Level> setup = null)
+	{
+		Level lv = LevelScene(setup: setup);
+		lv.Tap(lv.startScreen.transform.Find("StartRound").gameObject);
+		Host.Run(1.3f);
+		lv.Ground(true, false);
+		return lv;
+	}
+
+	// A tagged trigger on the track.
+	public static GameObject Zone(string path, string tag, params Type[] components)
+	{
+		GameObject zone = Make(path, new[] { typeof(BoxCollider) }.Concat(components).ToArray());
+		zone.tag = tag;
+		zone.collider.isTrigger = true;
+		return zone;
+	}
+
+	// The physics engine's part when the cart's body runs into a trigger: both get OnTriggerEnter.
+	public static void Enter(this Level lv, GameObject zone)
+	{
+		zone.SendMessage("OnTriggerEnter", lv.cart.transform.Find("MineCartShape").collider, SendMessageOptions.DontRequireReceiver);
+		lv.cart.SendMessage("OnTriggerEnter", zone.collider);
+	}
+
+	public static void Exit(this Level lv, GameObject zone)
+	{
+		zone.SendMessage("OnTriggerExit", lv.cart.transform.Find("MineCartShape").collider, SendMessageOptions.DontRequireReceiver);
+	}
+
+	// The cart trigger's prefabs as the scene sets them: the item popups and the debris effects.
+	public static void CartPrefabs(Level lv)
+	{
+		MineCartTrigger t = lv.trigger;
+		t.pickaxeicon = Icon("PickaxeIcon");
+		t.dynamiteicon = Icon("DynamiteIcon");
+		t.woodparticle = Prefab("WoodParticle", typeof(ParticleSystem)).transform;
+		t.stoneparticle = Prefab("StoneParticle", typeof(ParticleSystem)).transform;
+		t.steelparticle = Prefab("SteelParticle", typeof(ParticleSystem)).transform;
+		t.explosionparticle = Prefab("Explosion", typeof(ParticleSystem)).transform;
+	}
+
+	// What a PopText shows now and has queued.
+	public static string Shown(PopText pop) { return pop.messageList.join("|"); }
 }
