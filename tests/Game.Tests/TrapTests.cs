@@ -207,4 +207,84 @@ public class TrapTests
 		Host.Run(0.6f);
 		Assert.True(stamper.transform.localPosition.y < 5f);
 	}
+
+	// The physics engine's report of a hit on the cart body.
+	static void HitCartBody(World.Level lv, GameObject by)
+	{
+		var contact = new ContactPoint { thisCollider = lv.cart.transform.Find("MineCartShape").collider, otherCollider = by.collider };
+		lv.cart.SendMessage("OnCollisionEnter", new Collision { collider = by.collider, contacts = new[] { contact } });
+	}
+
+	[Fact]
+	public void ATrapHittingTheCartBodyKillsItAndTheTrapsResetAfterTheDeath()
+	{
+		World.New();
+		World.Level lv = World.Ride();
+		var clip = new AudioClip { length = 1f };
+		var lava = Trap<LavaFlowTrap>("TRACK/Lava", typeof(AudioSource));
+		lava.move = new[] { new moveSet { speed = 10f, targetPos = new Vector3(5f, 0f, 0f) }, new moveSet { speed = 10f, targetPos = new Vector3(5f, 0f, 90f) } };
+		lava.audio.clip = clip;
+		lava.resetOnDead = true;
+		var log = Trap<GlogsMovingTrap>("TRACK/Log", typeof(AudioSource));
+		log.move = new[] { new moveSet { speed = 5f }, new moveSet { speed = 5f, targetPos = new Vector3(0f, 0f, 90f) } };
+		log.sounds = new[] { clip, clip, clip };
+		World.Add<Glog_RotateTrap>("TRACK/Log/Wheel");
+		var swing = Trap<TrapAnimationHandler>("TRACK/Swing", typeof(Animation));
+		swing.animation.clip = new AnimationClip { name = "Swing", wrapMode = WrapMode.Loop };
+		var stone = Trap<RollingStones>("TRACK/Stone", typeof(SphereCollider));
+		var rocks = Trap<TrapTrigger>("TRACK/RockTrigger", typeof(BoxCollider));
+		rocks.spawnTrap = World.NewPrefab("Rock", typeof(BoxCollider)).transform;
+		GameObject stopper = World.Zone("TRACK/Stopper", "Stopper");
+		lava.enabled = log.enabled = stone.enabled = false;
+		Host.Step();
+		foreach (Component trap in new Component[] { lava, log, swing, stone })
+		{
+			GameObject trigger = World.Zone("TRACK/Trigger" + trap.name, "Untagged", typeof(MonoTrigger));
+			trigger.GetComponent<MonoTrigger>().triggerObject = trap.transform;
+			lv.Enter(trigger);
+		}
+		lv.Enter(rocks.gameObject);
+		Host.Run(1f);
+		swing.transform.position = new Vector3(0f, 0f, 2f);
+		Assert.True(lava.transform.position.z > 5f && log.transform.position.z > 3f && swing.animation.isPlaying);
+
+		HitCartBody(lv, stopper);
+		Assert.False(GameMain.playerDead);
+		HitCartBody(lv, stone.gameObject);
+		Assert.True(GameMain.playerDead);
+		Assert.Equal(9, lv.player.currentPlayer.lifes);
+		Host.Run(3.1f);
+		Assert.Equal(new Vector3(5f, 0f, 0f), lava.transform.position);
+		Assert.False(lava.enabled || swing.enabled || swing.animation.isPlaying);
+		Assert.Equal(Vector3.zero, swing.transform.position);
+		Assert.False(stone);
+		Assert.Null(GameObject.Find("Rock(Clone)"));
+		Host.Run(1f);
+		Assert.Equal(Vector3.zero, log.transform.position);
+		Assert.False(log.enabled || log.rigidbody);
+	}
+
+	[Fact]
+	public void AStoppingBlockKillsOnlyAFastCartAndBlinks()
+	{
+		World.New();
+		World.Level lv = World.Ride();
+		var block = Trap<StoppingBlock>("TRACK/Block", typeof(BoxCollider), typeof(MeshRenderer));
+		block.transform.localPosition = new Vector3(0f, 2f, 40f);
+		Host.Step();
+		var hit = new Collision { collider = lv.cart.transform.Find("MineCartShape").collider, rigidbody = lv.body, relativeVelocity = new Vector3(0f, 0f, 12f) };
+		block.SendMessage("OnCollisionEnter", hit);
+		Assert.False(GameMain.playerDead);
+		lv.cart.transform.position = new Vector3(0f, 1f, 39f);
+		hit.relativeVelocity = new Vector3(0f, 0f, 20f);
+		block.SendMessage("OnCollisionEnter", hit);
+		Assert.True(GameMain.playerDead);
+		Assert.Equal(2.5f, lv.cart.transform.position.y, 3);
+		Assert.Equal(38f, lv.cart.transform.position.z, 3);
+		Assert.False(block.renderer.enabled);
+		Host.Run(0.3f);
+		Assert.True(block.renderer.enabled);
+		Host.Run(1.8f);
+		Assert.True(block.renderer.enabled);
+	}
 }
