@@ -37,4 +37,150 @@ public class RideTests
 		Assert.True(lv.fader.fadeIn);
 		Assert.True(lv.startScreen == null);
 	}
+
+	// A level whose round has started, the cart on the track with its front wheels in the air.
+	static World.Level Riding(int inputType = 1)
+	{
+		World.New();
+		World.Level lv = World.LevelScene();
+		lv.player.currentPlayer.playerSystemSettings.inputType = inputType;
+		lv.Tap(lv.startScreen.transform.Find("StartRound").gameObject);
+		Host.Run(1.3f);
+		lv.Ground(true, false);
+		return lv;
+	}
+
+	static GameObject Find(string path) { return GameObject.Find(path); }
+
+	[Fact]
+	public void TouchesOnTheLeverAndTheShiftButtonsDriveTheCartAndTheHudShowsTheRide()
+	{
+		World.Level lv = Riding();
+		var sign = new GameObject("StartSign", typeof(BoxCollider), typeof(AudioSource));
+		lv.cart.SendMessage("OnTriggerEnter", sign.GetComponent<Collider>());
+		lv.player.currentLevel.gold = 7;
+		lv.Touch(Find("_th15"));
+		Assert.Equal(15f, MineCartEngine.enginePower);
+		Assert.Equal(4, lv.lever.gear);
+		Assert.Equal(56, MineCartEngine.speedLimit);
+		Host.Run(6f);
+		// The force stops at the speed limit.
+		Assert.InRange(MineCartEngine.speed, 54, 56);
+		Assert.True(lv.body.velocity.z > 50f);
+		Assert.Equal(0.18f, Find("SYSTEM/GuiButtons/lever/levercenter/Pointer").transform.localPosition.y, 3);
+		Assert.Equal(300f, Find("SYSTEM/GuiButtons/lever/GearRoller").transform.localEulerAngles.z, 1);
+		int kmh = (int)(3.6f * MineCartEngine.speed);
+		Assert.Equal(kmh.ToString(), lv.game.infoText[3].text);
+		Assert.Equal("7", lv.game.infoText[1].text);
+		Assert.Equal(lv.game.SecondsToDisplayTime(GameMain.mainTimer), lv.game.infoText[0].text);
+		Assert.True(GameMain.mainTimer > 6f);
+		Vector3 needle = lv.game.speedo.localRotation * Vector3.up, wanted = Quaternion.Euler(-kmh, 0f, 270f) * Vector3.up;
+		Assert.True((needle - wanted).magnitude < 1e-3f);
+
+		float side = lv.body.velocity.x;
+		lv.Touch(Find("LSFT"));
+		Assert.Equal(2, lv.engine.shiftCount);
+		Assert.True(lv.body.velocity.x < side - 1f);
+		Assert.False(lv.wheels[0].enabled);
+		lv.Touch(Find("_th-15"));
+		Assert.Equal(-15f, MineCartEngine.enginePower);
+		Assert.Equal(-4, lv.lever.gear);
+		Assert.Equal(12, MineCartEngine.speedLimit);
+	}
+
+	[Fact]
+	public void ThreeShiftsPerGroundContactShownByTheShiftLights()
+	{
+		World.Level lv = Riding();
+		Renderer[] lights = lv.engine.shifts;
+		// A held button shifts once.
+		Input.SetTouches(new Touch { position = lv.OnScreen(Find("LSFT")) });
+		Host.Run(0.1f);
+		Input.SetTouches();
+		Host.Step();
+		Assert.Equal(2, lv.engine.shiftCount);
+		Assert.False(lights[2].enabled);
+		Assert.True(lights[1].enabled);
+		lv.Touch(Find("RSFT"));
+		lv.Touch(Find("LSFT"));
+		Assert.Equal(0, lv.engine.shiftCount);
+		Assert.False(lights[0].enabled);
+		Host.Run(0.3f);
+		float side = lv.body.velocity.x;
+		lv.Touch(Find("RSFT"));
+		Assert.Equal(0, lv.engine.shiftCount);
+		Assert.Equal(side, lv.body.velocity.x, 1);
+		lv.Ground(true, true);
+		Host.Step();
+		Assert.Equal(3, lv.engine.shiftCount);
+		Assert.True(lights[0].enabled && lights[1].enabled && lights[2].enabled);
+	}
+
+	[Fact]
+	public void KeysAndTheJoystickDriveTheEngineAsTouchesDo()
+	{
+		World.Level lv = Riding(0);
+		Input.SetKey("up", true);
+		Host.Run(0.2f);
+		Assert.InRange(MineCartEngine.enginePower, 7f, 9f);
+		Host.Run(0.3f);
+		Input.SetKey("up", false);
+		Assert.InRange(MineCartEngine.enginePower, 15f, 15.8f);
+		Input.SetKey("down", true);
+		Host.Step();
+		Assert.Equal(-15f, MineCartEngine.enginePower);
+		Input.SetKey("down", false);
+		Host.Step();
+		Assert.Equal(0f, MineCartEngine.enginePower);
+		Input.SetKey("left", true);
+		Host.Step();
+		Input.SetKey("left", false);
+		Assert.Equal(2, lv.engine.shiftCount);
+		Input.SetKey("w", true);
+		Host.Run(0.2f);
+		Input.SetKey("w", false);
+		Assert.True(lv.body.angularVelocity.x > 0.5f);
+
+		lv = Riding(2);
+		Input.SetJoystickNames("Pad");
+		lv.player.currentPlayer.playerSystemSettings.joyNum = 0;
+		Input.SetButton("Joystick_ShiftRight", true);
+		Host.Step();
+		Input.SetButton("Joystick_ShiftRight", false);
+		Assert.Equal(2, lv.engine.shiftCount);
+		Input.SetAxis("Joystick_Throttle", 0.6f);
+		Host.Run(0.1f);
+		Assert.Equal(9f, MineCartEngine.enginePower, 3);
+		Assert.Equal(45, MineCartEngine.speedLimit);
+		Input.SetAxis("Joystick_Throttle", 0f);
+		Host.Run(3.5f);
+		Assert.Equal(0f, MineCartEngine.enginePower);
+		Assert.False(GameMain.gamePaused);
+	}
+
+	[Fact]
+	public void PausingFreezesTheCartAndResumingGivesItsVelocityBack()
+	{
+		World.Level lv = Riding();
+		lv.Touch(Find("_th15"));
+		Host.Run(2f);
+		Vector3 velocity = lv.body.velocity;
+		Input.SetKey("escape", true);
+		Host.Step();
+		Input.SetKey("escape", false);
+		Host.Step();
+		Assert.True(GameMain.gamePaused);
+		Host.Step();
+		Vector3 at = lv.cart.transform.position;
+		Host.Run(1f);
+		Assert.True(lv.body.isKinematic);
+		Assert.Equal(at, lv.cart.transform.position);
+		Input.SetKey("escape", true);
+		Host.Step();
+		Input.SetKey("escape", false);
+		Assert.True(Host.RunUntil(() => !GameMain.gamePaused, 1f));
+		Host.Step();
+		Assert.False(lv.body.isKinematic);
+		Assert.True((lv.body.velocity - velocity).magnitude < 1f);
+	}
 }

@@ -37,10 +37,27 @@ public static partial class World
 		// frame, then released.
 		public void Tap(GameObject obj)
 		{
-			Vector3 p = main.WorldToScreenPoint(obj.transform.position);
+			Vector3 p = OnScreen(obj);
 			Input.SetMouse(p, true);
 			Host.Step();
 			Input.SetMouse(p, false);
+			Host.Step();
+		}
+
+		// The screen point of an object the player can see.
+		public Vector3 OnScreen(GameObject obj)
+		{
+			Vector3 p = main.WorldToScreenPoint(obj.transform.position);
+			if (p.z <= 0f || p.x < 0f || p.y < 0f || p.x > Screen.width || p.y > Screen.height) throw new InvalidOperationException(obj.name + " is not on screen");
+			return p;
+		}
+
+		// A touch held on an object for a frame, then lifted.
+		public void Touch(GameObject obj)
+		{
+			Input.SetTouches(new UnityEngine.Touch { position = OnScreen(obj), phase = TouchPhase.Began });
+			Host.Step();
+			Input.SetTouches();
 			Host.Step();
 		}
 
@@ -95,6 +112,7 @@ public static partial class World
 		lv.engine = cart.GetComponent<MineCartEngine>();
 		lv.trigger = cart.GetComponent<MineCartTrigger>();
 		GameObject shape = Node(cart, "MineCartShape", typeof(BoxCollider));
+		shape.tag = "MineCart";
 		Node(shape, "CartWheelAxleFront");
 		Node(shape, "CartWheelAxleBack");
 		Node(cart, "CamFollowObj").transform.localPosition = new Vector3(0f, 0.87f, 0f);
@@ -114,7 +132,7 @@ public static partial class World
 		lv.radio.songList = new AudioClip[4];
 		string[] songs = { "RadioStatic", "Deep_Mine", "Gold_Rush", "Rail_Song" };
 		for (int i = 0; i < songs.Length; i++) lv.radio.songList[i] = new AudioClip { name = songs[i], length = 200f };
-		lv.radio.songLengths = new[] { 5, 120, 90, 100 };
+		lv.radio.songLengths = new[] { 5, 8, 6, 7 };
 		lv.radio.played = new bool[4];
 		lv.sound = Node(cart, "SoundFX", typeof(SoundFX)).GetComponent<SoundFX>();
 		lv.sound.soundList = new AudioClip[25];
@@ -156,10 +174,13 @@ public static partial class World
 
 		// Shift buttons, throttle lever and the buttons of the driving screen.
 		GameObject buttons = Node(sys, "GuiButtons");
+		// GameMain scales arrowkeys and lever to the profile's sizes about their own centres.
 		GameObject arrows = Node(buttons, "arrowkeys");
+		arrows.transform.position = new Vector3(0.5f, 32.2f, 0f);
 		Button(arrows, "LSFT", 32.2f, 0.4f);
 		Button(arrows, "RSFT", 32.2f, -0.4f);
 		GameObject lever = Node(buttons, "lever", typeof(LeverGears));
+		lever.transform.position = new Vector3(0.5f, 32.36f, -0.46f);
 		lv.lever = lever.GetComponent<LeverGears>();
 		Node(Node(lever, "levercenter"), "Pointer");
 		Node(lever, "GearRoller");
