@@ -51,6 +51,7 @@ public class RideTests
 	}
 
 	static GameObject Find(string path) { return GameObject.Find(path); }
+	static GameObject Tab(string name) { return Find("SYSTEM/TimersAndTabButtons/TabShifter/" + name); }
 
 	[Fact]
 	public void TouchesOnTheLeverAndTheShiftButtonsDriveTheCartAndTheHudShowsTheRide()
@@ -182,5 +183,82 @@ public class RideTests
 		Host.Step();
 		Assert.False(lv.body.isKinematic);
 		Assert.True((lv.body.velocity - velocity).magnitude < 1f);
+	}
+
+	[Fact]
+	public void TheBoosterFromTheTabSpendsLevelStockFirstAndRunsOut()
+	{
+		World.Level lv = Riding();
+		lv.player.currentLevel.inventory.booster = 1;
+		lv.Touch(lv.tabShifter);
+		Host.Run(0.5f);
+		lv.Touch(Tab("Booster"));
+		Assert.Equal(0, lv.player.currentLevel.inventory.booster);
+		Assert.Equal(10, lv.player.currentPlayer.inventory.booster);
+		Assert.Equal("10 " + GameMain._left, Find("BoosterIcon(Clone)").GetComponentInChildren<TextMesh>().text);
+		Assert.True(Tab("Gui_interface_Booster").renderer.enabled);
+		Assert.Equal(95, MineCartEngine.speedLimit);
+		Host.Run(1f);
+		Assert.Equal(30f, MineCartEngine.enginePower);
+		Assert.True(lv.cam1.fieldOfView > 65f);
+		// A second use while it runs is refused: the centre menu's booster spends nothing.
+		lv.Touch(Find("CenterMenuButton"));
+		Host.Run(0.5f);
+		lv.Touch(Find("CenterMenu(Clone)/Booster"));
+		Assert.Equal(10, lv.player.currentPlayer.inventory.booster);
+		Host.Run(9f);
+		Assert.False(GameMain.booster);
+		Assert.Equal(56, MineCartEngine.speedLimit);
+		Assert.False(Tab("Gui_interface_Booster").renderer.enabled);
+		Assert.Null(Find("BoosterIcon(Clone)"));
+		Assert.Equal(60f, lv.cam1.fieldOfView);
+	}
+
+	[Fact]
+	public void TheGoldMagnetFollowsTheCartPullsGoldInAndEnds()
+	{
+		World.Level lv = Riding();
+		lv.Touch(Find("CenterMenuButton"));
+		Host.Run(0.5f);
+		lv.Touch(Find("CenterMenu(Clone)/GoldMagnet"));
+		Assert.Equal(4, lv.player.currentPlayer.inventory.goldmagnet);
+		GameObject magnet = Find("GoldMagnet(Clone)");
+		lv.Touch(Find("_th15"));
+		Host.Run(1f);
+		Assert.Equal(lv.cart.transform.position, magnet.transform.position);
+		var gold = new GameObject("Nugget", typeof(SphereCollider)) { tag = "Gold" };
+		magnet.SendMessage("OnTriggerEnter", gold.GetComponent<Collider>());
+		Host.Step();
+		Assert.Equal(1, lv.player.currentLevel.gold);
+		Assert.True(gold == null);
+		Host.Run(14.5f);
+		Assert.True(magnet == null);
+		Assert.False(Tab("Gui_interface_GoldMagnet").renderer.enabled);
+	}
+
+	[Fact]
+	public void KeysBGAndTStartThePowerUpsAndTimeStretchSlowsTimeAndRestoresIt()
+	{
+		World.Level lv = Riding(0);
+		foreach (string key in new[] { "t", "b", "g" })
+		{
+			Input.SetKey(key, true);
+			Host.Step();
+			Input.SetKey(key, false);
+			Host.Step();
+		}
+		Assert.Equal(9, lv.player.currentPlayer.inventory.timeStretch);
+		Assert.True(GameMain.booster);
+		Assert.NotNull(Find("GoldMagnet(Clone)"));
+		Assert.True(Host.RunUntil(() => Time.timeScale == 0.5f, 5f));
+		Host.Step();
+		Assert.Equal(0.01f, Time.fixedDeltaTime, 3);
+		Input.SetKey("t", true);
+		Host.Step();
+		Input.SetKey("t", false);
+		Assert.Equal(9, lv.player.currentPlayer.inventory.timeStretch);
+		Assert.True(Host.RunUntil(() => Time.timeScale == 1f, 20f));
+		Assert.Equal(0.02f, Time.fixedDeltaTime);
+		Assert.False(Tab("Gui_interface_TimeStretcher").renderer.enabled);
 	}
 }

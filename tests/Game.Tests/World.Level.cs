@@ -190,7 +190,9 @@ public static partial class World
 		Button(buttons, "CallQuickMenu", 32.65f, 0.46f);
 
 		// The power-up tab with its timer bars and active icons.
+		// The tab rests at local z 0 and slides in to -0.1.
 		GameObject timers = Node(sys, "TimersAndTabButtons");
+		timers.transform.position = new Vector3(0.5f, 32.45f, 0.46f);
 		GameObject tab = lv.tabShifter = Button(timers, "TabShifter", 32.55f, 0.46f);
 		tab.AddComponent<TabShifter>();
 		TabShifter shifter = tab.GetComponent<TabShifter>();
