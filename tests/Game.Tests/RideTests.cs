@@ -261,4 +261,133 @@ public class RideTests
 		Assert.Equal(0.02f, Time.fixedDeltaTime);
 		Assert.False(Tab("Gui_interface_TimeStretcher").renderer.enabled);
 	}
+
+	// A hit on the cart body, as the physics engine reports it.
+	static void Crash(World.Level lv)
+	{
+		var rock = new GameObject("Rock", typeof(BoxCollider));
+		var contact = new ContactPoint { thisCollider = Find("MineCart/MineCartShape").GetComponent<Collider>(), otherCollider = rock.GetComponent<Collider>() };
+		lv.cart.SendMessage("OnCollisionEnter", new Collision { collider = contact.otherCollider, contacts = new[] { contact } });
+	}
+
+	[Fact]
+	public void ADeathSpendsALevelLifeAndPutsTheCartBackAtTheCheckpoint()
+	{
+		World.Level lv = Riding();
+		lv.player.currentLevel.lifes = 1;
+		lv.game.currentLevelSettings.checkpointTime = 4f;
+		lv.Touch(Find("_th15"));
+		Host.Run(2f);
+		Assert.True(lv.cart.transform.position.z > 10f);
+		Crash(lv);
+		Assert.True(GameMain.playerDead && GameMain.gamePaused);
+		Assert.Equal(0, lv.player.currentLevel.lifes);
+		Assert.Equal(10, lv.player.currentPlayer.lifes);
+		Assert.Equal("10 " + GameMain._left, Find("HelmetIcon(Clone)").GetComponentInChildren<TextMesh>().text);
+		Assert.False(lv.fader.fadeIn);
+		Assert.True(lv.body.isKinematic);
+		Assert.True(Host.RunUntil(() => !GameMain.playerDead, 3f));
+		Assert.Equal(1.5f, lv.cart.transform.position.y, 3);
+		Assert.InRange(lv.cart.transform.position.z, -0.1f, 0.1f);
+		Assert.Equal(0f, MineCartEngine.enginePower);
+		Assert.False(GameMain.gamePaused || lv.body.isKinematic);
+		Assert.True(lv.fader.fadeIn);
+		Assert.Equal(4f, GameMain.mainTimer);
+	}
+
+	[Fact]
+	public void PlayerLivesGoAfterTheLevelsAndWithNoneLeftTheGameIsOverAndSaved()
+	{
+		World.Level lv = Riding();
+		Crash(lv);
+		Assert.Equal(9, lv.player.currentPlayer.lifes);
+		Host.Run(3f);
+		lv.player.currentPlayer.lifes = 0;
+		Crash(lv);
+		Assert.NotNull(Find("GameOverScreen(Clone)"));
+		Host.Run(1f);
+		Assert.True(lv.main.transform.localPosition.y < -0.7f);
+		Assert.True(Host.RunUntil(() => Host.levelRequested == "MainMenu", 3f));
+		Settings.ReadFile();
+		Assert.Equal(0, Settings.ReadNumber("lifesPlayer1"));
+	}
+
+	static void PauseMenu(World.Level lv)
+	{
+		lv.Tap(Find("CallQuickMenu"));
+		Host.Run(0.6f);
+	}
+
+	[Fact]
+	public void ThePauseMenuPausesAndItsExitAsksFirstThenLeavesForTheMainMenu()
+	{
+		World.Level lv = Riding();
+		PauseMenu(lv);
+		Assert.True(GameMain.gamePaused && GuiQuickMenu.activated);
+		Assert.Equal(32.48f, lv.quickMenu.transform.localPosition.y, 3);
+		Assert.True(lv.pointer.enabled);
+		Assert.Equal("PauseMenu", lv.pointer.activeMenu);
+		lv.Tap(Find("ExitGame"));
+		Assert.Equal(lv.game.ReadLine("sureexit"), Find("ConfirmExit(Clone)").GetComponentInChildren<TextMesh>().text);
+		Assert.Equal("ExitIngame", lv.pointer.activeMenu);
+		Assert.Equal(-1, Controller.inputType);
+		Host.Run(0.6f);
+		Assert.Equal(1, Controller.inputType);
+		lv.Tap(Find("ConfirmExit(Clone)/CancelExit"));
+		Host.Run(0.6f);
+		Assert.Null(Find("ConfirmExit(Clone)"));
+		Assert.False(GameMain.gamePaused || GuiQuickMenu.activated);
+
+		PauseMenu(lv);
+		lv.Tap(Find("ExitGame"));
+		lv.Tap(Find("ConfirmExit(Clone)/Exit"));
+		Assert.True(Host.RunUntil(() => Host.levelRequested == "MainMenu", 1.5f));
+	}
+
+	[Fact]
+	public void RetryFromThePauseMenuDiesOnlyWhileLivesAreLeft()
+	{
+		World.Level lv = Riding();
+		PauseMenu(lv);
+		lv.Tap(Find("Retry"));
+		Assert.True(GameMain.playerDead);
+		Assert.Equal(9, lv.player.currentPlayer.lifes);
+		Host.Run(3f);
+		Assert.False(GameMain.playerDead || GuiQuickMenu.activated || GameMain.gamePaused);
+		lv.player.currentPlayer.lifes = 0;
+		PauseMenu(lv);
+		lv.Tap(Find("Retry"));
+		Assert.False(GameMain.playerDead);
+		Assert.True(GuiQuickMenu.activated);
+	}
+
+	[Fact]
+	public void TheSettingsPanelAndTheInventoryOpenFromThePauseMenu()
+	{
+		World.Level lv = Riding();
+		PauseMenu(lv);
+		lv.Tap(Find("CallInventory"));
+		GameObject inv = Find("ShowInventory(Clone)");
+		Assert.Equal(lv.game.ReadLine("booster") + " X 10", inv.GetComponent<ShowInventory>().invText[4].text);
+		Host.Run(1f);
+		Assert.Equal(-0.7f, lv.main.transform.localPosition.y, 3);
+		lv.Tap(Find("ShowInventory(Clone)/CallInventory"));
+		Host.Run(1f);
+		Assert.True(inv == null);
+		Assert.Equal(0f, lv.main.transform.localPosition.y);
+		Assert.True(GameMain.gamePaused);
+
+		lv.Tap(Find("CallPannel"));
+		GameObject panel = Find("SettingsPannel(Clone)");
+		Host.Run(1f);
+		Assert.False(GuiQuickMenu.activated);
+		Assert.True(GameMain.gamePaused);
+		Assert.Equal("Settings1", panel.GetComponent<MainSettings>().menuState);
+		// Closing goes through the menu driver's UnloadSettingPannel.
+		panel.SendMessage("UnloadSettingPannel");
+		Host.Run(1.1f);
+		Assert.True(panel == null);
+		Assert.False(GameMain.gamePaused);
+		Assert.Equal(1, Controller.inputType);
+	}
 }

@@ -157,6 +157,7 @@ public static partial class World
 		positioner.transform.position = new Vector3(0f, 32.4f, 0f);
 		GameObject mainCam = Node(positioner, "Main Camera", typeof(Camera));
 		mainCam.tag = "MainCamera";
+		mainCam.GetComponent<Camera>().nearClipPlane = 0.01f;
 		mainCam.transform.localRotation = Quaternion.Euler(0f, 90f, 0f);
 		lv.main = mainCam.GetComponent<Camera>();
 		lv.fader = Node(mainCam, "ScreenFader", typeof(MeshRenderer), typeof(FadeInOut)).GetComponent<FadeInOut>();
