@@ -390,4 +390,100 @@ public class RideTests
 		Assert.False(GameMain.gamePaused);
 		Assert.Equal(1, Controller.inputType);
 	}
+
+	[Fact]
+	public void TheRadioPlaysRandomSongsWithSilencesBetweenAndMutesAtZero()
+	{
+		World.New();
+		World.Level lv = World.LevelScene();
+		Radio radio = lv.radio;
+		Assert.True(Host.RunUntil(() => radio.audio.isPlaying, 2f));
+		Assert.InRange(radio.selectedSong, 1, 3);
+		Assert.Same(radio.songList[radio.selectedSong], radio.audio.clip);
+		Assert.True(Host.RunUntil(() => radio.audio.clip == null, 9f));
+		Assert.InRange(radio.songTime, 59f, 180f);
+		Host.frameTime = 0.25f;
+		Assert.True(Host.RunUntil(() => radio.audio.isPlaying, 181f));
+		radio.SetVolume(0f);
+		Assert.False(radio.audio.isPlaying || radio.enabled);
+		Assert.Equal(0f, lv.player.currentPlayer.playerSystemSettings.musicVolume);
+		radio.SetVolume(0.5f);
+		Assert.True(radio.audio.isPlaying && radio.enabled);
+	}
+
+	static void Hold(World.Level lv, string button, System.Func<bool> done)
+	{
+		Vector3 p = lv.OnScreen(Find(button));
+		Input.SetMouse(p, true);
+		Assert.True(Host.RunUntil(done, 1f));
+		Input.SetMouse(p, false);
+		Host.Step();
+	}
+
+	[Fact]
+	public void TheRadioRemoteChangesSongAndVolumeAndCloses()
+	{
+		World.Level lv = Riding();
+		PauseMenu(lv);
+		lv.Tap(Find("CallRadio"));
+		Assert.Equal("Radio", lv.pointer.activeMenu);
+		Host.Run(1.5f);
+		Assert.False(GuiQuickMenu.activated);
+		Assert.True(GameMain.gamePaused);
+		AudioSource music = lv.radio.audio;
+		Hold(lv, "RadioRemote(Clone)/MinusOption", () => music.volume < 1f);
+		Assert.Equal(0.9f, lv.player.currentPlayer.playerSystemSettings.musicVolume, 3);
+		Hold(lv, "RadioRemote(Clone)/PlusOption", () => music.volume == 1f);
+		AudioClip song = music.clip;
+		Hold(lv, "RadioRemote(Clone)/NextOption", () => music.clip != song);
+		Assert.True(music.isPlaying);
+		Assert.Equal(music.clip.name.Replace("_", " "), Find("TrackText").GetComponent<TextMesh>().text.Trim());
+		Hold(lv, "RadioRemote(Clone)/EscapeOption", () => !GameMain.gamePaused);
+		Host.Run(1f);
+		Assert.Null(Find("RadioRemote(Clone)"));
+		Assert.False(GameMain.gamePaused);
+	}
+
+	[Fact]
+	public void SwitchCamStepsThroughTheCartCamerasAndStoresThePreferredOne()
+	{
+		World.Level lv = Riding(0);
+		int[] expected = { 1, 2, 3, 1 };
+		foreach (int n in expected)
+		{
+			Input.SetKey("c", true);
+			Host.Step();
+			Input.SetKey("c", false);
+			Host.Step();
+			Assert.Equal(n, lv.player.currentPlayer.playerSystemSettings.preferedCamPos);
+			Assert.Equal(new[] { n == 1, n == 2, n == 3 }, new[] { lv.cam1.enabled, lv.cam2.enabled, lv.cam3.enabled });
+		}
+	}
+
+	[Fact]
+	public void AMovieCameraTriggerTakesTheFollowCameraForItsTimeAndTheOtherCamerasFollow()
+	{
+		World.Level lv = Riding();
+		// The round start selected the normal display groups.
+		Assert.False(Find("CartCam1/Dive_Camera") || Find("MineCart/CartCam2/Dive_Camera"));
+		Assert.True(Find("SYSTEM/GuiButtons") && lv.main.enabled);
+		lv.Touch(Find("_th15"));
+		var shot = new GameObject("MovieShot", typeof(BoxCollider), typeof(MovieCamTrigger));
+		MovieCamTrigger t = shot.GetComponent<MovieCamTrigger>();
+		t.camstate = 3; t.restoretime = 2f; t.camposition = new Vector3(5f, 10f, 5f); t.zoomFactor = 2;
+		shot.SendMessage("OnTriggerEnter", Find("MineCart/MineCartShape").GetComponent<Collider>());
+		Host.Run(1f);
+		Assert.True(GameMain.movieMode && Controller.lockRoll && lv.movie.enabled);
+		Assert.Equal(t.camposition, lv.cam1.transform.position);
+		Assert.False(shot.GetComponent<Collider>().enabled);
+		Assert.True(lv.zoom.movieZoom);
+		Assert.Equal(lv.cam1.transform.rotation, lv.spaceCam.transform.rotation);
+		Host.Run(1.2f);
+		Assert.False(GameMain.movieMode || Controller.lockRoll || lv.movie.enabled || lv.zoom.movieZoom);
+		Assert.Equal(0, lv.follow.camState);
+		Assert.True(shot.GetComponent<Collider>().enabled);
+		Host.Run(1f);
+		Assert.InRange(Vector3.Distance(lv.cam1.transform.position, lv.cart.transform.position), 1f, 5f);
+		Assert.Equal(lv.cam1.transform.rotation, lv.spaceCam.transform.rotation);
+	}
 }
