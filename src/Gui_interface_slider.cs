@@ -70,6 +70,12 @@ public class Gui_interface_slider : MonoBehaviour
 
 	public virtual void  Update()
 	{
+		// A touch on this slider's own "Gui_sliderTouchArea" sets the input from where along the
+		// slider it lies: +length/2 gives 0, -length/2 gives 1.
+		Vector2 touchPos = Interface.CheckForHit();
+		RaycastHit touch;
+		if (touchPos != new Vector2() && Physics.Raycast(Camera.main.ScreenPointToRay(touchPos), out touch) && touch.collider.name == "Gui_sliderTouchArea" && touch.transform.parent == transform)
+			inputValue = 0.5f - transform.InverseTransformPoint(touch.point).z / sliderlength;
 		// The input is rounded to the step grid: with 10 steps, 0.34 becomes 0.3. Out of range
 		// values force 0 or 1.
 		resultValue = Mathf.Round(inputValue * steps) / steps;

@@ -61,6 +61,12 @@ public class MainSettings : MonoBehaviour
 
     TouchScreenKeyboard keyboard;
 
+    // The camera spot of each menu page, in the order of menuNames (only y and z are used).
+    public string[] menuNames;
+    public Vector3[] menuPositions;
+    public CreditsScroller credits;
+    string shownState = string.Empty;
+
     // Use this for initialization
     IEnumerator Start()
     {
@@ -264,7 +270,132 @@ public class MainSettings : MonoBehaviour
     public IEnumerator Tutorial(string tutorial)
     {
         yield return new WaitForSeconds(0.5f);
+        GameMain.tutorialMode = true;
         Application.LoadLevel(tutorial);
+    }
+
+    public virtual void Update()
+    {
+        // A new menuState, from a tap here or from the other menu scripts and GameMain's back
+        // handling, is acted on once: the camera moves to its page and the page starts.
+        if (menuReady && menuState != shownState)
+        {
+            shownState = menuState;
+            int page = Array.IndexOf(menuNames, menuState);
+            if (page != -1) StartCoroutine_Auto(SetMenu(menuPositions[page], 0.5f, menuState == "MainMenu", true));
+            if (ingame && menuState == "MainMenu") StartCoroutine_Auto(UnloadSettingPannel());
+            else if (menuState == "MainMenu")
+            {
+                // Back on the title page the shop closes and what the pages changed is saved.
+                (GameObject.Find("MineShop2").GetComponent(typeof(MineShop2)) as MineShop2).ExitShop();
+                if (GameObject.Find("ThemeSelect(Clone)")) StartCoroutine_Auto(UnloadThemeSelect());
+                playerMain.WritePlayerStats();
+            }
+            else if (menuState == "PlayGame") StartCoroutine_Auto(SpawnThemeSelect());
+            else if (menuState == "LoadSelectTheme")
+            {
+                StartCoroutine_Auto(UnloadLevelSelect());
+                StartCoroutine_Auto(SpawnThemeSelect());
+            }
+            else if (menuState == "LoadSelectLevel")
+            {
+                // Start has pushed it already on the way back from a level.
+                if (Array.IndexOf(gameMain.guiState, "LoadSelectLevel") == -1) gameMain.GuiPosition("LoadSelectLevel", true);
+                StartCoroutine_Auto(LoadLevelSelect());
+            }
+            else if (menuState == "LoadScene") StartCoroutine_Auto(LoadScene());
+            else if (menuState == "MineShop") StartCoroutine_Auto((GameObject.Find("MineShop2").GetComponent(typeof(MineShop2)) as MineShop2).StartShop());
+            else if (menuState == "Credits") credits.RunCredits();
+            else if (menuState == "More") credits.EndCredits();
+            else if (menuState == "Profiles") playerMain.GetProfilesNames();
+        }
+        if (!menuReady) return;
+
+        // Back: with the exit question open a second back quits.
+        if (Input.GetKeyUp(KeyCode.Escape))
+        {
+            if (!ingame && GameObject.Find("ConfirmExit(Clone)")) StartCoroutine_Auto(ExitGame());
+            else gameMain.GuiPosition("back", true);
+        }
+
+        hit = HitDetect();
+        if (hit != new Vector2())
+        {
+            // The object first pressed is kept until the release, which is the tap.
+            ray = cam.ScreenPointToRay(hit);
+            if (!lastObject && Physics.Raycast(ray, out hitInfo)) lastObject = hitInfo.collider.gameObject;
+            // A drag past swipeTrsHold is no tap; on the settings page it scrolls the list.
+            float swipe = Interface.CheckForSwipe().y * Time.deltaTime / 8;
+            if (Mathf.Abs(swipe) > swipeTrsHold) imSwiping = true;
+            if (imSwiping && menuState == "Settings1")
+                scroller.localPosition = new Vector3(scroller.localPosition.x, Mathf.Clamp(scroller.localPosition.y + swipe, 0, endofMenu), scroller.localPosition.z);
+        }
+        if (lastObject && lastObject.name == "Gui_sliderTouchArea" && menuState == "Settings1")
+        {
+            // A held settings slider hands each new value to UpdateSettings.
+            Gui_interface_slider slider = lastObject.transform.parent.GetComponent(typeof(Gui_interface_slider)) as Gui_interface_slider;
+            selectedOption = (optionType)slider.optionType;
+            returnVal = slider.exportValue;
+            if (returnVal != lastVal)
+            {
+                lastVal = returnVal;
+                StartCoroutine_Auto(UpdateSettings());
+            }
+        }
+        else if (hit == new Vector2() && lastObject && !imSwiping) Tap(lastObject);
+        if (hit == new Vector2())
+        {
+            lastObject = null;
+            imSwiping = false;
+            lastVal = -1;
+        }
+    }
+
+    public virtual void Tap(GameObject button)
+    {
+        if (buttonAnimation && button.GetComponent(typeof(ButtonTouchAnimation))) (button.GetComponent(typeof(ButtonTouchAnimation)) as ButtonTouchAnimation).Wobble();
+        string name = button.name;
+        // A button named for a page pushes it for the back handling and takes the camera there.
+        if (Array.IndexOf(menuNames, name) != -1)
+        {
+            gameMain.GuiPosition(name, true);
+            menuState = name;
+        }
+        else if (name.StartsWith("ProfileButton")) StartCoroutine_Auto(playerMain.SetProfile(name.Replace("ProfileButton", string.Empty)));
+        else if (name == "AskName")
+        {
+            ShowKeyboard();
+            askName = true;
+        }
+        else if (name == "DeleteProfile")
+        {
+            gameMain.GuiPosition(name, true);
+            AskDeleteProfile();
+        }
+        else if (name == "Delete")
+        {
+            Destroy(GameObject.Find("ConfirmDelete(Clone)"));
+            gameMain.GuiPosition("back", false);
+            playerMain.DeleteProfile();
+        }
+        else if (name == "CancelDelete") gameMain.GuiPosition("back", true);
+        else if (name == "Easy" || name == "Pro")
+        {
+            // The answer to the new profile's difficulty question: physicsLevel 0 is easy.
+            playerMain.currentPlayer.playerSystemSettings.physicsLevel = name == "Pro" ? 1 : 0;
+            Destroy(button.transform.root.gameObject);
+            gameMain.GuiPosition("back", false);
+            playerMain.WritePlayerStats();
+            (GameObject.Find("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory").GetComponent(typeof(ProfilesInventory)) as ProfilesInventory).ShowInv();
+        }
+        else if (name == "ControllerSetup") LoadControllerSetup();
+        else if (name.StartsWith("Tutorial")) StartCoroutine_Auto(Tutorial(name));
+        else if (name == "Exit") StartCoroutine_Auto(ExitGame());
+        else if (name == "CancelExit")
+        {
+            fader.Half(false);
+            gameMain.GuiPosition("back", true);
+        }
     }
 
     public IEnumerator UnloadSettingPannel()

@@ -1,0 +1,65 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The main menu driven by the player's taps and keys: pages, back, exit, the tutorial, credits
+// and the demo.
+public class MenuTests
+{
+	[Fact]
+	public void PagesOpenFromTheirButtonsAndBackReturnsStepByStep()
+	{
+		World.New();
+		World.StartMenu(World.MainMenuScene());
+		World.Tap("Title/Settings1");
+		Assert.Equal(World.MenuSpots[2].y, World.CamAt().y, 3);
+		Assert.Equal(new[] { "Settings1" }, World.Stack());
+		Assert.Equal("Settings1", GameObject.Find("SYSTEM").GetComponent<GuiPointer>().activeMenu);
+		World.Back();
+		Assert.Equal(Vector3.zero, World.CamAt() - new Vector3(-1, 0, 0));
+		Assert.Empty(World.Stack());
+
+		World.Tap("Title/More");
+		World.Tap("Credits");
+		Assert.Equal(new[] { "More", "Credits" }, World.Stack());
+		Assert.Equal(World.MenuSpots[7].z, World.CamAt().z, 3);
+		World.Back();
+		Assert.Equal(new[] { "More" }, World.Stack());
+		Assert.Equal(World.MenuSpots[6].z, World.CamAt().z, 3);
+		Assert.Equal(World.MenuSpots[6].y, World.CamAt().y, 3);
+		World.Back();
+		Assert.Empty(World.Stack());
+		Assert.Equal(0f, World.CamAt().y, 3);
+	}
+
+	[Fact]
+	public void KeysMoveThePointerSubmitPicksAndBackAsksToExitThenQuits()
+	{
+		World.New();
+		MainSettings menu = World.MainMenuScene();
+		var pointer = GameObject.Find("SYSTEM").GetComponent<GuiPointer>();
+		pointer.snapPointer = true;
+		pointer.menus = Enumerable.Range(0, 18).Select(i => new MenuSet { collumAr = new[] { new Collums { collumn = new Transform[1], posAlt = new Vector3[1] } } }).ToArray();
+		pointer.menus[0].collumAr[0].collumn = GameObject.Find("Title").transform.Cast<Transform>().ToArray();
+		World.StartMenu(menu);
+		Host.Run(0.5f);
+		Input.SetButton("Down", true);
+		Host.Step();
+		Input.SetButton("Down", false);
+		Host.Step();
+		Assert.Equal("Settings1", pointer.activeItem.name);
+		Input.SetButton("Submit", true);
+		Host.Step();
+		Input.SetButton("Submit", false);
+		Host.Run(1f);
+		Assert.Equal(new[] { "Settings1" }, World.Stack());
+
+		World.Back();
+		World.Back();
+		Assert.Equal("Quit?", GameObject.Find("ConfirmExit(Clone)").GetComponentInChildren<TextMesh>().text);
+		Assert.Equal(new[] { "ExitGame" }, World.Stack());
+		Assert.False(Host.quitRequested);
+		World.Back();
+		Assert.True(Host.quitRequested);
+	}
+}

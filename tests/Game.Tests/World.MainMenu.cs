@@ -1,0 +1,145 @@
+using System;
+using System.Linq;
+using UnityEngine;
+
+// The main menu scene as its scripts find it: "SYSTEM" with the save, profile, game and pointer
+// scripts, the camera with its fader, the "SettingsPannel" menu driver, the page buttons and the
+// profiles menu. The camera looks along +x; pages lie along y and z, at their menuPositions.
+public static partial class World
+{
+	public static readonly string[] MenuPages = { "MainMenu", "PlayGame", "Settings1", "MineShop", "Profiles", "ProfileSettings", "More", "Credits", "Tutorial" };
+	public static readonly Vector3[] MenuSpots = { new Vector3(0, 0, 0), new Vector3(0, 0, -4), new Vector3(0, -3, -3), new Vector3(0, 0, -6), new Vector3(0, -1, 2), new Vector3(0, -1, 2), new Vector3(0, 3, 0), new Vector3(0, 3, 3), new Vector3(0, 1.1f, 4) };
+
+	// A child of parent (a root when null) at a local position, with components.
+	public static GameObject Obj(Transform parent, string name, Vector3 pos, params Type[] components)
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.SetParent(parent, false);
+		go.transform.localPosition = pos;
+		foreach (Type c in components) go.AddComponent(c);
+		return go;
+	}
+	// A tappable thin box facing the camera.
+	public static GameObject Button(Transform parent, string name, Vector3 pos)
+	{
+		var b = Obj(parent, name, pos, typeof(BoxCollider), typeof(MeshRenderer));
+		b.GetComponent<BoxCollider>().size = new Vector3(0.01f, 0.1f, 0.25f);
+		return b;
+	}
+	public static TextMesh Text(Transform parent, string name) { return Obj(parent, name, Vector3.zero, typeof(TextMesh)).GetComponent<TextMesh>(); }
+	// A prefab root: it is an asset from the start, so its scripts wake only in the clones.
+	public static Transform Prefab(string name) { return Host.MakePrefab(new GameObject(name)).transform; }
+	static T[] Many<T>(int n, Func<int, T> make) { return Enumerable.Range(0, n).Select(make).ToArray(); }
+	static Material[] Mats(int n) { return Many(n, i => new Material { name = "m" + i }); }
+
+	public static MainSettings MainMenuScene()
+	{
+		Application.loadedLevel = 1;
+		Application.loadedLevelName = "MainMenu";
+		Resources.Register("English", new TextAsset("sureexit=Quit?\ndeleteprofile=Delete?\nchoosepro=Pro?\nshopnbuy=Sorry!*No gold\nunlocked=OPEN\nlocked=LOCKED\nunlockthis=BUY\nfailedunlock=You have\n"));
+		GameObject sys = Make("SYSTEM", typeof(Settings), typeof(PlayerMain), typeof(GameMain), typeof(GuiPointer));
+		var pm = sys.GetComponent<PlayerMain>();
+		pm.minesPlayerLevelTimes = Many(6, i => new levelTimes());
+		pm.minesBonusTimes = Many(6, i => new awardBonusTime { goldTime = 60, silverTime = 80, bronzeTime = 100 });
+		Transform ask = Prefab("ConfirmDifficulty");
+		Text(ask, "Question");
+		Button(ask, "Easy", new Vector3(0, -0.1f, -0.2f));
+		Button(ask, "Pro", new Vector3(0, -0.1f, 0.2f));
+		pm.confirmDifficulty = ask;
+		Transform exit = Prefab("ConfirmExit");
+		Text(exit, "Question");
+		Button(exit, "Exit", new Vector3(0, -0.1f, -0.3f));
+		Button(exit, "CancelExit", new Vector3(0, -0.1f, 0.3f));
+		sys.GetComponent<GameMain>().confirmExit = exit;
+		Make("SCENE/00LevelSettings", typeof(LevelSettings));
+		GameObject cam = Make("SYSTEM/CamPositioner/Main Camera", typeof(Camera));
+		cam.tag = "MainCamera";
+		cam.transform.localPosition = new Vector3(-1, 0, 0);
+		cam.transform.rotation = Quaternion.Euler(0, 90, 0);
+		Make("SYSTEM/CamPositioner/Main Camera/ScreenFader", typeof(MeshRenderer), typeof(FadeInOut));
+		Make("GuiPointer");
+		Make("SYSTEM/SoundFX", typeof(SoundFX)).GetComponent<SoundFX>().soundList = Many(25, i => new AudioClip());
+		Make("MainMenuBackground", typeof(MeshRenderer));
+		Make("MainMenuBackgroundGradient", typeof(MeshRenderer));
+		Make("DirectionalLight", typeof(Light));
+		Make("MineShop2", typeof(MineShop2)).transform.position = new Vector3(0, 0, -6);
+		Make("MineShop2/Spotlight", typeof(Light));
+		Make("ItemCamera", typeof(Camera)).GetComponent<Camera>().enabled = false;
+		var radio = Add<Radio>("MineCart/CartRadio");
+		radio.songList = Many(2, i => new AudioClip { length = 100 });
+		radio.songLengths = new[] { 100, 100 };
+		radio.played = new bool[2];
+
+		var menu = Add<MainSettings>("SettingsPannel");
+		menu.gameObject.AddComponent<AudioSource>();
+		menu.transform.position = new Vector3(0, -3, -3);
+		Make("SettingsPannel/Scroller");
+		menu.accOn = Make("SettingsPannel/AccOn", typeof(MeshRenderer)).transform;
+		menu.menuNames = MenuPages;
+		menu.menuPositions = MenuSpots;
+		menu.swipeTrsHold = 0.001f;
+		Transform title = Make("Title").transform;
+		string[] titleButtons = { "PlayGame", "Settings1", "MineShop", "Profiles", "More", "Tutorial" };
+		for (int i = 0; i < titleButtons.Length; i++) Button(title, titleButtons[i], new Vector3(0, 0.375f - 0.15f * i, 0));
+		Button(null, "Credits", new Vector3(0, 3, 0));
+		Make("CreditsPage").transform.position = new Vector3(0, 3, 3);
+		menu.credits = Obj(GameObject.Find("CreditsPage").transform, "CreditsRoll", new Vector3(0.5f, 0, 0), typeof(CreditsScroller)).GetComponent<CreditsScroller>();
+		menu.credits.end = 5;
+		menu.credits.enabled = false;
+		Button(null, "Tutorial1", new Vector3(0, 1.1f, 3.7f));
+		Button(null, "Tutorial2", new Vector3(0, 1.1f, 4.3f));
+
+		// The profiles page: four slot buttons with their marker and name, the inventory view, and
+		// the rename and delete buttons with the delete question.
+		Transform profiles = Make("ProfilesMenu").transform;
+		for (int i = 1; i < 5; i++)
+		{
+			Transform b = Button(profiles, "ProfileButton" + i, new Vector3(0, -0.75f, 0.8f + 0.4f * i)).transform;
+			Obj(b, "ActiveProfile" + i, Vector3.zero, typeof(MeshRenderer));
+			Text(b, "Player" + i);
+		}
+		Text(profiles, "ChooseProfile");
+		var inv = Add<ProfilesInventory>("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory");
+		inv.invText = Many(13, i => Text(inv.transform, "t" + i));
+		Button(profiles, "AskName", new Vector3(0, -1.3f, 1.6f));
+		Button(profiles, "DeleteProfile", new Vector3(0, -1.3f, 2.4f));
+		Transform confirm = Prefab("ConfirmDelete");
+		Text(confirm, "Question");
+		Button(confirm, "Delete", new Vector3(0, -0.1f, -0.2f));
+		Button(confirm, "CancelDelete", new Vector3(0, -0.1f, 0.2f));
+		menu.confirm = confirm;
+		return menu;
+	}
+
+	// Starts the scene and waits until the menu takes input.
+	public static MainSettings StartMenu(MainSettings menu)
+	{
+		Host.RunUntil(() => menu.menuReady && Controller.menuInput, 2f);
+		Host.Run(0.2f);
+		return menu;
+	}
+
+	// A tap: the mouse pressed on the screen point of a world position for a frame, then released.
+	public static void Tap(Vector3 world)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(world);
+		Input.SetMouse(p, true);
+		Host.Step();
+		Input.SetMouse(p, false);
+		Host.Step();
+	}
+	public static void Tap(string path, float settle = 1f)
+	{
+		Tap(GameObject.Find(path).transform.position);
+		Host.Run(settle);
+	}
+	public static void Back(float settle = 1f)
+	{
+		Input.SetKey(KeyCode.Escape, true);
+		Host.Step();
+		Input.SetKey(KeyCode.Escape, false);
+		Host.Run(settle);
+	}
+	public static string[] Stack() { return GameObject.Find("SYSTEM").GetComponent<GameMain>().guiState; }
+	public static Vector3 CamAt() { return Camera.main.transform.position; }
+}
