@@ -19,17 +19,6 @@ public class MenuTests
 		Assert.Equal(Vector3.zero, World.CamAt() - new Vector3(-1, 0, 0));
 		Assert.Empty(World.Stack());
 
-		World.Tap("Title/More");
-		World.Tap("Credits");
-		Assert.Equal(new[] { "More", "Credits" }, World.Stack());
-		Assert.Equal(World.MenuSpots[7].z, World.CamAt().z, 3);
-		World.Back();
-		Assert.Equal(new[] { "More" }, World.Stack());
-		Assert.Equal(World.MenuSpots[6].z, World.CamAt().z, 3);
-		Assert.Equal(World.MenuSpots[6].y, World.CamAt().y, 3);
-		World.Back();
-		Assert.Empty(World.Stack());
-		Assert.Equal(0f, World.CamAt().y, 3);
 	}
 
 	[Fact]
@@ -61,5 +50,67 @@ public class MenuTests
 		Assert.False(Host.quitRequested);
 		World.Back();
 		Assert.True(Host.quitRequested);
+	}
+
+	[Fact]
+	public void ATutorialButtonStartsItsSceneInTutorialMode()
+	{
+		World.New();
+		World.StartMenu(World.MainMenuScene());
+		World.Tap("Title/Tutorial");
+		Assert.Equal(World.MenuSpots[8].z, World.CamAt().z, 3);
+		World.Tap("Tutorial2");
+		Assert.True(GameMain.tutorialMode);
+		Assert.Equal("Tutorial2", Host.levelRequested);
+	}
+
+	[Fact]
+	public void TheCreditsPageRollsTheCreditsAndBackStopsThem()
+	{
+		World.New();
+		MainSettings menu = World.StartMenu(World.MainMenuScene());
+		World.Tap("Title/More");
+		World.Tap("Credits", 3f);
+		Assert.Equal(new[] { "More", "Credits" }, World.Stack());
+		Assert.Equal(World.MenuSpots[7].z, World.CamAt().z, 3);
+		Assert.True(menu.credits.enabled);
+		Assert.True(menu.credits.transform.localPosition.y > 0.02f);
+		World.Back();
+		Assert.Equal(new[] { "More" }, World.Stack());
+		Assert.Equal(World.MenuSpots[6].z, World.CamAt().z, 3);
+		Assert.False(menu.credits.enabled);
+		Assert.Equal(0f, menu.credits.transform.localPosition.y);
+		World.Back();
+		Assert.Empty(World.Stack());
+		Assert.Equal(0f, World.CamAt().y, 3);
+	}
+
+	[Fact]
+	public void MovieCreditsShowTheirLinesInTurnThenGo()
+	{
+		World.New();
+		GameMain.gamePaused = false;
+		var credits = World.Add<MovieLikeCredits>("Credits");
+		credits.textDisplay = World.Obj(null, "Text", Vector3.zero, typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
+		credits.creditList = new[] { "", "Made by", "Thanks" }.Select(l => new movieCredit { line = l, displTime = 4 }).ToArray();
+		Assert.True(Host.RunUntil(() => credits.textDisplay.text == "Made by", 10f));
+		Assert.True(Host.RunUntil(() => credits.textDisplay.text == "Thanks", 10f));
+		Assert.True(Host.RunUntil(() => !credits, 10f));
+	}
+
+	[Fact]
+	public void AfterTheIdleTimeTheDemoTimerStartsADemoLevel()
+	{
+		World.New();
+		MainSettings menu = World.MainMenuScene();
+		World.Add<DemoTimer>("DemoTimer");
+		World.StartMenu(menu);
+		Host.frameTime = 0.1f;
+		Host.Run(29f);
+		Assert.False(GameMain.demoMode);
+		Assert.True(Host.RunUntil(() => GameMain.demoMode, 2f));
+		Assert.False(menu.enabled);
+		Assert.True(Host.RunUntil(() => Host.levelRequested != null, 2f));
+		Assert.Contains(Host.levelRequested, new[] { "Tutorial2", "I9", "M5", "I5", "T2", "M10" });
 	}
 }
