@@ -72,8 +72,8 @@ public static partial class World
 
 		var menu = Add<MainSettings>("SettingsPannel");
 		menu.gameObject.AddComponent<AudioSource>();
-		menu.transform.position = new Vector3(0, -3, -3);
 		Make("SettingsPannel/Scroller");
+		menu.transform.position = new Vector3(0, -3, -3);
 		menu.accOn = Make("SettingsPannel/AccOn", typeof(MeshRenderer)).transform;
 		menu.menuNames = MenuPages;
 		menu.menuPositions = MenuSpots;
@@ -101,6 +101,7 @@ public static partial class World
 		Text(profiles, "ChooseProfile");
 		var inv = Add<ProfilesInventory>("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory");
 		inv.invText = Many(13, i => Text(inv.transform, "t" + i));
+		Button(profiles, "ProfileSettings", new Vector3(0, -1.3f, 1.2f));
 		Button(profiles, "AskName", new Vector3(0, -1.3f, 1.6f));
 		Button(profiles, "DeleteProfile", new Vector3(0, -1.3f, 2.4f));
 		Transform confirm = Prefab("ConfirmDelete");
@@ -110,6 +111,26 @@ public static partial class World
 		menu.confirm = confirm;
 		return menu;
 	}
+
+	// The settings page: a slider per option type in the scrolled list, each with its pointer and
+	// touch area, and the steps and export range the option needs.
+	public static Gui_interface_slider[] MenuSliders()
+	{
+		Transform list = GameObject.Find("SettingsPannel/Scroller").transform;
+		float[] steps = { 10, 10, 10, 10, 10, 1, 5, 2 };
+		return Many(8, i =>
+		{
+			var s = Obj(list, "Slider" + i, new Vector3(0, 0.35f - 0.1f * i, 0), typeof(Gui_interface_slider)).GetComponent<Gui_interface_slider>();
+			s.optionType = i;
+			s.steps = steps[i];
+			s.exportProd = i == 2 || i > 4 ? steps[i] : 1;
+			s.myPointer = Obj(s.transform, "Pointer", Vector3.zero);
+			Obj(s.transform, "Gui_sliderTouchArea", Vector3.zero, typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.01f, 0.05f, 0.3f);
+			return s;
+		});
+	}
+	// The point of a slider's touch area that gives the value v (0 to 1).
+	public static Vector3 SliderAt(Gui_interface_slider s, float v) { return s.transform.TransformPoint(new Vector3(0, 0, s.sliderlength / 2 - s.sliderlength * v)); }
 
 	// Starts the scene and waits until the menu takes input.
 	public static MainSettings StartMenu(MainSettings menu)

@@ -1,0 +1,108 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Profiles and settings in the main menu, from the player's taps.
+public class MenuProfileTests
+{
+	static PlayerMain Player { get { return GameObject.Find("SYSTEM").GetComponent<PlayerMain>(); } }
+	static TextMesh[] Inventory { get { return GameObject.Find("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory").GetComponent<ProfilesInventory>().invText; } }
+
+	[Fact]
+	public void ASlotButtonSavesTheProfileSwitchesToANewOneWhoseDifficultyIsAskedAndBack()
+	{
+		World.New();
+		World.StartMenu(World.MainMenuScene());
+		World.Tap("Title/Profiles");
+		Player.currentPlayer.gold = 777;
+		World.Tap("ProfilesMenu/ProfileButton2");
+		Assert.Equal("Player2", GameMain.currentProfile);
+		Assert.Equal(777, Settings.ReadNumber("goldPlayer1"));
+		Assert.Equal(500, Player.currentPlayer.gold);
+		Assert.Equal("PLAYER 2 PROFILE", Inventory[9].text);
+		Assert.Equal("Pro?", GameObject.Find("ConfirmDifficulty(Clone)").GetComponentInChildren<TextMesh>().text);
+		Assert.Equal(new[] { "Profiles", "AskDifficulty" }, World.Stack());
+
+		World.Tap("ConfirmDifficulty(Clone)/Pro");
+		Assert.Null(GameObject.Find("ConfirmDifficulty(Clone)"));
+		Assert.Equal(new[] { "Profiles" }, World.Stack());
+		Assert.Equal(1, Settings.ReadNumber("physicsLevelPlayer2"));
+		Assert.EndsWith("Pro !", Inventory[12].text);
+
+		World.Tap("ProfilesMenu/ProfileButton1");
+		Assert.Equal("Player1", GameMain.currentProfile);
+		Assert.Equal("X 777", Inventory[1].text);
+		Assert.Equal("PLAYER 1 PROFILE", Inventory[9].text);
+		Assert.Equal("Player2", Settings.ReadString("profileNamePlayer2"));
+	}
+
+	[Fact]
+	public void DeletingAProfileAfterTheConfirmResetsAndSavesItAndAsksItsDifficulty()
+	{
+		World.New();
+		World.StartMenu(World.MainMenuScene());
+		World.Tap("Title/Profiles");
+		World.Tap("ProfilesMenu/ProfileSettings");
+		Player.currentPlayer.gold = 50;
+		World.Tap("ProfilesMenu/DeleteProfile");
+		Assert.Equal("Delete?", GameObject.Find("ConfirmDelete(Clone)").GetComponentInChildren<TextMesh>().text);
+		Assert.Equal(50, Player.currentPlayer.gold);
+		World.Tap("ConfirmDelete(Clone)/Delete");
+		Assert.Null(GameObject.Find("ConfirmDelete(Clone)"));
+		Assert.Equal(500, Player.currentPlayer.gold);
+		Assert.Equal(500, Settings.ReadNumber("goldPlayer1"));
+		Assert.Equal(new[] { "Profiles", "ProfileSettings", "AskDifficulty" }, World.Stack());
+		Assert.NotNull(GameObject.Find("ConfirmDifficulty(Clone)"));
+	}
+
+	[Fact]
+	public void RenamingGoesThroughTheOnScreenKeyboardAndShowsOnTheSlotButton()
+	{
+		World.New();
+		World.StartMenu(World.MainMenuScene());
+		World.Tap("Title/Profiles");
+		World.Tap("ProfilesMenu/ProfileSettings");
+		World.Tap("ProfilesMenu/AskName");
+		Assert.Equal("Player 1", Host.keyboard.text);
+		Host.keyboard.text = "Digger Dan";
+		Host.Step();
+		Assert.Equal("Player 1", Player.currentPlayer.name);
+		Host.keyboard.done = true;
+		Host.Run(1f);
+		Assert.Equal("Digger Dan", Settings.ReadString("playerNamePlayer1"));
+		Assert.False(Host.keyboard.active);
+		Assert.Equal("DIGGER D", GameObject.Find("ProfilesMenu/ProfileButton1/Player1").GetComponent<TextMesh>().text);
+	}
+
+	[Fact]
+	public void EachSettingsSliderReachesItsSettingInTheProfile()
+	{
+		World.New();
+		MainSettings menu = World.MainMenuScene();
+		Gui_interface_slider[] sliders = World.MenuSliders();
+		World.StartMenu(menu);
+		World.Tap("Title/Settings1");
+		playerSystemSettings ps = Player.currentPlayer.playerSystemSettings;
+		Func<float>[] setting = { () => ps.soundfxVolume, () => ps.musicVolume, () => ps.airControl, () => ps.buttonsSize, () => ps.leverSize, () => ps.physicsLevel, () => ps.qualitySetting, () => ps.inputType };
+		float[] tapAt = { 0.3f, 0.6f, 0.8f, 0.5f, 0.9f, 0.9f, 0.4f, 0.1f };
+		float[] expected = { 0.3f, 0.6f, 8, 0.5f, 0.9f, 1, 2, 0 };
+		for (int i = 0; i < 8; i++)
+		{
+			World.Tap(World.SliderAt(sliders[i], tapAt[i]));
+			Host.Step();
+			Assert.Equal(expected[i], setting[i](), 3);
+		}
+		Assert.Equal(0.3f, SoundFX.soundfxVol, 3);
+		Assert.Equal(0.6f, GameObject.Find("MineCart/CartRadio").audio.volume, 3);
+		Assert.Equal(0, Controller.inputType);
+		Assert.False(menu.accOn.renderer.enabled);
+
+		// A drag off the sliders scrolls the list, down to its end.
+		Input.SetAxis("Mouse Y", 40);
+		Input.SetMouse(new Vector3(100, 100, 0), true);
+		Host.Run(1f);
+		Input.SetMouse(new Vector3(100, 100, 0), false);
+		Host.Step();
+		Assert.Equal(menu.endofMenu, GameObject.Find("SettingsPannel/Scroller").transform.localPosition.y, 3);
+	}
+}
