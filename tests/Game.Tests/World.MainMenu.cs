@@ -132,6 +132,112 @@ public static partial class World
 	// The point of a slider's touch area that gives the value v (0 to 1).
 	public static Vector3 SliderAt(Gui_interface_slider s, float v) { return s.transform.TransformPoint(new Vector3(0, 0, s.sliderlength / 2 - s.sliderlength * v)); }
 
+	// The theme and level pickers: the "ThemeSelect" prefab with four theme tiles and the
+	// backgrounds, and the mines "LevelSelect" prefab with five level tiles, the buy dialog and
+	// the loading screen.
+	public static void MenuPickers(MainSettings menu)
+	{
+		Transform themes = Prefab("ThemeSelect");
+		var select = Obj(themes, "Themes", Vector3.zero, typeof(ThemeSelect2)).GetComponent<ThemeSelect2>();
+		select.spacing = 0.5f;
+		select.fader = GameObject.Find("SYSTEM/CamPositioner/Main Camera/ScreenFader").GetComponent<FadeInOut>();
+		select.showBackground = Many(4, i => Obj(themes, "Background" + i, Vector3.zero, typeof(MeshRenderer)).transform);
+		select.themeItems = Many(4, i =>
+		{
+			Transform t = Tile("T" + (i + 1));
+			var item = t.gameObject.AddComponent<ThemeItem>();
+			item.myTheme = i;
+			item.themeText = Text(t, "Name");
+			item.stateText = Text(t, "State");
+			item.stateDisplay = Mats(3);
+			return t;
+		});
+		menu.themeSelect = themes;
+
+		Transform levels = Prefab("LevelSelect");
+		levels.gameObject.tag = "LevelSelect";
+		var list = levels.gameObject.AddComponent<LevelSelectItem2>();
+		list.levelCount = 5;
+		list.spacing = 0.3f;
+		list.background = Obj(levels, "Background", Vector3.zero).transform;
+		Transform tile = Tile("Tile");
+		var level = tile.gameObject.AddComponent<LevelItem>();
+		level.levelText = Text(tile, "Level");
+		level.stateText = Text(tile, "State");
+		level.display = Obj(tile, "Display", Vector3.zero, typeof(MeshRenderer)).transform;
+		level.stateDisplay = Mats(3);
+		level.awards = Many(3, i => Obj(tile, "Medal" + i, Vector3.zero, typeof(MeshRenderer)).transform);
+		foreach (Transform medal in level.awards) medal.renderer.enabled = false;
+		list.levelItems = new[] { tile };
+		Transform unlocker = Prefab("Unlocker");
+		Text(unlocker, "Question");
+		Button(unlocker, "unlocklevel", new Vector3(0, -0.15f, -0.3f));
+		Button(unlocker, "cancelunlock", new Vector3(0, -0.15f, 0.3f));
+		GameObject ok = Button(unlocker, "unlockOKbutton", new Vector3(0, -0.3f, 0));
+		ok.collider.enabled = ok.renderer.enabled = false;
+		list.unlocker = unlocker;
+		list.unlockerPos = new Vector3(-0.3f, 0, -4);
+		Transform loading = Prefab("LoadingScreen");
+		var screens = loading.gameObject.AddComponent<LoadingScreens>();
+		screens.tips = new[] { "Lean into the bends", "Mind the gaps" };
+		screens.textDisplay = Text(loading, "Tip");
+		screens.pictures = Mats(2);
+		screens.showPicture = Obj(loading, "Picture", Vector3.zero, typeof(MeshRenderer)).transform;
+		list.loadingscreen = loading;
+		menu.levelSelect = new[] { levels };
+	}
+	static Transform Tile(string name)
+	{
+		Transform t = Prefab(name);
+		t.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.01f, 0.2f, 0.25f);
+		t.gameObject.AddComponent<MeshRenderer>();
+		return t;
+	}
+
+	// The shop: two products on the cabinet, the desk to swipe them, the buy, sell and inventory
+	// buttons, the confirm dialog with its quantity slider, the answer dialog (its own script off:
+	// the shop drives it) and the inventory view.
+	public static MineShop2 MenuShop()
+	{
+		var shop = GameObject.Find("MineShop2").GetComponent<MineShop2>();
+		Transform s = shop.transform;
+		shop.itemSpacing = 0.3f;
+		shop.itemsCabinet = Obj(s, "Cabinet", new Vector3(0.3f, 0.1f, 0)).transform;
+		shop.products = new[] { "DYNAMITE", "BOOSTER" }.Select((t, i) => new productobject { productItem = Prefab(t), productPrice = 100 + 50 * i, productTitle = t }).ToArray();
+		shop.transportarray = new Transform[2];
+		shop.infoText = Many(4, i => Text(s, "Info" + i));
+		Obj(s, "Desk", new Vector3(0.6f, 0, 0), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.01f, 1, 1);
+		Button(s, "Button_buyItem", new Vector3(0, -0.3f, -0.4f));
+		Button(s, "Button_sellItem", new Vector3(0, -0.3f, 0.4f));
+		Button(s, "ShowInventory", new Vector3(0, 0.3f, -0.6f));
+		Transform confirm = Obj(s, "ConfirmBuySell", Vector3.zero).transform;
+		Text(confirm, "Question");
+		Obj(confirm, "Background2", Vector3.zero, typeof(MeshRenderer));
+		Button(confirm, "ConfirmBuy", new Vector3(0, -0.2f, -0.2f));
+		Button(confirm, "CancelBuy", new Vector3(0, -0.2f, 0.2f));
+		var slider = Obj(confirm, "Slider", new Vector3(0, -0.08f, 0), typeof(Gui_interface_slider)).GetComponent<Gui_interface_slider>();
+		slider.optionType = 8;
+		slider.exportProd = 10;
+		slider.myPointer = Obj(slider.transform, "Pointer", Vector3.zero);
+		Obj(slider.transform, "Gui_sliderTouchArea", Vector3.zero, typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.01f, 0.05f, 0.3f);
+		shop.slider = slider.transform;
+		var dialog = Obj(s, "DialogWindow", Vector3.zero, typeof(DialogWindow)).GetComponent<DialogWindow>();
+		dialog.enabled = false;
+		dialog.myText = Text(dialog.transform, "Text");
+		dialog.okBut = Button(dialog.transform, "OKButton", new Vector3(0, -0.2f, 0)).transform;
+		dialog.canBut = Button(dialog.transform, "CancelButton", new Vector3(0, -0.2f, 0.3f)).transform;
+		shop.confirmBuySell = confirm;
+		shop.dialogWindow = dialog.transform;
+		confirm.position = dialog.transform.position = new Vector3(-0.054f, 2, -6);
+		Transform view = Prefab("ShowInventory");
+		view.gameObject.AddComponent<ShowInventory>().invText = Many(9, i => Text(view, "t" + i));
+		Button(view, "CallInventory", new Vector3(-0.1f, 0.2f, 0.4f));
+		shop.showInventory = view;
+		foreach (string b in new[] { "Button_buyItem", "Button_sellItem", "ConfirmBuySell/ConfirmBuy" })
+			s.Find(b).gameObject.AddComponent<ButtonTouchAnimation>().enabled = false;
+		return shop;
+	}
+
 	// Starts the scene and waits until the menu takes input.
 	public static MainSettings StartMenu(MainSettings menu)
 	{
