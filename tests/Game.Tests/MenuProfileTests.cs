@@ -13,23 +13,23 @@ public class MenuProfileTests
 	{
 		World.New();
 		World.StartMenu(World.MainMenuScene());
-		World.Tap("Title/Profiles");
+		World.MenuTap("Title/Profiles");
 		Player.currentPlayer.gold = 777;
-		World.Tap("ProfilesMenu/ProfileButton2");
+		World.MenuTap("ProfilesMenu/ProfileButton2");
 		Assert.Equal("Player2", GameMain.currentProfile);
 		Assert.Equal(777, Settings.ReadNumber("goldPlayer1"));
 		Assert.Equal(500, Player.currentPlayer.gold);
 		Assert.Equal("PLAYER 2 PROFILE", Inventory[9].text);
 		Assert.Equal("Pro?", GameObject.Find("ConfirmDifficulty(Clone)").GetComponentInChildren<TextMesh>().text);
-		Assert.Equal(new[] { "Profiles", "AskDifficulty" }, World.Stack());
+		Assert.Equal(new[] { "Profiles", "AskDifficulty" }, World.MenuStack());
 
-		World.Tap("ConfirmDifficulty(Clone)/Pro");
+		World.MenuTap("ConfirmDifficulty(Clone)/Pro");
 		Assert.Null(GameObject.Find("ConfirmDifficulty(Clone)"));
-		Assert.Equal(new[] { "Profiles" }, World.Stack());
+		Assert.Equal(new[] { "Profiles" }, World.MenuStack());
 		Assert.Equal(1, Settings.ReadNumber("physicsLevelPlayer2"));
 		Assert.EndsWith("Pro !", Inventory[12].text);
 
-		World.Tap("ProfilesMenu/ProfileButton1");
+		World.MenuTap("ProfilesMenu/ProfileButton1");
 		Assert.Equal("Player1", GameMain.currentProfile);
 		Assert.Equal("X 777", Inventory[1].text);
 		Assert.Equal("PLAYER 1 PROFILE", Inventory[9].text);
@@ -41,17 +41,17 @@ public class MenuProfileTests
 	{
 		World.New();
 		World.StartMenu(World.MainMenuScene());
-		World.Tap("Title/Profiles");
-		World.Tap("ProfilesMenu/ProfileSettings");
+		World.MenuTap("Title/Profiles");
+		World.MenuTap("ProfilesMenu/ProfileSettings");
 		Player.currentPlayer.gold = 50;
-		World.Tap("ProfilesMenu/DeleteProfile");
+		World.MenuTap("ProfilesMenu/DeleteProfile");
 		Assert.Equal("Delete?", GameObject.Find("ConfirmDelete(Clone)").GetComponentInChildren<TextMesh>().text);
 		Assert.Equal(50, Player.currentPlayer.gold);
-		World.Tap("ConfirmDelete(Clone)/Delete");
+		World.MenuTap("ConfirmDelete(Clone)/Delete");
 		Assert.Null(GameObject.Find("ConfirmDelete(Clone)"));
 		Assert.Equal(500, Player.currentPlayer.gold);
 		Assert.Equal(500, Settings.ReadNumber("goldPlayer1"));
-		Assert.Equal(new[] { "Profiles", "ProfileSettings", "AskDifficulty" }, World.Stack());
+		Assert.Equal(new[] { "Profiles", "ProfileSettings", "AskDifficulty" }, World.MenuStack());
 		Assert.NotNull(GameObject.Find("ConfirmDifficulty(Clone)"));
 	}
 
@@ -60,9 +60,9 @@ public class MenuProfileTests
 	{
 		World.New();
 		World.StartMenu(World.MainMenuScene());
-		World.Tap("Title/Profiles");
-		World.Tap("ProfilesMenu/ProfileSettings");
-		World.Tap("ProfilesMenu/AskName");
+		World.MenuTap("Title/Profiles");
+		World.MenuTap("ProfilesMenu/ProfileSettings");
+		World.MenuTap("ProfilesMenu/AskName");
 		Assert.Equal("Player 1", Host.keyboard.text);
 		Host.keyboard.text = "Digger Dan";
 		Host.Step();
@@ -81,14 +81,14 @@ public class MenuProfileTests
 		MainSettings menu = World.MainMenuScene();
 		Gui_interface_slider[] sliders = World.MenuSliders();
 		World.StartMenu(menu);
-		World.Tap("Title/Settings1");
+		World.MenuTap("Title/Settings1");
 		playerSystemSettings ps = Player.currentPlayer.playerSystemSettings;
 		Func<float>[] setting = { () => ps.soundfxVolume, () => ps.musicVolume, () => ps.airControl, () => ps.buttonsSize, () => ps.leverSize, () => ps.physicsLevel, () => ps.qualitySetting, () => ps.inputType };
 		float[] tapAt = { 0.3f, 0.6f, 0.8f, 0.5f, 0.9f, 0.9f, 0.4f, 0.1f };
 		float[] expected = { 0.3f, 0.6f, 8, 0.5f, 0.9f, 1, 2, 0 };
 		for (int i = 0; i < 8; i++)
 		{
-			World.Tap(World.SliderAt(sliders[i], tapAt[i]));
+			World.MenuTap(World.SliderAt(sliders[i], tapAt[i]));
 			Host.Step();
 			Assert.Equal(expected[i], setting[i](), 3);
 		}

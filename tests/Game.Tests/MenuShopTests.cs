@@ -10,21 +10,21 @@ public class MenuShopTests
 
 	static void OpenLevels(Action before)
 	{
-		World.New();
 		MainSettings menu = World.MainMenuScene();
 		World.MenuPickers(menu);
 		World.StartMenu(menu);
 		before();
-		World.Tap("Title/PlayGame");
+		World.MenuTap("Title/PlayGame");
 		Assert.Equal("LOCKED", Text("ThemeSelect(Clone)/Themes/T2/State").text);
-		World.Tap("ThemeSelect(Clone)/Themes/T1", 1.5f);
+		World.MenuTap("ThemeSelect(Clone)/Themes/T1", 1.5f);
 		Assert.Null(GameObject.Find("ThemeSelect(Clone)"));
-		Assert.Equal(new[] { "PlayGame", "LoadSelectLevel" }, World.Stack());
+		Assert.Equal(new[] { "PlayGame", "LoadSelectLevel" }, World.MenuStack());
 	}
 
 	[Fact]
 	public void ATappedThemeShowsItsLevelsWithLocksAndMedalsAndATappedLevelLoads()
 	{
+		World.New();
 		OpenLevels(() => Player.minesPlayerLevelTimes[1].levelTime = 50);
 		Assert.Equal("OPEN", Text("LevelSelect(Clone)/2/State").text);
 		Assert.Equal("LOCKED", Text("LevelSelect(Clone)/3/State").text);
@@ -32,7 +32,7 @@ public class MenuShopTests
 		Assert.True(GameObject.Find("LevelSelect(Clone)/1/Medal2").renderer.enabled);
 		Assert.False(GameObject.Find("LevelSelect(Clone)/2/Medal0").renderer.enabled);
 
-		World.Tap("LevelSelect(Clone)/2");
+		World.MenuTap("LevelSelect(Clone)/2");
 		var screen = GameObject.Find("LoadingScreen(Clone)").GetComponent<LoadingScreens>();
 		Assert.Equal(screen.tips[Array.IndexOf(screen.pictures, screen.showPicture.renderer.sharedMaterial)], screen.textDisplay.text);
 		Assert.False(GameObject.Find("ItemCamera").camera.enabled);
@@ -46,42 +46,42 @@ public class MenuShopTests
 	[Fact]
 	public void TheNextLevelIsBoughtForGoldButNotWithoutEnoughAndBackLeavesThePickers()
 	{
+		World.New();
 		OpenLevels(() => Player.currentPlayer.levelstate = "unlockable");
 		Assert.Equal("BUY", Text("LevelSelect(Clone)/3/State").text);
-		World.Tap("LevelSelect(Clone)/3");
-		Assert.Equal(new[] { "PlayGame", "LoadSelectLevel", "LevelUnlock" }, World.Stack());
-		World.Tap("Unlocker(Clone)/unlocklevel");
+		World.MenuTap("LevelSelect(Clone)/3");
+		Assert.Equal(new[] { "PlayGame", "LoadSelectLevel", "LevelUnlock" }, World.MenuStack());
+		World.MenuTap("Unlocker(Clone)/unlocklevel");
 		Assert.Equal(3, Player.currentPlayer.level);
 		Assert.Equal(200, Settings.ReadNumber("goldPlayer1"));
 		Assert.Equal("locked", Player.currentPlayer.levelstate);
-		World.Tap("Unlocker(Clone)/unlockOKbutton");
+		World.MenuTap("Unlocker(Clone)/unlockOKbutton");
 		Assert.Null(GameObject.Find("Unlocker(Clone)"));
-		Assert.Equal(new[] { "PlayGame", "LoadSelectLevel" }, World.Stack());
+		Assert.Equal(new[] { "PlayGame", "LoadSelectLevel" }, World.MenuStack());
 
 		Player.currentPlayer.levelstate = "unlockable";
-		World.Tap("LevelSelect(Clone)/4");
-		World.Tap("Unlocker(Clone)/unlocklevel");
+		World.MenuTap("LevelSelect(Clone)/4");
+		World.MenuTap("Unlocker(Clone)/unlocklevel");
 		Assert.StartsWith("You have 200", Text("Unlocker(Clone)/Question").text);
 		Assert.Equal(3, Player.currentPlayer.level);
 		Assert.Equal(200, Player.currentPlayer.gold);
-		World.Tap("Unlocker(Clone)/unlockOKbutton");
+		World.MenuTap("Unlocker(Clone)/unlockOKbutton");
 
-		World.Back(1.5f);
+		World.MenuBack(1.5f);
 		Assert.Null(GameObject.Find("LevelSelect(Clone)"));
 		Assert.NotNull(GameObject.Find("ThemeSelect(Clone)"));
-		Assert.Equal(new[] { "PlayGame" }, World.Stack());
-		World.Back();
+		Assert.Equal(new[] { "PlayGame" }, World.MenuStack());
+		World.MenuBack();
 		Assert.Null(GameObject.Find("ThemeSelect(Clone)"));
-		Assert.Empty(World.Stack());
+		Assert.Empty(World.MenuStack());
 	}
 
 	static MineShop2 OpenShop()
 	{
-		World.New();
 		MainSettings menu = World.MainMenuScene();
 		MineShop2 shop = World.MenuShop();
 		World.StartMenu(menu);
-		World.Tap("Title/MineShop");
+		World.MenuTap("Title/MineShop");
 		Assert.True(shop.enabled);
 		Assert.True(GameObject.Find("MineShop2/Spotlight").light.enabled);
 		return shop;
@@ -90,6 +90,7 @@ public class MenuShopTests
 	[Fact]
 	public void TheShopBuysWithTheQuantitySliderSellsAndSavesOnLeaving()
 	{
+		World.New();
 		MineShop2 shop = OpenShop();
 		// A swipe on the desk brings the second product to the front.
 		Input.SetAxis("Mouse X", -20);
@@ -101,29 +102,29 @@ public class MenuShopTests
 		Host.Run(1f);
 		Assert.Equal(shop.transportarray[1], shop.trackTransform);
 
-		World.Tap("MineShop2/Button_buyItem", 0.5f);
-		Assert.Equal(new[] { "MineShop", "BuySellConfirm" }, World.Stack());
+		World.MenuTap("MineShop2/Button_buyItem", 0.5f);
+		Assert.Equal(new[] { "MineShop", "BuySellConfirm" }, World.MenuStack());
 		Vector3 three = Camera.main.WorldToScreenPoint(World.SliderAt(shop.slider.GetComponent<Gui_interface_slider>(), 0.3f));
 		Input.SetMouse(three, true);
 		Host.Run(0.1f);
 		Input.SetMouse(three, false);
 		Host.Step();
 		Assert.Equal(3, shop.amount);
-		World.Tap("MineShop2/ConfirmBuySell/ConfirmBuy", 0.5f);
+		World.MenuTap("MineShop2/ConfirmBuySell/ConfirmBuy", 0.5f);
 		Assert.Equal(50, Player.currentPlayer.gold);
 		Assert.Equal(13, Player.currentPlayer.inventory.booster);
-		Assert.Equal(new[] { "MineShop", "ShopSellDialog" }, World.Stack());
-		World.Tap("MineShop2/DialogWindow/OKButton");
-		Assert.Equal(new[] { "MineShop" }, World.Stack());
+		Assert.Equal(new[] { "MineShop", "ShopSellDialog" }, World.MenuStack());
+		World.MenuTap("MineShop2/DialogWindow/OKButton");
+		Assert.Equal(new[] { "MineShop" }, World.MenuStack());
 
-		World.Tap("MineShop2/Button_sellItem", 0.5f);
-		World.Tap("MineShop2/ConfirmBuySell/ConfirmBuy", 0.5f);
+		World.MenuTap("MineShop2/Button_sellItem", 0.5f);
+		World.MenuTap("MineShop2/ConfirmBuySell/ConfirmBuy", 0.5f);
 		Assert.Equal(125, Player.currentPlayer.gold);
 		Assert.Equal(12, Player.currentPlayer.inventory.booster);
-		World.Tap("MineShop2/DialogWindow/OKButton");
+		World.MenuTap("MineShop2/DialogWindow/OKButton");
 		Assert.Equal(500, Settings.ReadNumber("goldPlayer1"));
-		World.Back();
-		Assert.Empty(World.Stack());
+		World.MenuBack();
+		Assert.Empty(World.MenuStack());
 		Assert.False(shop.enabled);
 		Assert.Equal(125, Settings.ReadNumber("goldPlayer1"));
 		Assert.Equal(12, Settings.ReadNumber("boosterPlayer1"));
@@ -132,29 +133,31 @@ public class MenuShopTests
 	[Fact]
 	public void BuyingWithoutEnoughGoldIsRefused()
 	{
+		World.New();
 		MineShop2 shop = OpenShop();
 		Player.currentPlayer.gold = 50;
-		World.Tap("MineShop2/Button_buyItem", 0.5f);
-		World.Tap("MineShop2/ConfirmBuySell/ConfirmBuy", 0.2f);
+		World.MenuTap("MineShop2/Button_buyItem", 0.5f);
+		World.MenuTap("MineShop2/ConfirmBuySell/ConfirmBuy", 0.2f);
 		Assert.Equal("Sorry!\nNo gold", Text("MineShop2/ConfirmBuySell/Question").text);
 		Assert.Equal(50, Player.currentPlayer.gold);
 		Assert.Equal(15, Player.currentPlayer.inventory.dynamite);
-		Assert.Equal(new[] { "MineShop", "BuySellConfirm" }, World.Stack());
+		Assert.Equal(new[] { "MineShop", "BuySellConfirm" }, World.MenuStack());
 	}
 
 	[Fact]
 	public void TheInventoryViewOpensFromTheShopAndClosesAgain()
 	{
+		World.New();
 		OpenShop();
-		World.Tap("MineShop2/ShowInventory");
+		World.MenuTap("MineShop2/ShowInventory");
 		var view = GameObject.Find("ShowInventory(Clone)").GetComponent<ShowInventory>();
 		Assert.Equal("Showing", view.state);
 		Assert.Equal(-0.7f, Camera.main.transform.localPosition.y, 3);
 		Assert.EndsWith("X 500", view.invText[1].text);
-		Assert.Equal(new[] { "MineShop", "Inventory" }, World.Stack());
-		World.Tap("ShowInventory(Clone)/CallInventory");
+		Assert.Equal(new[] { "MineShop", "Inventory" }, World.MenuStack());
+		World.MenuTap("ShowInventory(Clone)/CallInventory");
 		Assert.Null(GameObject.Find("ShowInventory(Clone)"));
 		Assert.Equal(0f, Camera.main.transform.localPosition.y, 3);
-		Assert.Equal(new[] { "MineShop" }, World.Stack());
+		Assert.Equal(new[] { "MineShop" }, World.MenuStack());
 	}
 }

@@ -11,13 +11,13 @@ public class MenuTests
 	{
 		World.New();
 		World.StartMenu(World.MainMenuScene());
-		World.Tap("Title/Settings1");
-		Assert.Equal(World.MenuSpots[2].y, World.CamAt().y, 3);
-		Assert.Equal(new[] { "Settings1" }, World.Stack());
+		World.MenuTap("Title/Settings1");
+		Assert.Equal(World.MenuSpots[2].y, World.MenuCamAt().y, 3);
+		Assert.Equal(new[] { "Settings1" }, World.MenuStack());
 		Assert.Equal("Settings1", GameObject.Find("SYSTEM").GetComponent<GuiPointer>().activeMenu);
-		World.Back();
-		Assert.Equal(Vector3.zero, World.CamAt() - new Vector3(-1, 0, 0));
-		Assert.Empty(World.Stack());
+		World.MenuBack();
+		Assert.Equal(Vector3.zero, World.MenuCamAt() - new Vector3(-1, 0, 0));
+		Assert.Empty(World.MenuStack());
 
 	}
 
@@ -41,14 +41,14 @@ public class MenuTests
 		Host.Step();
 		Input.SetButton("Submit", false);
 		Host.Run(1f);
-		Assert.Equal(new[] { "Settings1" }, World.Stack());
+		Assert.Equal(new[] { "Settings1" }, World.MenuStack());
 
-		World.Back();
-		World.Back();
+		World.MenuBack();
+		World.MenuBack();
 		Assert.Equal("Quit?", GameObject.Find("ConfirmExit(Clone)").GetComponentInChildren<TextMesh>().text);
-		Assert.Equal(new[] { "ExitGame" }, World.Stack());
+		Assert.Equal(new[] { "ExitGame" }, World.MenuStack());
 		Assert.False(Host.quitRequested);
-		World.Back();
+		World.MenuBack();
 		Assert.True(Host.quitRequested);
 	}
 
@@ -57,9 +57,9 @@ public class MenuTests
 	{
 		World.New();
 		World.StartMenu(World.MainMenuScene());
-		World.Tap("Title/Tutorial");
-		Assert.Equal(World.MenuSpots[8].z, World.CamAt().z, 3);
-		World.Tap("Tutorial2");
+		World.MenuTap("Title/Tutorial");
+		Assert.Equal(World.MenuSpots[8].z, World.MenuCamAt().z, 3);
+		World.MenuTap("Tutorial2");
 		Assert.True(GameMain.tutorialMode);
 		Assert.Equal("Tutorial2", Host.levelRequested);
 	}
@@ -69,20 +69,20 @@ public class MenuTests
 	{
 		World.New();
 		MainSettings menu = World.StartMenu(World.MainMenuScene());
-		World.Tap("Title/More");
-		World.Tap("Credits", 3f);
-		Assert.Equal(new[] { "More", "Credits" }, World.Stack());
-		Assert.Equal(World.MenuSpots[7].z, World.CamAt().z, 3);
+		World.MenuTap("Title/More");
+		World.MenuTap("Credits", 3f);
+		Assert.Equal(new[] { "More", "Credits" }, World.MenuStack());
+		Assert.Equal(World.MenuSpots[7].z, World.MenuCamAt().z, 3);
 		Assert.True(menu.credits.enabled);
 		Assert.True(menu.credits.transform.localPosition.y > 0.02f);
-		World.Back();
-		Assert.Equal(new[] { "More" }, World.Stack());
-		Assert.Equal(World.MenuSpots[6].z, World.CamAt().z, 3);
+		World.MenuBack();
+		Assert.Equal(new[] { "More" }, World.MenuStack());
+		Assert.Equal(World.MenuSpots[6].z, World.MenuCamAt().z, 3);
 		Assert.False(menu.credits.enabled);
 		Assert.Equal(0f, menu.credits.transform.localPosition.y);
-		World.Back();
-		Assert.Empty(World.Stack());
-		Assert.Equal(0f, World.CamAt().y, 3);
+		World.MenuBack();
+		Assert.Empty(World.MenuStack());
+		Assert.Equal(0f, World.MenuCamAt().y, 3);
 	}
 
 	[Fact]
@@ -91,7 +91,7 @@ public class MenuTests
 		World.New();
 		GameMain.gamePaused = false;
 		var credits = World.Add<MovieLikeCredits>("Credits");
-		credits.textDisplay = World.Obj(null, "Text", Vector3.zero, typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
+		credits.textDisplay = World.Part(null, "Text", Vector3.zero, typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
 		credits.creditList = new[] { "", "Made by", "Thanks" }.Select(l => new movieCredit { line = l, displTime = 4 }).ToArray();
 		Assert.True(Host.RunUntil(() => credits.textDisplay.text == "Made by", 10f));
 		Assert.True(Host.RunUntil(() => credits.textDisplay.text == "Thanks", 10f));

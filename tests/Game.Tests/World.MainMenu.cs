@@ -11,7 +11,7 @@ public static partial class World
 	public static readonly Vector3[] MenuSpots = { new Vector3(0, 0, 0), new Vector3(0, 0, -4), new Vector3(0, -3, -3), new Vector3(0, 0, -6), new Vector3(0, -1, 2), new Vector3(0, -1, 2), new Vector3(0, 3, 0), new Vector3(0, 3, 3), new Vector3(0, 1.1f, 4) };
 
 	// A child of parent (a root when null) at a local position, with components.
-	public static GameObject Obj(Transform parent, string name, Vector3 pos, params Type[] components)
+	public static GameObject Part(Transform parent, string name, Vector3 pos, params Type[] components)
 	{
 		var go = new GameObject(name);
 		if (parent != null) go.transform.SetParent(parent, false);
@@ -20,17 +20,17 @@ public static partial class World
 		return go;
 	}
 	// A tappable thin box facing the camera.
-	public static GameObject Button(Transform parent, string name, Vector3 pos)
+	public static GameObject TapBox(Transform parent, string name, Vector3 pos)
 	{
-		var b = Obj(parent, name, pos, typeof(BoxCollider), typeof(MeshRenderer));
+		var b = Part(parent, name, pos, typeof(BoxCollider), typeof(MeshRenderer));
 		b.GetComponent<BoxCollider>().size = new Vector3(0.01f, 0.1f, 0.25f);
 		return b;
 	}
-	public static TextMesh Text(Transform parent, string name) { return Obj(parent, name, Vector3.zero, typeof(TextMesh)).GetComponent<TextMesh>(); }
+	public static TextMesh TextPart(Transform parent, string name) { return Part(parent, name, Vector3.zero, typeof(TextMesh)).GetComponent<TextMesh>(); }
 	// A prefab root: it is an asset from the start, so its scripts wake only in the clones.
-	public static Transform Prefab(string name) { return Host.MakePrefab(new GameObject(name)).transform; }
-	static T[] Many<T>(int n, Func<int, T> make) { return Enumerable.Range(0, n).Select(make).ToArray(); }
-	static Material[] Mats(int n) { return Many(n, i => new Material { name = "m" + i }); }
+	public static Transform AssetRoot(string name) { return Host.MakePrefab(new GameObject(name)).transform; }
+	static T[] MenuArray<T>(int n, Func<int, T> make) { return Enumerable.Range(0, n).Select(make).ToArray(); }
+	static Material[] MenuMats(int n) { return MenuArray(n, i => new Material { name = "m" + i }); }
 
 	public static MainSettings MainMenuScene()
 	{
@@ -39,17 +39,17 @@ public static partial class World
 		Resources.Register("English", new TextAsset("sureexit=Quit?\ndeleteprofile=Delete?\nchoosepro=Pro?\nshopnbuy=Sorry!*No gold\nunlocked=OPEN\nlocked=LOCKED\nunlockthis=BUY\nfailedunlock=You have\n"));
 		GameObject sys = Make("SYSTEM", typeof(Settings), typeof(PlayerMain), typeof(GameMain), typeof(GuiPointer));
 		var pm = sys.GetComponent<PlayerMain>();
-		pm.minesPlayerLevelTimes = Many(6, i => new levelTimes());
-		pm.minesBonusTimes = Many(6, i => new awardBonusTime { goldTime = 60, silverTime = 80, bronzeTime = 100 });
-		Transform ask = Prefab("ConfirmDifficulty");
-		Text(ask, "Question");
-		Button(ask, "Easy", new Vector3(0, -0.1f, -0.2f));
-		Button(ask, "Pro", new Vector3(0, -0.1f, 0.2f));
+		pm.minesPlayerLevelTimes = MenuArray(6, i => new levelTimes());
+		pm.minesBonusTimes = MenuArray(6, i => new awardBonusTime { goldTime = 60, silverTime = 80, bronzeTime = 100 });
+		Transform ask = AssetRoot("ConfirmDifficulty");
+		TextPart(ask, "Question");
+		TapBox(ask, "Easy", new Vector3(0, -0.1f, -0.2f));
+		TapBox(ask, "Pro", new Vector3(0, -0.1f, 0.2f));
 		pm.confirmDifficulty = ask;
-		Transform exit = Prefab("ConfirmExit");
-		Text(exit, "Question");
-		Button(exit, "Exit", new Vector3(0, -0.1f, -0.3f));
-		Button(exit, "CancelExit", new Vector3(0, -0.1f, 0.3f));
+		Transform exit = AssetRoot("ConfirmExit");
+		TextPart(exit, "Question");
+		TapBox(exit, "Exit", new Vector3(0, -0.1f, -0.3f));
+		TapBox(exit, "CancelExit", new Vector3(0, -0.1f, 0.3f));
 		sys.GetComponent<GameMain>().confirmExit = exit;
 		Make("SCENE/00LevelSettings", typeof(LevelSettings));
 		GameObject cam = Make("SYSTEM/CamPositioner/Main Camera", typeof(Camera));
@@ -58,7 +58,7 @@ public static partial class World
 		cam.transform.rotation = Quaternion.Euler(0, 90, 0);
 		Make("SYSTEM/CamPositioner/Main Camera/ScreenFader", typeof(MeshRenderer), typeof(FadeInOut));
 		Make("GuiPointer");
-		Make("SYSTEM/SoundFX", typeof(SoundFX)).GetComponent<SoundFX>().soundList = Many(25, i => new AudioClip());
+		Make("SYSTEM/SoundFX", typeof(SoundFX)).GetComponent<SoundFX>().soundList = MenuArray(25, i => new AudioClip());
 		Make("MainMenuBackground", typeof(MeshRenderer));
 		Make("MainMenuBackgroundGradient", typeof(MeshRenderer));
 		Make("DirectionalLight", typeof(Light));
@@ -66,7 +66,7 @@ public static partial class World
 		Make("MineShop2/Spotlight", typeof(Light));
 		Make("ItemCamera", typeof(Camera)).GetComponent<Camera>().enabled = false;
 		var radio = Add<Radio>("MineCart/CartRadio");
-		radio.songList = Many(2, i => new AudioClip { length = 100 });
+		radio.songList = MenuArray(2, i => new AudioClip { length = 100 });
 		radio.songLengths = new[] { 100, 100 };
 		radio.played = new bool[2];
 
@@ -80,34 +80,34 @@ public static partial class World
 		menu.swipeTrsHold = 0.001f;
 		Transform title = Make("Title").transform;
 		string[] titleButtons = { "PlayGame", "Settings1", "MineShop", "Profiles", "More", "Tutorial" };
-		for (int i = 0; i < titleButtons.Length; i++) Button(title, titleButtons[i], new Vector3(0, 0.375f - 0.15f * i, 0));
-		Button(null, "Credits", new Vector3(0, 3, 0));
+		for (int i = 0; i < titleButtons.Length; i++) TapBox(title, titleButtons[i], new Vector3(0, 0.375f - 0.15f * i, 0));
+		TapBox(null, "Credits", new Vector3(0, 3, 0));
 		Make("CreditsPage").transform.position = new Vector3(0, 3, 3);
-		menu.credits = Obj(GameObject.Find("CreditsPage").transform, "CreditsRoll", new Vector3(0.5f, 0, 0), typeof(CreditsScroller)).GetComponent<CreditsScroller>();
+		menu.credits = Part(GameObject.Find("CreditsPage").transform, "CreditsRoll", new Vector3(0.5f, 0, 0), typeof(CreditsScroller)).GetComponent<CreditsScroller>();
 		menu.credits.end = 5;
 		menu.credits.enabled = false;
-		Button(null, "Tutorial1", new Vector3(0, 1.1f, 3.7f));
-		Button(null, "Tutorial2", new Vector3(0, 1.1f, 4.3f));
+		TapBox(null, "Tutorial1", new Vector3(0, 1.1f, 3.7f));
+		TapBox(null, "Tutorial2", new Vector3(0, 1.1f, 4.3f));
 
 		// The profiles page: four slot buttons with their marker and name, the inventory view, and
 		// the rename and delete buttons with the delete question.
 		Transform profiles = Make("ProfilesMenu").transform;
 		for (int i = 1; i < 5; i++)
 		{
-			Transform b = Button(profiles, "ProfileButton" + i, new Vector3(0, -0.75f, 0.8f + 0.4f * i)).transform;
-			Obj(b, "ActiveProfile" + i, Vector3.zero, typeof(MeshRenderer));
-			Text(b, "Player" + i);
+			Transform b = TapBox(profiles, "ProfileButton" + i, new Vector3(0, -0.75f, 0.8f + 0.4f * i)).transform;
+			Part(b, "ActiveProfile" + i, Vector3.zero, typeof(MeshRenderer));
+			TextPart(b, "Player" + i);
 		}
-		Text(profiles, "ChooseProfile");
+		TextPart(profiles, "ChooseProfile");
 		var inv = Add<ProfilesInventory>("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory");
-		inv.invText = Many(13, i => Text(inv.transform, "t" + i));
-		Button(profiles, "ProfileSettings", new Vector3(0, -1.3f, 1.2f));
-		Button(profiles, "AskName", new Vector3(0, -1.3f, 1.6f));
-		Button(profiles, "DeleteProfile", new Vector3(0, -1.3f, 2.4f));
-		Transform confirm = Prefab("ConfirmDelete");
-		Text(confirm, "Question");
-		Button(confirm, "Delete", new Vector3(0, -0.1f, -0.2f));
-		Button(confirm, "CancelDelete", new Vector3(0, -0.1f, 0.2f));
+		inv.invText = MenuArray(13, i => TextPart(inv.transform, "t" + i));
+		TapBox(profiles, "ProfileSettings", new Vector3(0, -1.3f, 1.2f));
+		TapBox(profiles, "AskName", new Vector3(0, -1.3f, 1.6f));
+		TapBox(profiles, "DeleteProfile", new Vector3(0, -1.3f, 2.4f));
+		Transform confirm = AssetRoot("ConfirmDelete");
+		TextPart(confirm, "Question");
+		TapBox(confirm, "Delete", new Vector3(0, -0.1f, -0.2f));
+		TapBox(confirm, "CancelDelete", new Vector3(0, -0.1f, 0.2f));
 		menu.confirm = confirm;
 		return menu;
 	}
@@ -118,14 +118,14 @@ public static partial class World
 	{
 		Transform list = GameObject.Find("SettingsPannel/Scroller").transform;
 		float[] steps = { 10, 10, 10, 10, 10, 1, 5, 2 };
-		return Many(8, i =>
+		return MenuArray(8, i =>
 		{
-			var s = Obj(list, "Slider" + i, new Vector3(0, 0.35f - 0.1f * i, 0), typeof(Gui_interface_slider)).GetComponent<Gui_interface_slider>();
+			var s = Part(list, "Slider" + i, new Vector3(0, 0.35f - 0.1f * i, 0), typeof(Gui_interface_slider)).GetComponent<Gui_interface_slider>();
 			s.optionType = i;
 			s.steps = steps[i];
 			s.exportProd = i == 2 || i > 4 ? steps[i] : 1;
-			s.myPointer = Obj(s.transform, "Pointer", Vector3.zero);
-			Obj(s.transform, "Gui_sliderTouchArea", Vector3.zero, typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.01f, 0.05f, 0.3f);
+			s.myPointer = Part(s.transform, "Pointer", Vector3.zero);
+			Part(s.transform, "Gui_sliderTouchArea", Vector3.zero, typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.01f, 0.05f, 0.3f);
 			return s;
 		});
 	}
@@ -137,58 +137,58 @@ public static partial class World
 	// the loading screen.
 	public static void MenuPickers(MainSettings menu)
 	{
-		Transform themes = Prefab("ThemeSelect");
-		var select = Obj(themes, "Themes", Vector3.zero, typeof(ThemeSelect2)).GetComponent<ThemeSelect2>();
+		Transform themes = AssetRoot("ThemeSelect");
+		var select = Part(themes, "Themes", Vector3.zero, typeof(ThemeSelect2)).GetComponent<ThemeSelect2>();
 		select.spacing = 0.5f;
 		select.fader = GameObject.Find("SYSTEM/CamPositioner/Main Camera/ScreenFader").GetComponent<FadeInOut>();
-		select.showBackground = Many(4, i => Obj(themes, "Background" + i, Vector3.zero, typeof(MeshRenderer)).transform);
-		select.themeItems = Many(4, i =>
+		select.showBackground = MenuArray(4, i => Part(themes, "Background" + i, Vector3.zero, typeof(MeshRenderer)).transform);
+		select.themeItems = MenuArray(4, i =>
 		{
-			Transform t = Tile("T" + (i + 1));
+			Transform t = MenuTile("T" + (i + 1));
 			var item = t.gameObject.AddComponent<ThemeItem>();
 			item.myTheme = i;
-			item.themeText = Text(t, "Name");
-			item.stateText = Text(t, "State");
-			item.stateDisplay = Mats(3);
+			item.themeText = TextPart(t, "Name");
+			item.stateText = TextPart(t, "State");
+			item.stateDisplay = MenuMats(3);
 			return t;
 		});
 		menu.themeSelect = themes;
 
-		Transform levels = Prefab("LevelSelect");
+		Transform levels = AssetRoot("LevelSelect");
 		levels.gameObject.tag = "LevelSelect";
 		var list = levels.gameObject.AddComponent<LevelSelectItem2>();
 		list.levelCount = 5;
 		list.spacing = 0.3f;
-		list.background = Obj(levels, "Background", Vector3.zero).transform;
-		Transform tile = Tile("Tile");
+		list.background = Part(levels, "Background", Vector3.zero).transform;
+		Transform tile = MenuTile("Tile");
 		var level = tile.gameObject.AddComponent<LevelItem>();
-		level.levelText = Text(tile, "Level");
-		level.stateText = Text(tile, "State");
-		level.display = Obj(tile, "Display", Vector3.zero, typeof(MeshRenderer)).transform;
-		level.stateDisplay = Mats(3);
-		level.awards = Many(3, i => Obj(tile, "Medal" + i, Vector3.zero, typeof(MeshRenderer)).transform);
+		level.levelText = TextPart(tile, "Level");
+		level.stateText = TextPart(tile, "State");
+		level.display = Part(tile, "Display", Vector3.zero, typeof(MeshRenderer)).transform;
+		level.stateDisplay = MenuMats(3);
+		level.awards = MenuArray(3, i => Part(tile, "Medal" + i, Vector3.zero, typeof(MeshRenderer)).transform);
 		foreach (Transform medal in level.awards) medal.renderer.enabled = false;
 		list.levelItems = new[] { tile };
-		Transform unlocker = Prefab("Unlocker");
-		Text(unlocker, "Question");
-		Button(unlocker, "unlocklevel", new Vector3(0, -0.15f, -0.3f));
-		Button(unlocker, "cancelunlock", new Vector3(0, -0.15f, 0.3f));
-		GameObject ok = Button(unlocker, "unlockOKbutton", new Vector3(0, -0.3f, 0));
+		Transform unlocker = AssetRoot("Unlocker");
+		TextPart(unlocker, "Question");
+		TapBox(unlocker, "unlocklevel", new Vector3(0, -0.15f, -0.3f));
+		TapBox(unlocker, "cancelunlock", new Vector3(0, -0.15f, 0.3f));
+		GameObject ok = TapBox(unlocker, "unlockOKbutton", new Vector3(0, -0.3f, 0));
 		ok.collider.enabled = ok.renderer.enabled = false;
 		list.unlocker = unlocker;
 		list.unlockerPos = new Vector3(-0.3f, 0, -4);
-		Transform loading = Prefab("LoadingScreen");
+		Transform loading = AssetRoot("LoadingScreen");
 		var screens = loading.gameObject.AddComponent<LoadingScreens>();
 		screens.tips = new[] { "Lean into the bends", "Mind the gaps" };
-		screens.textDisplay = Text(loading, "Tip");
-		screens.pictures = Mats(2);
-		screens.showPicture = Obj(loading, "Picture", Vector3.zero, typeof(MeshRenderer)).transform;
+		screens.textDisplay = TextPart(loading, "Tip");
+		screens.pictures = MenuMats(2);
+		screens.showPicture = Part(loading, "Picture", Vector3.zero, typeof(MeshRenderer)).transform;
 		list.loadingscreen = loading;
 		menu.levelSelect = new[] { levels };
 	}
-	static Transform Tile(string name)
+	static Transform MenuTile(string name)
 	{
-		Transform t = Prefab(name);
+		Transform t = AssetRoot(name);
 		t.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.01f, 0.2f, 0.25f);
 		t.gameObject.AddComponent<MeshRenderer>();
 		return t;
@@ -202,36 +202,36 @@ public static partial class World
 		var shop = GameObject.Find("MineShop2").GetComponent<MineShop2>();
 		Transform s = shop.transform;
 		shop.itemSpacing = 0.3f;
-		shop.itemsCabinet = Obj(s, "Cabinet", new Vector3(0.3f, 0.1f, 0)).transform;
-		shop.products = new[] { "DYNAMITE", "BOOSTER" }.Select((t, i) => new productobject { productItem = Prefab(t), productPrice = 100 + 50 * i, productTitle = t }).ToArray();
+		shop.itemsCabinet = Part(s, "Cabinet", new Vector3(0.3f, 0.1f, 0)).transform;
+		shop.products = new[] { "DYNAMITE", "BOOSTER" }.Select((t, i) => new productobject { productItem = AssetRoot(t), productPrice = 100 + 50 * i, productTitle = t }).ToArray();
 		shop.transportarray = new Transform[2];
-		shop.infoText = Many(4, i => Text(s, "Info" + i));
-		Obj(s, "Desk", new Vector3(0.6f, 0, 0), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.01f, 1, 1);
-		Button(s, "Button_buyItem", new Vector3(0, -0.3f, -0.4f));
-		Button(s, "Button_sellItem", new Vector3(0, -0.3f, 0.4f));
-		Button(s, "ShowInventory", new Vector3(0, 0.3f, -0.6f));
-		Transform confirm = Obj(s, "ConfirmBuySell", Vector3.zero).transform;
-		Text(confirm, "Question");
-		Obj(confirm, "Background2", Vector3.zero, typeof(MeshRenderer));
-		Button(confirm, "ConfirmBuy", new Vector3(0, -0.2f, -0.2f));
-		Button(confirm, "CancelBuy", new Vector3(0, -0.2f, 0.2f));
-		var slider = Obj(confirm, "Slider", new Vector3(0, -0.08f, 0), typeof(Gui_interface_slider)).GetComponent<Gui_interface_slider>();
+		shop.infoText = MenuArray(4, i => TextPart(s, "Info" + i));
+		Part(s, "Desk", new Vector3(0.6f, 0, 0), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.01f, 1, 1);
+		TapBox(s, "Button_buyItem", new Vector3(0, -0.3f, -0.4f));
+		TapBox(s, "Button_sellItem", new Vector3(0, -0.3f, 0.4f));
+		TapBox(s, "ShowInventory", new Vector3(0, 0.3f, -0.6f));
+		Transform confirm = Part(s, "ConfirmBuySell", Vector3.zero).transform;
+		TextPart(confirm, "Question");
+		Part(confirm, "Background2", Vector3.zero, typeof(MeshRenderer));
+		TapBox(confirm, "ConfirmBuy", new Vector3(0, -0.2f, -0.2f));
+		TapBox(confirm, "CancelBuy", new Vector3(0, -0.2f, 0.2f));
+		var slider = Part(confirm, "Slider", new Vector3(0, -0.08f, 0), typeof(Gui_interface_slider)).GetComponent<Gui_interface_slider>();
 		slider.optionType = 8;
 		slider.exportProd = 10;
-		slider.myPointer = Obj(slider.transform, "Pointer", Vector3.zero);
-		Obj(slider.transform, "Gui_sliderTouchArea", Vector3.zero, typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.01f, 0.05f, 0.3f);
+		slider.myPointer = Part(slider.transform, "Pointer", Vector3.zero);
+		Part(slider.transform, "Gui_sliderTouchArea", Vector3.zero, typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.01f, 0.05f, 0.3f);
 		shop.slider = slider.transform;
-		var dialog = Obj(s, "DialogWindow", Vector3.zero, typeof(DialogWindow)).GetComponent<DialogWindow>();
+		var dialog = Part(s, "DialogWindow", Vector3.zero, typeof(DialogWindow)).GetComponent<DialogWindow>();
 		dialog.enabled = false;
-		dialog.myText = Text(dialog.transform, "Text");
-		dialog.okBut = Button(dialog.transform, "OKButton", new Vector3(0, -0.2f, 0)).transform;
-		dialog.canBut = Button(dialog.transform, "CancelButton", new Vector3(0, -0.2f, 0.3f)).transform;
+		dialog.myText = TextPart(dialog.transform, "Text");
+		dialog.okBut = TapBox(dialog.transform, "OKButton", new Vector3(0, -0.2f, 0)).transform;
+		dialog.canBut = TapBox(dialog.transform, "CancelButton", new Vector3(0, -0.2f, 0.3f)).transform;
 		shop.confirmBuySell = confirm;
 		shop.dialogWindow = dialog.transform;
 		confirm.position = dialog.transform.position = new Vector3(-0.054f, 2, -6);
-		Transform view = Prefab("ShowInventory");
-		view.gameObject.AddComponent<ShowInventory>().invText = Many(9, i => Text(view, "t" + i));
-		Button(view, "CallInventory", new Vector3(-0.1f, 0.2f, 0.4f));
+		Transform view = AssetRoot("ShowInventory");
+		view.gameObject.AddComponent<ShowInventory>().invText = MenuArray(9, i => TextPart(view, "t" + i));
+		TapBox(view, "CallInventory", new Vector3(-0.1f, 0.2f, 0.4f));
 		shop.showInventory = view;
 		foreach (string b in new[] { "Button_buyItem", "Button_sellItem", "ConfirmBuySell/ConfirmBuy" })
 			s.Find(b).gameObject.AddComponent<ButtonTouchAnimation>().enabled = false;
@@ -247,7 +247,7 @@ public static partial class World
 	}
 
 	// A tap: the mouse pressed on the screen point of a world position for a frame, then released.
-	public static void Tap(Vector3 world)
+	public static void MenuTap(Vector3 world)
 	{
 		Vector3 p = Camera.main.WorldToScreenPoint(world);
 		Input.SetMouse(p, true);
@@ -255,18 +255,18 @@ public static partial class World
 		Input.SetMouse(p, false);
 		Host.Step();
 	}
-	public static void Tap(string path, float settle = 1f)
+	public static void MenuTap(string path, float settle = 1f)
 	{
-		Tap(GameObject.Find(path).transform.position);
+		MenuTap(GameObject.Find(path).transform.position);
 		Host.Run(settle);
 	}
-	public static void Back(float settle = 1f)
+	public static void MenuBack(float settle = 1f)
 	{
 		Input.SetKey(KeyCode.Escape, true);
 		Host.Step();
 		Input.SetKey(KeyCode.Escape, false);
 		Host.Run(settle);
 	}
-	public static string[] Stack() { return GameObject.Find("SYSTEM").GetComponent<GameMain>().guiState; }
-	public static Vector3 CamAt() { return Camera.main.transform.position; }
+	public static string[] MenuStack() { return GameObject.Find("SYSTEM").GetComponent<GameMain>().guiState; }
+	public static Vector3 MenuCamAt() { return Camera.main.transform.position; }
 }
