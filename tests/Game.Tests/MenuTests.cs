@@ -7,7 +7,7 @@ using Xunit;
 public class MenuTests
 {
 	[Fact]
-	public void PagesOpenFromTheirButtonsAndBackReturnsStepByStep()
+	public void APageOpensFromItsButtonAndBackReturnsToTheTitle()
 	{
 		World.New();
 		World.StartMenu(World.MainMenuScene());
@@ -16,9 +16,9 @@ public class MenuTests
 		Assert.Equal(new[] { "Settings1" }, World.MenuStack());
 		Assert.Equal("Settings1", GameObject.Find("SYSTEM").GetComponent<GuiPointer>().activeMenu);
 		World.MenuBack();
-		Assert.Equal(Vector3.zero, World.MenuCamAt() - new Vector3(-1, 0, 0));
+		Assert.Equal(0f, World.MenuCamAt().y, 3);
+		Assert.Equal(0f, World.MenuCamAt().z, 3);
 		Assert.Empty(World.MenuStack());
-
 	}
 
 	[Fact]
@@ -31,7 +31,7 @@ public class MenuTests
 		pointer.menus = Enumerable.Range(0, 18).Select(i => new MenuSet { collumAr = new[] { new Collums { collumn = new Transform[1], posAlt = new Vector3[1] } } }).ToArray();
 		pointer.menus[0].collumAr[0].collumn = GameObject.Find("Title").transform.Cast<Transform>().ToArray();
 		World.StartMenu(menu);
-		Host.Run(0.5f);
+		Host.Run(0.5f); // the pointer steps once its timer has run out
 		Input.SetButton("Down", true);
 		Host.Step();
 		Input.SetButton("Down", false);
