@@ -4,32 +4,29 @@ using Xunit;
 
 public class PadSetupTests
 {
-	// The inputs the scene's PlayerMain holds: three buttons and the throttle stick.
+	// The inputs the scene's PlayerMain holds, with their default bindings (a new profile saves
+	// them): three buttons and the throttle stick.
 	static InputTypes[] Inputs()
 	{
 		return new[]
 		{
-			new InputTypes { inputName = "ShiftLeft", inputType = "button" }, new InputTypes { inputName = "ShiftRight", inputType = "button" },
-			new InputTypes { inputName = "Booster", inputType = "button" }, new InputTypes { inputName = "Throttle", inputType = "axis" },
+			new InputTypes { inputName = "ShiftLeft", inputType = "button", linkedKeyCode = "330" }, new InputTypes { inputName = "ShiftRight", inputType = "button", linkedKeyCode = "331" },
+			new InputTypes { inputName = "Booster", inputType = "button", linkedKeyCode = "332" }, new InputTypes { inputName = "Throttle", inputType = "axis", linkedKeyCode = "0", linkedAxis = "0" },
 		};
 	}
 
-	// The main menu with its settings panel, whose pad setup window is a prefab.
+	// The main menu on its settings page, whose pad setup window is a prefab.
 	static MainSettings Menu(out PlayerMain player)
 	{
-		Application.loadedLevelName = "MainMenu";
-		GameObject sys = World.Make("SYSTEM", typeof(Settings), typeof(PlayerMain));
-		player = sys.GetComponent<PlayerMain>();
+		MainSettings menu = World.MainMenuScene();
+		player = GameObject.Find("SYSTEM").GetComponent<PlayerMain>();
 		player.playerInput = Inputs();
-		World.Cam("SYSTEM/CamPositioner/Main Camera");
-		World.Make("SYSTEM/CamPositioner/Main Camera/ScreenFader", typeof(MeshRenderer), typeof(FadeInOut));
-		World.Make("SettingsPannel/Scroller");
 		GameObject window = World.Make("ControllerSetupWindow", typeof(ControllerSetup));
 		window.GetComponent<ControllerSetup>().infoText = World.Add<TextMesh>("ControllerSetupWindow/Info");
 		foreach (InputTypes i in Inputs()) World.Make("ControllerSetupWindow/" + i.inputType + i.inputName, typeof(MeshRenderer));
-		var menu = World.Add<MainSettings>("SettingsPannel");
 		menu.controllerSetupWindow = Host.MakePrefab(window).transform;
-		Host.Step();
+		World.StartMenu(menu);
+		World.MenuTap("Title/Settings1");
 		return menu;
 	}
 
@@ -42,17 +39,16 @@ public class PadSetupTests
 		Host.Run(0.6f);
 	}
 
-	// The wizard as the settings menu opens it (the tap on the menu's "GamePad Setup" item is the
-	// menu driver's; here its call is made as that code makes it): a button on the second pad
-	// picks it, each input is bound in turn, the stick only once it is back in the middle, and
-	// the bindings are saved. After a restart they are read back and the ride follows them.
+	// The wizard as the player opens it, by the settings page's "ControllerSetup" button: a button
+	// on the second pad picks it, each input is bound in turn, the stick only once it is back in
+	// the middle, and the bindings are saved. After a restart they are read back and the ride follows them.
 	[Fact]
 	public void PadSetupBindsSavesAndDrivesTheRide()
 	{
 		World.New();
 		PlayerMain player;
 		MainSettings menu = Menu(out player);
-		menu.LoadControllerSetup();
+		World.MenuTap("SettingsPannel/Scroller/ControllerSetup", 0f);
 		Assert.False(menu.enabled);
 		ControllerSetup setup = GameObject.Find("ControllerSetupWindow(Clone)").GetComponent<ControllerSetup>();
 		Host.Run(1.1f);
@@ -116,7 +112,7 @@ public class PadSetupTests
 		MainSettings menu = Menu(out player);
 		foreach (string key in new[] { "ShiftLeft", "ShiftRight", "Booster" }) Settings.WriteString("Player1" + key, "button;35" + key.Length);
 		Settings.WriteString("Player1Throttle", "axis;0;1");
-		menu.LoadControllerSetup();
+		World.MenuTap("SettingsPannel/Scroller/ControllerSetup", 0f);
 		ControllerSetup setup = GameObject.Find("ControllerSetupWindow(Clone)").GetComponent<ControllerSetup>();
 		Host.Run(1.1f);
 		Assert.Null(SInput.KeyGet("Joystick_ShiftLeft"));

@@ -78,6 +78,7 @@ public static partial class World
 		menu.menuNames = MenuPages;
 		menu.menuPositions = MenuSpots;
 		menu.swipeTrsHold = 0.001f;
+		TapBox(menu.transform.Find("Scroller"), "ControllerSetup", new Vector3(0, -0.45f, 0));
 		Transform title = Make("Title").transform;
 		string[] titleButtons = { "PlayGame", "Settings1", "MineShop", "Profiles", "More", "Tutorial" };
 		for (int i = 0; i < titleButtons.Length; i++) TapBox(title, titleButtons[i], new Vector3(0, 0.375f - 0.15f * i, 0));
