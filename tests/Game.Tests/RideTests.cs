@@ -383,12 +383,15 @@ public class RideTests
 		Assert.False(GuiQuickMenu.activated);
 		Assert.True(GameMain.gamePaused);
 		Assert.Equal("Settings1", panel.GetComponent<MainSettings>().menuState);
-		// Closing goes through the menu driver's UnloadSettingPannel.
-		panel.SendMessage("UnloadSettingPannel");
-		Host.Run(1.1f);
+		// Back closes the panel through the menu driver (its menuState "MainMenu" runs
+		// UnloadSettingPannel) and also brings the pause menu back, which keeps the game paused
+		// until a second back closes it.
+		World.MenuBack(1.1f);
 		Assert.True(panel == null);
-		Assert.False(GameMain.gamePaused);
+		Assert.True(GuiQuickMenu.activated && GameMain.gamePaused);
 		Assert.Equal(1, Controller.inputType);
+		World.MenuBack(0.5f);
+		Assert.False(GuiQuickMenu.activated || GameMain.gamePaused);
 	}
 
 	[Fact]
