@@ -11,7 +11,7 @@ using Xunit;
 
 // Shared scene-building helpers: a fresh world per test, objects by path, the game's statics as
 // at a new start of the player.
-public static partial class World
+public static class World
 {
 	static List<KeyValuePair<FieldInfo, object>> statics;
 
@@ -61,4 +61,889 @@ public static partial class World
 	public static T Add<T>(string path) where T : Component { return (T)Make(path, typeof(T)).GetComponent(typeof(T)); }
 
 	public static bool Logged(string text) { return Debug.messages.Any(m => m.Value.Contains(text)); }
+
+	// The menu scene (build scene 1, "MainMenu"; its LevelSettings say level 0) with what GameMain.Start
+	// and PlayerMain find there. Menu jobs add their own objects to it.
+	// The pad inputs the Controller reads as "Joystick_<name>", with the scene's default bindings.
+	public static readonly string[] PadInputs = { "ShiftLeft", "ShiftRight", "Throttle", "Booster", "TimeStretcher", "GoldMagnet", "Camera", "StartButton", "InventoryButton" };
+
+	// Builds the menu scene as loaded by index 1; its Start methods run on the next Host.Step().
+	public static GameMain MenuScene()
+	{
+		if (Host.sceneNames.Count == 0) Host.sceneNames.AddRange(new[] { "Boot", "MainMenu" });
+		Application.loadedLevel = 1;
+		Application.loadedLevelName = "MainMenu";
+		GameObject system = Make("SYSTEM", typeof(Settings), typeof(PlayerMain), typeof(GameMain), typeof(GuiPointer));
+		Make("SYSTEM/CamPositioner/Main Camera", typeof(Camera)).tag = "MainCamera";
+		Make("SYSTEM/CamPositioner/Main Camera/ScreenFader", typeof(MeshRenderer), typeof(FadeInOut));
+		Make("SYSTEM/CamPositioner/Main Camera/GuiPointer");
+		Make("SCENE/00LevelSettings", typeof(LevelSettings));
+		for (int i = 1; i < 5; i++) Make("ProfilesMenu/ProfileButton" + i + "/ActiveProfile" + i, typeof(MeshRenderer));
+
+		var player = system.GetComponent<PlayerMain>();
+		player.playerInput = PadInputs.Select((n, i) => n == "Throttle"
+			? new InputTypes { inputName = n, inputType = "axis", linkedKeyCode = "0", linkedAxis = "1" }
+			: new InputTypes { inputName = n, inputType = "button", linkedKeyCode = (350 + i).ToString(), linkedAxis = "" }).ToArray();
+		player.minesPlayerLevelTimes = LevelTimes();
+		player.indusPlayerLevelTimes = LevelTimes();
+		player.templePlayerLevelTimes = LevelTimes();
+		player.bonusPlayerLevelTimes = LevelTimes();
+		player.confirmDifficulty = Host.MakePrefab(Make("ConfirmDifficulty/Question", typeof(MeshRenderer), typeof(TextMesh)).transform.parent);
+
+		var main = system.GetComponent<GameMain>();
+		main.AdserverObject = Make("AdServer", typeof(AdServer));
+		return main;
+	}
+
+	// A new start of the player that finds the save folder of an earlier run.
+	public static void NextRun(string dir)
+	{
+		Directory.Delete(New());
+		Application.persistentDataPath = dir;
+	}
+
+	// Scene-building for the language jobs: the menu objects GameMain.Start and the flag carousel find.
+	// The menu scene's SYSTEM (Settings, PlayerMain, GameMain), its camera at z = 2 (where the
+	// carousel runs), the level settings of level 0 and the profile inventory with its 13 texts.
+	public static ProfilesInventory Menu()
+	{
+		Make("SYSTEM", typeof(Settings), typeof(PlayerMain), typeof(GameMain));
+		GameObject cam = Make("SYSTEM/CamPositioner/Main Camera", typeof(Camera));
+		cam.tag = "MainCamera";
+		cam.transform.position = new Vector3(0f, 0f, 2f);
+		Make("SYSTEM/CamPositioner/Main Camera/ScreenFader", typeof(MeshRenderer), typeof(FadeInOut));
+		Make("SCENE/00LevelSettings", typeof(LevelSettings));
+		Make("ProfilesMenu/ChooseProfile", typeof(TextMesh));
+		ProfilesInventory inv = Add<ProfilesInventory>("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory");
+		inv.invText = new TextMesh[13];
+		for (int i = 0; i < 13; i++) inv.invText[i] = Add<TextMesh>("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory/Text" + i);
+		return inv;
+	}
+
+	// The flag carousel: one tile per name, the first at the centre, the next ones 0.1 apart behind it.
+	public static TileScoller Flags(params string[] names)
+	{
+		TileScoller scroller = Add<TileScoller>("LanguageFlags");
+		scroller.flagsTrArray = new Transform[names.Length];
+		for (int i = 0; i < names.Length; i++)
+		{
+			scroller.flagsTrArray[i] = Make("LanguageFlags/" + names[i]).transform;
+			scroller.flagsTrArray[i].localPosition = new Vector3(0f, 0f, -0.1f * i);
+		}
+		return scroller;
+	}
+
+	// The main menu scene as its scripts find it: "SYSTEM" with the save, profile, game and pointer
+	// scripts, the camera with its fader, the "SettingsPannel" menu driver, the page buttons and the
+	// profiles menu. The camera looks along +x; pages lie along y and z, at their menuPositions.
+	public static readonly string[] MenuPages = { "MainMenu", "PlayGame", "Settings1", "MineShop", "Profiles", "ProfileSettings", "More", "Credits", "Tutorial" };
+	public static readonly Vector3[] MenuSpots = { new Vector3(0, 0, 0), new Vector3(0, 0, -4), new Vector3(0, -3, -3), new Vector3(0, 0, -6), new Vector3(0, -1, 2), new Vector3(0, -1, 2), new Vector3(0, 3, 0), new Vector3(0, 3, 3), new Vector3(0, 1.1f, 4) };
+
+	// A child of parent (a root when null) at a local position, with components.
+	public static GameObject Part(Transform parent, string name, Vector3 pos, params Type[] components)
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.SetParent(parent, false);
+		go.transform.localPosition = pos;
+		foreach (Type c in components) go.AddComponent(c);
+		return go;
+	}
+	// A tappable thin box facing the camera.
+	public static GameObject TapBox(Transform parent, string name, Vector3 pos)
+	{
+		var b = Part(parent, name, pos, typeof(BoxCollider), typeof(MeshRenderer));
+		b.GetComponent<BoxCollider>().size = new Vector3(0.01f, 0.1f, 0.25f);
+		return b;
+	}
+	public static TextMesh TextPart(Transform parent, string name) { return Part(parent, name, Vector3.zero, typeof(TextMesh)).GetComponent<TextMesh>(); }
+	// A prefab root: it is an asset from the start, so its scripts wake only in the clones.
+	public static Transform AssetRoot(string name) { return Host.MakePrefab(new GameObject(name)).transform; }
+	static T[] MenuArray<T>(int n, Func<int, T> make) { return Enumerable.Range(0, n).Select(make).ToArray(); }
+	static Material[] MenuMats(int n) { return MenuArray(n, i => new Material { name = "m" + i }); }
+
+	public static MainSettings MainMenuScene()
+	{
+		Application.loadedLevel = 1;
+		Application.loadedLevelName = "MainMenu";
+		Resources.Register("English", new TextAsset("sureexit=Quit?\ndeleteprofile=Delete?\nchoosepro=Pro?\nshopnbuy=Sorry!*No gold\nunlocked=OPEN\nlocked=LOCKED\nunlockthis=BUY\nfailedunlock=You have\n"));
+		GameObject sys = Make("SYSTEM", typeof(Settings), typeof(PlayerMain), typeof(GameMain), typeof(GuiPointer));
+		var pm = sys.GetComponent<PlayerMain>();
+		pm.minesPlayerLevelTimes = MenuArray(6, i => new levelTimes());
+		pm.minesBonusTimes = MenuArray(6, i => new awardBonusTime { goldTime = 60, silverTime = 80, bronzeTime = 100 });
+		Transform ask = AssetRoot("ConfirmDifficulty");
+		TextPart(ask, "Question");
+		TapBox(ask, "Easy", new Vector3(0, -0.1f, -0.2f));
+		TapBox(ask, "Pro", new Vector3(0, -0.1f, 0.2f));
+		pm.confirmDifficulty = ask;
+		Transform exit = AssetRoot("ConfirmExit");
+		TextPart(exit, "Question");
+		TapBox(exit, "Exit", new Vector3(0, -0.1f, -0.3f));
+		TapBox(exit, "CancelExit", new Vector3(0, -0.1f, 0.3f));
+		sys.GetComponent<GameMain>().confirmExit = exit;
+		Make("SCENE/00LevelSettings", typeof(LevelSettings));
+		GameObject cam = Make("SYSTEM/CamPositioner/Main Camera", typeof(Camera));
+		cam.tag = "MainCamera";
+		cam.transform.localPosition = new Vector3(-1, 0, 0);
+		cam.transform.rotation = Quaternion.Euler(0, 90, 0);
+		Make("SYSTEM/CamPositioner/Main Camera/ScreenFader", typeof(MeshRenderer), typeof(FadeInOut));
+		Make("GuiPointer");
+		Make("SYSTEM/SoundFX", typeof(SoundFX)).GetComponent<SoundFX>().soundList = MenuArray(25, i => new AudioClip());
+		Make("MainMenuBackground", typeof(MeshRenderer));
+		Make("MainMenuBackgroundGradient", typeof(MeshRenderer));
+		Make("DirectionalLight", typeof(Light));
+		Make("MineShop2", typeof(MineShop2)).transform.position = new Vector3(0, 0, -6);
+		Make("MineShop2/Spotlight", typeof(Light));
+		Make("ItemCamera", typeof(Camera)).GetComponent<Camera>().enabled = false;
+		var radio = Add<Radio>("MineCart/CartRadio");
+		radio.songList = MenuArray(2, i => new AudioClip { length = 100 });
+		radio.songLengths = new[] { 100, 100 };
+		radio.played = new bool[2];
+
+		var menu = Add<MainSettings>("SettingsPannel");
+		menu.gameObject.AddComponent<AudioSource>();
+		Make("SettingsPannel/Scroller");
+		menu.transform.position = new Vector3(0, -3, -3);
+		menu.accOn = Make("SettingsPannel/AccOn", typeof(MeshRenderer)).transform;
+		menu.menuNames = MenuPages;
+		menu.menuPositions = MenuSpots;
+		menu.swipeTrsHold = 0.001f;
+		TapBox(menu.transform.Find("Scroller"), "ControllerSetup", new Vector3(0, -0.45f, 0));
+		Transform title = Make("Title").transform;
+		string[] titleButtons = { "PlayGame", "Settings1", "MineShop", "Profiles", "More", "Tutorial" };
+		for (int i = 0; i < titleButtons.Length; i++) TapBox(title, titleButtons[i], new Vector3(0, 0.375f - 0.15f * i, 0));
+		TapBox(null, "Credits", new Vector3(0, 3, 0));
+		Make("CreditsPage").transform.position = new Vector3(0, 3, 3);
+		menu.credits = Part(GameObject.Find("CreditsPage").transform, "CreditsRoll", new Vector3(0.5f, 0, 0), typeof(CreditsScroller)).GetComponent<CreditsScroller>();
+		menu.credits.end = 5;
+		menu.credits.enabled = false;
+		TapBox(null, "Tutorial1", new Vector3(0, 1.1f, 3.7f));
+		TapBox(null, "Tutorial2", new Vector3(0, 1.1f, 4.3f));
+
+		// The profiles page: four slot buttons with their marker and name, the inventory view, and
+		// the rename and delete buttons with the delete question.
+		Transform profiles = Make("ProfilesMenu").transform;
+		for (int i = 1; i < 5; i++)
+		{
+			Transform b = TapBox(profiles, "ProfileButton" + i, new Vector3(0, -0.75f, 0.8f + 0.4f * i)).transform;
+			Part(b, "ActiveProfile" + i, Vector3.zero, typeof(MeshRenderer));
+			TextPart(b, "Player" + i);
+		}
+		TextPart(profiles, "ChooseProfile");
+		var inv = Add<ProfilesInventory>("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory");
+		inv.invText = MenuArray(13, i => TextPart(inv.transform, "t" + i));
+		TapBox(profiles, "ProfileSettings", new Vector3(0, -1.3f, 1.2f));
+		TapBox(profiles, "AskName", new Vector3(0, -1.3f, 1.6f));
+		TapBox(profiles, "DeleteProfile", new Vector3(0, -1.3f, 2.4f));
+		Transform confirm = AssetRoot("ConfirmDelete");
+		TextPart(confirm, "Question");
+		TapBox(confirm, "Delete", new Vector3(0, -0.1f, -0.2f));
+		TapBox(confirm, "CancelDelete", new Vector3(0, -0.1f, 0.2f));
+		menu.confirm = confirm;
+		return menu;
+	}
+
+	// The settings page: a slider per option type in the scrolled list, each with its pointer and
+	// touch area, and the steps and export range the option needs.
+	public static Gui_interface_slider[] MenuSliders()
+	{
+		Transform list = GameObject.Find("SettingsPannel/Scroller").transform;
+		float[] steps = { 10, 10, 10, 10, 10, 1, 5, 2 };
+		return MenuArray(8, i =>
+		{
+			var s = Part(list, "Slider" + i, new Vector3(0, 0.35f - 0.1f * i, 0), typeof(Gui_interface_slider)).GetComponent<Gui_interface_slider>();
+			s.optionType = i;
+			s.steps = steps[i];
+			s.exportProd = i == 2 || i > 4 ? steps[i] : 1;
+			s.myPointer = Part(s.transform, "Pointer", Vector3.zero);
+			Part(s.transform, "Gui_sliderTouchArea", Vector3.zero, typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.01f, 0.05f, 0.3f);
+			return s;
+		});
+	}
+	// The point of a slider's touch area that gives the value v (0 to 1).
+	public static Vector3 SliderAt(Gui_interface_slider s, float v) { return s.transform.TransformPoint(new Vector3(0, 0, s.sliderlength / 2 - s.sliderlength * v)); }
+
+	// The theme and level pickers: the "ThemeSelect" prefab with four theme tiles and the
+	// backgrounds, and the mines "LevelSelect" prefab with five level tiles, the buy dialog and
+	// the loading screen.
+	public static void MenuPickers(MainSettings menu)
+	{
+		Transform themes = AssetRoot("ThemeSelect");
+		var select = Part(themes, "Themes", Vector3.zero, typeof(ThemeSelect2)).GetComponent<ThemeSelect2>();
+		select.spacing = 0.5f;
+		select.fader = GameObject.Find("SYSTEM/CamPositioner/Main Camera/ScreenFader").GetComponent<FadeInOut>();
+		select.showBackground = MenuArray(4, i => Part(themes, "Background" + i, Vector3.zero, typeof(MeshRenderer)).transform);
+		select.themeItems = MenuArray(4, i =>
+		{
+			Transform t = MenuTile("T" + (i + 1));
+			var item = t.gameObject.AddComponent<ThemeItem>();
+			item.myTheme = i;
+			item.themeText = TextPart(t, "Name");
+			item.stateText = TextPart(t, "State");
+			item.stateDisplay = MenuMats(3);
+			return t;
+		});
+		menu.themeSelect = themes;
+
+		Transform levels = AssetRoot("LevelSelect");
+		levels.gameObject.tag = "LevelSelect";
+		var list = levels.gameObject.AddComponent<LevelSelectItem2>();
+		list.levelCount = 5;
+		list.spacing = 0.3f;
+		list.background = Part(levels, "Background", Vector3.zero).transform;
+		Transform tile = MenuTile("Tile");
+		var level = tile.gameObject.AddComponent<LevelItem>();
+		level.levelText = TextPart(tile, "Level");
+		level.stateText = TextPart(tile, "State");
+		level.display = Part(tile, "Display", Vector3.zero, typeof(MeshRenderer)).transform;
+		level.stateDisplay = MenuMats(3);
+		level.awards = MenuArray(3, i => Part(tile, "Medal" + i, Vector3.zero, typeof(MeshRenderer)).transform);
+		foreach (Transform medal in level.awards) medal.renderer.enabled = false;
+		list.levelItems = new[] { tile };
+		Transform unlocker = AssetRoot("Unlocker");
+		TextPart(unlocker, "Question");
+		TapBox(unlocker, "unlocklevel", new Vector3(0, -0.15f, -0.3f));
+		TapBox(unlocker, "cancelunlock", new Vector3(0, -0.15f, 0.3f));
+		GameObject ok = TapBox(unlocker, "unlockOKbutton", new Vector3(0, -0.3f, 0));
+		ok.collider.enabled = ok.renderer.enabled = false;
+		list.unlocker = unlocker;
+		list.unlockerPos = new Vector3(-0.3f, 0, -4);
+		Transform loading = AssetRoot("LoadingScreen");
+		var screens = loading.gameObject.AddComponent<LoadingScreens>();
+		screens.tips = new[] { "Lean into the bends", "Mind the gaps" };
+		screens.textDisplay = TextPart(loading, "Tip");
+		screens.pictures = MenuMats(2);
+		screens.showPicture = Part(loading, "Picture", Vector3.zero, typeof(MeshRenderer)).transform;
+		list.loadingscreen = loading;
+		menu.levelSelect = new[] { levels };
+	}
+	static Transform MenuTile(string name)
+	{
+		Transform t = AssetRoot(name);
+		t.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.01f, 0.2f, 0.25f);
+		t.gameObject.AddComponent<MeshRenderer>();
+		return t;
+	}
+
+	// The shop: two products on the cabinet, the desk to swipe them, the buy, sell and inventory
+	// buttons, the confirm dialog with its quantity slider, the answer dialog (its own script off:
+	// the shop drives it) and the inventory view.
+	public static MineShop2 MenuShop()
+	{
+		var shop = GameObject.Find("MineShop2").GetComponent<MineShop2>();
+		Transform s = shop.transform;
+		shop.itemSpacing = 0.3f;
+		shop.itemsCabinet = Part(s, "Cabinet", new Vector3(0.3f, 0.1f, 0)).transform;
+		shop.products = new[] { "DYNAMITE", "BOOSTER" }.Select((t, i) => new productobject { productItem = AssetRoot(t), productPrice = 100 + 50 * i, productTitle = t }).ToArray();
+		shop.transportarray = new Transform[2];
+		shop.infoText = MenuArray(4, i => TextPart(s, "Info" + i));
+		Part(s, "Desk", new Vector3(0.6f, 0, 0), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.01f, 1, 1);
+		TapBox(s, "Button_buyItem", new Vector3(0, -0.3f, -0.4f));
+		TapBox(s, "Button_sellItem", new Vector3(0, -0.3f, 0.4f));
+		TapBox(s, "ShowInventory", new Vector3(0, 0.3f, -0.6f));
+		Transform confirm = Part(s, "ConfirmBuySell", Vector3.zero).transform;
+		TextPart(confirm, "Question");
+		Part(confirm, "Background2", Vector3.zero, typeof(MeshRenderer));
+		TapBox(confirm, "ConfirmBuy", new Vector3(0, -0.2f, -0.2f));
+		TapBox(confirm, "CancelBuy", new Vector3(0, -0.2f, 0.2f));
+		var slider = Part(confirm, "Slider", new Vector3(0, -0.08f, 0), typeof(Gui_interface_slider)).GetComponent<Gui_interface_slider>();
+		slider.optionType = 8;
+		slider.exportProd = 10;
+		slider.myPointer = Part(slider.transform, "Pointer", Vector3.zero);
+		Part(slider.transform, "Gui_sliderTouchArea", Vector3.zero, typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.01f, 0.05f, 0.3f);
+		shop.slider = slider.transform;
+		var dialog = Part(s, "DialogWindow", Vector3.zero, typeof(DialogWindow)).GetComponent<DialogWindow>();
+		dialog.enabled = false;
+		dialog.myText = TextPart(dialog.transform, "Text");
+		dialog.okBut = TapBox(dialog.transform, "OKButton", new Vector3(0, -0.2f, 0)).transform;
+		dialog.canBut = TapBox(dialog.transform, "CancelButton", new Vector3(0, -0.2f, 0.3f)).transform;
+		shop.confirmBuySell = confirm;
+		shop.dialogWindow = dialog.transform;
+		confirm.position = dialog.transform.position = new Vector3(-0.054f, 2, -6);
+		Transform view = AssetRoot("ShowInventory");
+		view.gameObject.AddComponent<ShowInventory>().invText = MenuArray(9, i => TextPart(view, "t" + i));
+		TapBox(view, "CallInventory", new Vector3(-0.1f, 0.2f, 0.4f));
+		shop.showInventory = view;
+		foreach (string b in new[] { "Button_buyItem", "Button_sellItem", "ConfirmBuySell/ConfirmBuy" })
+			s.Find(b).gameObject.AddComponent<ButtonTouchAnimation>().enabled = false;
+		return shop;
+	}
+
+	// Starts the scene and waits until the menu takes input.
+	public static MainSettings StartMenu(MainSettings menu)
+	{
+		Host.RunUntil(() => menu.menuReady && Controller.menuInput, 2f);
+		Host.Run(0.2f);
+		return menu;
+	}
+
+	// A tap: the mouse pressed on the screen point of a world position for a frame, then released.
+	public static void MenuTap(Vector3 world)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(world);
+		Input.SetMouse(p, true);
+		Host.Step();
+		Input.SetMouse(p, false);
+		Host.Step();
+	}
+	public static void MenuTap(string path, float settle = 1f)
+	{
+		MenuTap(GameObject.Find(path).transform.position);
+		Host.Run(settle);
+	}
+	public static void MenuBack(float settle = 1f)
+	{
+		Input.SetKey(KeyCode.Escape, true);
+		Host.Step();
+		Input.SetKey(KeyCode.Escape, false);
+		Host.Run(settle);
+	}
+	public static string[] MenuStack() { return GameObject.Find("SYSTEM").GetComponent<GameMain>().guiState; }
+	public static Vector3 MenuCamAt() { return Camera.main.transform.position; }
+
+	// A level scene as it joins: "SYSTEM" (the game's controllers, the GUI camera and the HUD the
+	// scripts find by path), "SCENE/00LevelSettings", "TRACK/StartPoint", "MineCart", the cart cameras,
+	// the "Directional light" and the start screen, with the inspector fields and prefabs a scene holds.
+	public class Level
+	{
+		public GameObject system, cart, startScreen, quickMenu, tabShifter, adServer;
+		public GameMain game;
+		public PlayerMain player;
+		public Controller controller;
+		public GuiPointer pointer;
+		public VrSetting vr;
+		public LevelSettings levelSettings;
+		public MineCartEngine engine;
+		public MineCartTrigger trigger;
+		public Rigidbody body;
+		public Radio radio;
+		public SoundFX sound;
+		public StartScreen start;
+		public LeverGears lever;
+		public FadeInOut fader;
+		public Camera main, cam1, cam2, cam3;
+		public FollowCam follow;
+		public CamZoom zoom;
+		public MovieScript movie;
+		public SpaceCam spaceCam;
+		public WorldLight worldLight;
+		// The cart's wheels: the four inner wheels (left1, left2, right1, right2), the two top
+		// wheels, then the four gravity wheels.
+		public WheelCollider[] wheels;
+
+		// A tap on an object as the player makes it: the mouse held on its screen point for a
+		// frame, then released.
+		public void Tap(GameObject obj)
+		{
+			Vector3 p = OnScreen(obj);
+			Input.SetMouse(p, true);
+			Host.Step();
+			Input.SetMouse(p, false);
+			Host.Step();
+		}
+
+		// The screen point of an object the player can see.
+		public Vector3 OnScreen(GameObject obj)
+		{
+			Vector3 p = main.WorldToScreenPoint(obj.transform.position);
+			if (p.z <= 0f || p.x < 0f || p.y < 0f || p.x > Screen.width || p.y > Screen.height) throw new InvalidOperationException(obj.name + " is not on screen");
+			return p;
+		}
+
+		// A touch held on an object for a frame, then lifted.
+		public void Touch(GameObject obj)
+		{
+			Input.SetTouches(new UnityEngine.Touch { position = OnScreen(obj), phase = TouchPhase.Began });
+			Host.Step();
+			Input.SetTouches();
+			Host.Step();
+		}
+
+		// Sets the ground contact of the gravity wheels (the cart is on the track) and of the two
+		// front inner wheels (a contact that gives back the three shifts).
+		public void Ground(bool track, bool frontWheels)
+		{
+			for (int i = 6; i < 10; i++) wheels[i].isGrounded = track;
+			wheels[0].isGrounded = frontWheels;
+			wheels[2].isGrounded = frontWheels;
+		}
+	}
+
+	// Builds a level scene (theme 0 mines, 1 industrial, 2 temple, 3 bonus) and steps it until it
+	// has started: the start screen shows its texts and waits for the tap, the cart stands at the
+	// start point, the game is paused. setup runs after the objects exist and before the first
+	// frame (Awake and Start come after it).
+	public static Level LevelScene(int level = 1, int theme = 0, Action<Level> setup = null)
+	{
+		if (Resources.Load("English") == null) Resources.Register("English", new TextAsset(LevelLanguage) { name = "English" });
+		string sceneName = "MITB"[theme] + level.ToString();
+		Host.sceneNames = new System.Collections.Generic.List<string> { "Logo", "MainMenu", sceneName };
+		Application.loadedLevel = 2;
+		Application.loadedLevelName = sceneName;
+		var lv = new Level();
+
+		GameObject scene = Root("SCENE");
+		lv.levelSettings = Node(scene, "00LevelSettings", typeof(LevelSettings)).GetComponent<LevelSettings>();
+		lv.levelSettings.thisLevel = level;
+		lv.levelSettings.thisTheme = theme;
+		lv.levelSettings.sharedMaterials = new[] { new Material { name = "Rock" } };
+		GameObject track = Root("TRACK");
+		Node(track, "StartPoint").transform.position = new Vector3(0f, 1f, 0f);
+		GameObject light = Root("Directional light", typeof(Light), typeof(WorldLight));
+		lv.worldLight = light.GetComponent<WorldLight>();
+		lv.adServer = Root("AdServer", typeof(AdServer));
+
+		// Cart cameras: CartCam1 follows the cart, CartCam2 and CartCam3 ride on it.
+		GameObject cam1 = Root("CartCam1", typeof(Camera), typeof(FollowCam), typeof(CamZoom), typeof(MovieScript));
+		GameObject dive1 = Node(cam1, "Dive_Camera", typeof(Camera));
+		lv.cam1 = cam1.GetComponent<Camera>();
+		lv.follow = cam1.GetComponent<FollowCam>();
+		lv.zoom = cam1.GetComponent<CamZoom>();
+		lv.zoom.cams = new Camera[1];
+		lv.movie = cam1.GetComponent<MovieScript>();
+		lv.movie.enabled = false;
+
+		GameObject cart = lv.cart = Root("MineCart", typeof(Rigidbody), typeof(MineCartEngine), typeof(MineCartTrigger));
+		cart.tag = "MineCart";
+		cart.transform.position = new Vector3(0f, 1f, 0f);
+		lv.body = cart.GetComponent<Rigidbody>();
+		lv.engine = cart.GetComponent<MineCartEngine>();
+		lv.trigger = cart.GetComponent<MineCartTrigger>();
+		GameObject shape = Node(cart, "MineCartShape", typeof(BoxCollider));
+		shape.tag = "MineCart";
+		Node(shape, "CartWheelAxleFront");
+		Node(shape, "CartWheelAxleBack");
+		Node(cart, "CamFollowObj").transform.localPosition = new Vector3(0f, 0.87f, 0f);
+		GameObject miner = Node(cart, "Miner", typeof(Animation));
+		foreach (string clip in new[] { "Down", "Up", "BumpLeft", "BumpRight", "LeanLeft", "LeanRight", "GrabHat", "LookLeft", "LookRight", "BumpDown" })
+			miner.GetComponent<Animation>().AddClip(new AnimationClip { name = clip, length = 0.5f }, clip);
+		lv.engine.miner = miner.transform;
+		string[] wheelNames = { "LeftWheel1", "LeftWheel2", "RightWheel1", "RightWheel2", "LeftTopWheel", "RightTopWheel", "LeftGravityWheel1", "LeftGravityWheel2", "RightGravityWheel1", "RightGravityWheel2" };
+		lv.wheels = new WheelCollider[wheelNames.Length];
+		for (int i = 0; i < wheelNames.Length; i++) lv.wheels[i] = Node(cart, wheelNames[i], typeof(WheelCollider)).GetComponent<WheelCollider>();
+		MineCartEngine e = lv.engine;
+		e.leftWheel1 = lv.wheels[0]; e.leftWheel2 = lv.wheels[1]; e.rightWheel1 = lv.wheels[2]; e.rightWheel2 = lv.wheels[3];
+		e.leftTopWheel = lv.wheels[4]; e.rightTopWheel = lv.wheels[5];
+		e.leftGravityWheel1 = lv.wheels[6]; e.leftGravityWheel2 = lv.wheels[7]; e.rightGravityWheel1 = lv.wheels[8]; e.rightGravityWheel2 = lv.wheels[9];
+		e.shifts = new Renderer[3];
+		lv.radio = Node(cart, "CartRadio", typeof(Radio)).GetComponent<Radio>();
+		lv.radio.songList = new AudioClip[4];
+		string[] songs = { "RadioStatic", "Deep_Mine", "Gold_Rush", "Rail_Song" };
+		for (int i = 0; i < songs.Length; i++) lv.radio.songList[i] = new AudioClip { name = songs[i], length = 200f };
+		lv.radio.songLengths = new[] { 5, 8, 6, 7 };
+		lv.radio.played = new bool[4];
+		lv.sound = Node(cart, "SoundFX", typeof(SoundFX)).GetComponent<SoundFX>();
+		lv.sound.soundList = new AudioClip[25];
+		for (int i = 0; i < 25; i++) lv.sound.soundList[i] = new AudioClip { name = "fx" + i, length = 0.2f };
+		GameObject cam2 = Node(cart, "CartCam2", typeof(Camera));
+		GameObject dive2 = Node(cam2, "Dive_Camera", typeof(Camera));
+		GameObject cam3 = Node(cart, "CartCam3", typeof(Camera));
+		GameObject dive3 = Node(cam3, "Dive_Camera", typeof(Camera));
+		lv.cam2 = cam2.GetComponent<Camera>();
+		lv.cam3 = cam3.GetComponent<Camera>();
+		GameObject space = Root("SpaceCam", typeof(Camera), typeof(SpaceCam));
+		lv.spaceCam = space.GetComponent<SpaceCam>();
+
+		// SYSTEM: Settings first, so the profile is read before GameMain starts.
+		GameObject sys = lv.system = Root("SYSTEM", typeof(Settings), typeof(PlayerMain), typeof(GameMain), typeof(Controller), typeof(GuiPointer), typeof(VrSetting));
+		lv.game = sys.GetComponent<GameMain>();
+		lv.player = sys.GetComponent<PlayerMain>();
+		lv.controller = sys.GetComponent<Controller>();
+		lv.pointer = sys.GetComponent<GuiPointer>();
+		lv.vr = sys.GetComponent<VrSetting>();
+		GameObject positioner = Node(sys, "CamPositioner");
+		positioner.transform.position = new Vector3(0f, 32.4f, 0f);
+		GameObject mainCam = Node(positioner, "Main Camera", typeof(Camera));
+		mainCam.tag = "MainCamera";
+		mainCam.GetComponent<Camera>().nearClipPlane = 0.01f;
+		mainCam.transform.localRotation = Quaternion.Euler(0f, 90f, 0f);
+		lv.main = mainCam.GetComponent<Camera>();
+		lv.fader = Node(mainCam, "ScreenFader", typeof(MeshRenderer), typeof(FadeInOut)).GetComponent<FadeInOut>();
+		Node(mainCam, "GuiPointer", typeof(MeshRenderer));
+		lv.game.message1 = Message(mainCam, "Message1");
+		lv.game.message2 = Message(mainCam, "Message2");
+
+		// The HUD: time, gold, info and km/h texts and the speedo needle.
+		GameObject hud = Node(sys, "HUD");
+		lv.game.infoText = new TextMesh[4];
+		string[] infoNames = { "TimeText", "GoldText", "InfoText", "KmhText" };
+		for (int i = 0; i < 4; i++) lv.game.infoText[i] = Node(hud, infoNames[i], typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
+		lv.game.speedo = Node(Node(hud, "Speedo"), "Needle").transform;
+		for (int i = 1; i <= 3; i++) e.shifts[i - 1] = Node(sys, "Shift" + i, typeof(MeshRenderer)).GetComponent<Renderer>();
+
+		// Shift buttons, throttle lever and the buttons of the driving screen.
+		GameObject buttons = Node(sys, "GuiButtons");
+		// GameMain scales arrowkeys and lever to the profile's sizes about their own centres.
+		GameObject arrows = Node(buttons, "arrowkeys");
+		arrows.transform.position = new Vector3(0.5f, 32.2f, 0f);
+		Button(arrows, "LSFT", 32.2f, 0.4f);
+		Button(arrows, "RSFT", 32.2f, -0.4f);
+		GameObject lever = Node(buttons, "lever", typeof(LeverGears));
+		lever.transform.position = new Vector3(0.5f, 32.36f, -0.46f);
+		lv.lever = lever.GetComponent<LeverGears>();
+		Node(Node(lever, "levercenter"), "Pointer");
+		Node(lever, "GearRoller");
+		string[] throttle = { "_th15", "_th9", "_th6", "_th0", "_th-15" };
+		for (int i = 0; i < throttle.Length; i++) Button(lever, throttle[i], 32.5f - 0.07f * i, -0.46f);
+		Button(buttons, "CenterMenuButton", 32.6f, 0f);
+		Button(buttons, "CallQuickMenu", 32.65f, 0.46f);
+
+		// The power-up tab with its timer bars and active icons.
+		// The tab rests at local z 0 and slides in to -0.1.
+		GameObject timers = Node(sys, "TimersAndTabButtons");
+		timers.transform.position = new Vector3(0.5f, 32.45f, 0.46f);
+		GameObject tab = lv.tabShifter = Button(timers, "TabShifter", 32.55f, 0.46f);
+		tab.AddComponent<TabShifter>();
+		TabShifter shifter = tab.GetComponent<TabShifter>();
+		foreach (string bar in new[] { "BoosterTimer", "TimeStretchTimer", "GoldMagnetTimer" }) Node(tab, bar);
+		foreach (string icon in new[] { "Gui_interface_Booster", "Gui_interface_GoldMagnet", "Gui_interface_TimeStretcher" }) Node(tab, icon, typeof(MeshRenderer));
+		shifter.booster = Button(tab, "Booster", 32.45f, 0.36f).transform;
+		shifter.magnet = Button(tab, "GoldMagnet", 32.39f, 0.36f).transform;
+		shifter.timeStretch = Button(tab, "TimeStretcher", 32.33f, 0.36f).transform;
+		shifter.camSwitch = Button(tab, "SwitchCam", 32.27f, 0.36f).transform;
+
+		// The pause menu: hidden above the view, it slides down along its local forward.
+		GameObject quick = lv.quickMenu = Node(sys, "QuickMenu", typeof(GuiQuickMenu));
+		quick.transform.localPosition = new Vector3(0.45f, 33f, 0f);
+		quick.transform.localRotation = Quaternion.Euler(90f, 0f, 0f);
+		string[] quickButtons = { "Retry", "ExitGame", "CallPannel", "CallInventory", "CallRadio" };
+		for (int i = 0; i < quickButtons.Length; i++) Button(quick, quickButtons[i], 33f, 0.3f - 0.15f * i, 0.45f);
+
+		GameObject fx = Node(sys, "FXCam");
+		Node(fx, "GoldParticleSingle", typeof(ParticleSystem));
+		Node(fx, "GoldParticleMultiple", typeof(ParticleSystem));
+
+		// Inspector fields of SYSTEM.
+		GameMain g = lv.game;
+		g.qualityLevel = new qualitySet[7];
+		for (int i = 0; i < 7; i++)
+			g.qualityLevel[i] = new qualitySet { shader = Shader.Find("Quality" + i), unityQuality = i, detailSetting = i < 3 ? i : 3, viewDistance = 150 + 50 * i, fog = i > 2 };
+		g.AdserverObject = lv.adServer;
+		g.helmeticon = Icon("HelmetIcon");
+		g.magneticon = Icon("MagnetIcon");
+		g.boostericon = Icon("BoosterIcon");
+		g.timestretchicon = Icon("TimeStretchIcon");
+		g.goldMagnet = Prefab("GoldMagnet", typeof(SphereCollider), typeof(GoldMagnet));
+		g.goldMagnet.GetComponent<SphereCollider>().isTrigger = true;
+		Node(g.goldMagnet, "MagnetParticles", typeof(ParticleSystem));
+		GameObject over = Prefab("GameOverScreen", typeof(GameOverScreen));
+		over.GetComponent<GameOverScreen>().gameOverScreens = new[] { new Material { name = "GameOver1" } };
+		over.GetComponent<GameOverScreen>().screenDisplay = Node(over, "Display", typeof(MeshRenderer)).GetComponent<Renderer>();
+		Node(over, "Sparks", typeof(ParticleSystem));
+		g.gameoverScreen = over.transform;
+		GameObject inv = Prefab("ShowInventory", typeof(ShowInventory));
+		ShowInventory show = inv.GetComponent<ShowInventory>();
+		show.popPos = new Vector3(0.5f, 31.7f, 0f);
+		show.invText = new TextMesh[9];
+		for (int i = 0; i < 9; i++) show.invText[i] = Node(inv, "Line" + i, typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
+		Wobbly(PrefabButton(inv, "CallInventory", new Vector3(0f, 0.1f, 0f), 0.04f));
+		g.showInventory = inv.transform;
+		GameObject exit = Prefab("ConfirmExit");
+		Node(exit, "Question", typeof(TextMesh), typeof(MeshRenderer));
+		Wobbly(PrefabButton(exit, "Exit", new Vector3(0f, -0.01f, 0.02f), 0.01f));
+		PrefabButton(exit, "CancelExit", new Vector3(0f, -0.01f, -0.02f), 0.01f);
+		g.confirmExit = exit.transform;
+
+		Controller c = lv.controller;
+		GameObject centre = Prefab("CenterMenu", typeof(CenterMenu));
+		CenterMenu cm = centre.GetComponent<CenterMenu>();
+		cm.booster = PrefabButton(centre, "Booster", new Vector3(0f, 0.05f, 0f), 0.03f).transform;
+		cm.magnet = PrefabButton(centre, "GoldMagnet", new Vector3(0f, 0f, 0.05f), 0.03f).transform;
+		cm.timeStretch = PrefabButton(centre, "TimeStretcher", new Vector3(0f, 0f, -0.05f), 0.03f).transform;
+		cm.camswitch = PrefabButton(centre, "SwitchCam", new Vector3(0f, -0.05f, 0f), 0.03f).transform;
+		foreach (Transform b in new[] { cm.booster, cm.magnet, cm.timeStretch, cm.camswitch }) { b.collider.enabled = false; b.renderer.enabled = false; }
+		c.centreMenu = centre;
+		GameObject panel = Prefab("SettingsPannel", typeof(MainSettings));
+		foreach (string part in new[] { "Scroller", "ControllerSetup", "SwitchOrientation" }) Node(panel, part);
+		c.settingsPannel = panel;
+		GameObject remote = Prefab("RadioRemote", typeof(RadioRemote));
+		RadioRemote rr = remote.GetComponent<RadioRemote>();
+		rr.startPosition = new Vector3(0.4f, 33f, 0f);
+		rr.showPosition = 32.4f;
+		rr.enableMouse = true;
+		foreach (string text in new[] { "TrackText", "TrackTime", "VolumeValue" }) Node(remote, text, typeof(TextMesh), typeof(MeshRenderer));
+		string[] options = { "NextOption", "BackOption", "PlusOption", "MinusOption", "EscapeOption" };
+		for (int i = 0; i < options.Length; i++) PrefabButton(remote, options[i], new Vector3(0f, -0.1f, 0.2f - 0.1f * i), 0.04f);
+		c.radioRemote = remote;
+
+		lv.vr.NormalModeObjects = new[] { buttons };
+		lv.vr.NormalModeCameras = new[] { lv.main };
+		lv.vr.CardBoard1Objects = new[] { dive1, dive2, dive3 };
+
+		PlayerMain p = lv.player;
+		p.minesBonusTimes = BonusTimes(); p.indusBonusTimes = BonusTimes(); p.templeBonusTimes = BonusTimes(); p.bonusBonusTimes = BonusTimes();
+		p.minesPlayerLevelTimes = LevelTimes(); p.indusPlayerLevelTimes = LevelTimes(); p.templePlayerLevelTimes = LevelTimes(); p.bonusPlayerLevelTimes = LevelTimes();
+
+		// The start screen: the level texts, the three medals and the "StartRound" button.
+		GameObject ss = lv.startScreen = Root("StartScreen", typeof(StartScreen));
+		ss.transform.position = new Vector3(0.45f, 32.53f, 0f);
+		lv.start = ss.GetComponent<StartScreen>();
+		lv.start.textDisplay = new TextMesh[3];
+		for (int i = 0; i < 3; i++) lv.start.textDisplay[i] = Node(ss, "Text" + i, typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
+		lv.start.medals = new Transform[3];
+		for (int i = 0; i < 3; i++)
+		{
+			lv.start.medals[i] = Node(ss, "Medal" + i, typeof(MeshRenderer)).transform;
+			lv.start.medals[i].renderer.enabled = false;
+		}
+		Wobbly(Button(ss, "StartRound", 32.3f, 0f, 0.45f));
+
+		if (setup != null) setup(lv);
+		// The scene is loaded: Awake runs as the roots come on, in scene order.
+		foreach (GameObject root in new[] { scene, track, light, lv.adServer, cam1, cart, space, sys, ss }) root.SetActive(true);
+		Host.Run(2.1f);
+		return lv;
+	}
+
+	static GameObject Root(string name, params Type[] components)
+	{
+		var go = new GameObject(name);
+		go.SetActive(false);
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	static GameObject Node(GameObject parent, string name, params Type[] components)
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		go.transform.localPosition = Vector3.zero;
+		go.transform.localRotation = Quaternion.identity;
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	// A tappable GUI button at a world point of the GUI plane in front of the main camera.
+	static GameObject Button(GameObject parent, string name, float y, float z, float x = 0.5f)
+	{
+		GameObject b = Node(parent, name, typeof(BoxCollider), typeof(MeshRenderer));
+		b.transform.position = new Vector3(x, y, z);
+		b.GetComponent<BoxCollider>().size = Vector3.one * 0.04f;
+		return b;
+	}
+
+	// A button's wobble: off until a tap starts it, its rest scale as the scene holds it.
+	static void Wobbly(GameObject button)
+	{
+		ButtonTouchAnimation wobble = button.AddComponent<ButtonTouchAnimation>();
+		wobble.sizeScale = wobble.sizeScaleCash = button.transform.localScale;
+		wobble.enabled = false;
+	}
+
+	static GameObject Prefab(string name, params Type[] components)
+	{
+		var go = new GameObject(name);
+		Host.MakePrefab(go);
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	static GameObject PrefabButton(GameObject prefab, string name, Vector3 local, float size)
+	{
+		GameObject b = Node(prefab, name, typeof(BoxCollider), typeof(MeshRenderer));
+		b.transform.localPosition = local;
+		b.GetComponent<BoxCollider>().size = Vector3.one * size;
+		return b;
+	}
+
+	// An inventory popup icon: the amount text and its box.
+	static Transform Icon(string name)
+	{
+		GameObject icon = Prefab(name, typeof(InventoryIconPopUp));
+		Node(icon, "Text", typeof(TextMesh), typeof(MeshRenderer));
+		icon.GetComponent<InventoryIconPopUp>().textBox = Node(icon, "Box").transform;
+		return icon.transform;
+	}
+
+	static PopText Message(GameObject parent, string name)
+	{
+		GameObject m = Node(parent, name, typeof(PopText));
+		PopText pop = m.GetComponent<PopText>();
+		pop.display = Node(m, "Display", typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
+		pop.textBox = Node(m, "Box").transform;
+		pop.boxRenderer = pop.textBox.gameObject.AddComponent<MeshRenderer>();
+		return pop;
+	}
+
+	// Medal times per level: gold 60 s, silver 80 s, bronze 100 s.
+	static awardBonusTime[] BonusTimes()
+	{
+		var times = new awardBonusTime[10];
+		for (int i = 0; i < times.Length; i++) times[i] = new awardBonusTime { goldTime = 60, silverTime = 80, bronzeTime = 100 };
+		return times;
+	}
+
+	static levelTimes[] LevelTimes()
+	{
+		var times = new levelTimes[10];
+		for (int i = 0; i < times.Length; i++) times[i] = new levelTimes { levelName = "" };
+		return times;
+	}
+
+	// Used only when the build has no language file: the lines the ride reads.
+	const string LevelLanguage = "left=left\nmine=mine\nindustrial=industrial\ntemple=temple\nbonus=bonus\ntutorial=tutorial\n"
+		+ "gold=gold\nsilver=silver\nbronze=bronze\nmedal=medal\nawardtimes=award times\nfastesttime=fastest time\nby=by\n"
+		+ "norecord=no record\nsureexit=Exit the level?\nsafetyhat=safety_hat\npickaxe=pickaxe\ndynamite=dynamite\nbooster=booster\n"
+		+ "goldmagnet=gold_magnet\ntimestretcher=time_stretcher\nlevelhint=level_hint\nradio=radio\n";
+
+	// Track pieces: the cart's collider as the track's triggers see it, trigger zones, prefabs, and a
+	// level whose round is running.
+	// The object tagged "MineCart" that enters the track's triggers.
+	public static Collider TrackCart()
+	{
+		GameObject cart = GameObject.Find("MineCart") ?? Make("MineCart", typeof(BoxCollider));
+		cart.tag = "MineCart";
+		return cart.GetComponent<Collider>() ?? cart.AddComponent<BoxCollider>();
+	}
+
+	// A prefab built from the components given (out of the scene, a template for Instantiate).
+	public static GameObject NewPrefab(string name, params Type[] components)
+	{
+		return Prefab(name, components);
+	}
+
+	// A level whose round has started: the start screen tapped, the cart rolling on the track.
+	public static Level Ride(int level = 1, Action<Level> setup = null)
+	{
+		Level lv = LevelScene(level, 0, setup);
+		lv.Tap(lv.startScreen.transform.Find("StartRound").gameObject);
+		Host.Run(1.3f);
+		lv.Ground(true, false);
+		return lv;
+	}
+
+	// A tagged trigger on the track.
+	public static GameObject Zone(string path, string tag, params Type[] components)
+	{
+		GameObject zone = Make(path, new[] { typeof(BoxCollider) }.Concat(components).ToArray());
+		zone.tag = tag;
+		zone.collider.isTrigger = true;
+		return zone;
+	}
+
+	// The physics engine's part when the cart's body runs into a trigger: both get OnTriggerEnter.
+	public static void Enter(this Level lv, GameObject zone)
+	{
+		zone.SendMessage("OnTriggerEnter", lv.cart.transform.Find("MineCartShape").collider, SendMessageOptions.DontRequireReceiver);
+		lv.cart.SendMessage("OnTriggerEnter", zone.collider);
+	}
+
+	public static void Exit(this Level lv, GameObject zone)
+	{
+		zone.SendMessage("OnTriggerExit", lv.cart.transform.Find("MineCartShape").collider, SendMessageOptions.DontRequireReceiver);
+	}
+
+	// The cart trigger's prefabs as the scene sets them: the item popups and the debris effects.
+	public static void CartPrefabs(Level lv)
+	{
+		MineCartTrigger t = lv.trigger;
+		t.pickaxeicon = Icon("PickaxeIcon");
+		t.dynamiteicon = Icon("DynamiteIcon");
+		t.woodparticle = Prefab("WoodParticle", typeof(ParticleSystem)).transform;
+		t.stoneparticle = Prefab("StoneParticle", typeof(ParticleSystem)).transform;
+		t.steelparticle = Prefab("SteelParticle", typeof(ParticleSystem)).transform;
+		t.explosionparticle = Prefab("Explosion", typeof(ParticleSystem)).transform;
+	}
+
+	// What a PopText shows now and has queued.
+	public static string Shown(PopText pop) { return pop.messageList.join("|"); }
+
+	// The results screen as the scene sets it (GameMain.roundFinisher): the title, the first tab
+	// that shows the finish time, eight item icons, the gold text, the three medal pictures, one
+	// entry per step (0..28) and the tab that each later step spawns; and the radio's finish song.
+	public static void ResultsScreen(Level lv)
+	{
+		GameObject screen = Prefab("RoundFinisher", typeof(RoundFinisher3));
+		RoundFinisher3 r = screen.GetComponent<RoundFinisher3>();
+		Node(Node(screen, "Texts"), "TitelText", typeof(TextMesh), typeof(MeshRenderer));
+		GameObject first = Node(screen, "Tab0");
+		r.activeText = Node(first, "Text", typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
+		r.activePicture = Node(first, "Picture", typeof(MeshRenderer)).transform;
+		r.stepActionDone = false;
+		r.invGold = Node(screen, "InvGold", typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
+		r.invIcons = new Transform[8];
+		for (int i = 0; i < 8; i++) r.invIcons[i] = Node(screen, "Item" + i, typeof(MeshRenderer)).transform;
+		r.medalPic = new[] { new Material { name = "GoldMedal" }, new Material { name = "SilverMedal" }, new Material { name = "BronzeMedal" } };
+		r.infoStep = new infoTab[29];
+		for (int i = 0; i < 29; i++) r.infoStep[i] = new infoTab();
+		r.tabList = new Transform[29];
+		GameObject tab = Prefab("Tab");
+		Node(tab, "Text", typeof(TextMesh), typeof(MeshRenderer));
+		Node(tab, "Picture", typeof(MeshRenderer));
+		r.newTab = tab.transform;
+		lv.game.roundFinisher = screen.transform;
+		Radio radio = lv.radio;
+		radio.songList = radio.songList.Concat(new[] { new AudioClip { name = "Bonus" }, new AudioClip { name = "Finish", length = 30f } }).ToArray();
+		radio.songLengths = radio.songLengths.Concat(new[] { 6, 30 }).ToArray();
+		radio.played = new bool[6];
+	}
+
+	// Scene-building helpers shared by the tutorial, pad setup, message, effect and tool tests.
+	// A camera tagged "MainCamera" at the path, looking along +z from the origin.
+	public static Camera Cam(string path = "Main Camera")
+	{
+		GameObject go = Make(path, typeof(Camera));
+		go.tag = "MainCamera";
+		return go.camera;
+	}
+
+	// A box the raycast of a tap can hit, at a world position.
+	public static GameObject Tappable(string path, Vector3 pos, params Type[] components)
+	{
+		GameObject go = Make(path, components);
+		go.AddComponent<BoxCollider>();
+		go.transform.position = pos;
+		return go;
+	}
+
+	// A mouse tap on an object: the button held for one frame on its screen point, then let go.
+	public static void Tap(GameObject obj)
+	{
+		Input.SetMouse(Camera.main.WorldToScreenPoint(obj.transform.position), true);
+		Host.Step();
+		Input.SetMouse(Input.mousePosition, false);
+		Host.Step();
+	}
+
+	// A mesh of one triangle around a point.
+	public static Mesh Triangle(Vector3 at)
+	{
+		var m = new Mesh();
+		m.vertices = new[] { at, at + Vector3.right, at + Vector3.up };
+		m.triangles = new[] { 0, 1, 2 };
+		return m;
+	}
+
+	// The tutorial level as the menu starts it: GameMain.tutorialMode set (as the menu sets it
+	// before loading), a level scene of the tutorial theme (-1) with the tutorial driver "co" at
+	// its start, the hint text and pointer under the GUI camera and the "TutorialOK" button.
+	public static co TutorialLevel(out Level lv)
+	{
+		GameMain.tutorialMode = true;
+		co tutor = null;
+		lv = LevelScene(1, 0, l =>
+		{
+			Application.loadedLevelName = "Tutorial1";
+			l.levelSettings.thisTheme = -1;
+			tutor = Make("TutorialStart", typeof(BoxCollider), typeof(co)).GetComponent<co>();
+			tutor.transform.position = new Vector3(40f, 2f, 0f);
+			tutor.messageText = new GameObject("TutorialText").transform;
+			tutor.messageText.parent = l.main.transform;
+			new GameObject("Text", typeof(TextMesh), typeof(MeshRenderer)).transform.parent = tutor.messageText;
+			tutor.pointer = new GameObject("TutorialPointer", typeof(MeshRenderer)).transform;
+			tutor.pointer.parent = l.main.transform;
+			GameObject ok = new GameObject("TutorialOK", typeof(BoxCollider));
+			ok.transform.parent = l.main.transform;
+			ok.transform.position = new Vector3(0.5f, 32.2f, 0.3f);
+			ok.GetComponent<BoxCollider>().size = Vector3.one * 0.04f;
+		});
+		return tutor;
+	}
+
+	// A track trigger the cart runs into: a tagged object with a collider.
+	public static Collider TrackTrigger(string name, string tag, params Type[] components)
+	{
+		GameObject go = Make(name, components);
+		go.tag = tag;
+		return go.AddComponent<BoxCollider>();
+	}
 }
