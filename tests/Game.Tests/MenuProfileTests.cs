@@ -88,7 +88,7 @@ public class MenuProfileTests
 		float[] expected = { 0.3f, 0.6f, 8, 0.5f, 0.9f, 1, 2, 0 };
 		for (int i = 0; i < 8; i++)
 		{
-			World.MenuTap(World.SliderAt(sliders[i], tapAt[i]));
+			World.Tap(World.SliderAt(sliders[i], tapAt[i]));
 			Host.Step();
 			Assert.Equal(expected[i], setting[i](), 3);
 		}

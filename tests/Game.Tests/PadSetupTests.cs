@@ -87,7 +87,7 @@ public class PadSetupTests
 		File.Copy(file, Path.Combine(World.New(), "settings.cbs"));
 		Input.SetJoystickNames("Pad A", "Pad B");
 		World.Level lv = World.LevelScene(1, 0, l => l.player.playerInput = Inputs());
-		lv.Tap(lv.startScreen.transform.Find("StartRound").gameObject);
+		World.Tap(lv.startScreen.transform.Find("StartRound").gameObject);
 		Host.Run(1.3f);
 		Assert.Equal(2, Controller.inputType);
 		Assert.Equal("371", lv.player.playerInput[1].linkedKeyCode);

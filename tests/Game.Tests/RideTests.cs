@@ -27,7 +27,7 @@ public class RideTests
 		Assert.True(GameMain.gamePaused);
 
 		lv.player.currentPlayer.playerSystemSettings.inputType = 0;
-		lv.Tap(lv.startScreen.transform.Find("StartRound").gameObject);
+		World.Tap(lv.startScreen.transform.Find("StartRound").gameObject);
 		Assert.False(GameMain.gamePaused);
 		Assert.False(lv.body.isKinematic);
 		Assert.False(lv.fader.fadeIn);
@@ -44,7 +44,7 @@ public class RideTests
 		World.New();
 		World.Level lv = World.LevelScene();
 		lv.player.currentPlayer.playerSystemSettings.inputType = inputType;
-		lv.Tap(lv.startScreen.transform.Find("StartRound").gameObject);
+		World.Tap(lv.startScreen.transform.Find("StartRound").gameObject);
 		Host.Run(1.3f);
 		lv.Ground(true, false);
 		return lv;
@@ -60,7 +60,7 @@ public class RideTests
 		var sign = new GameObject("StartSign", typeof(BoxCollider), typeof(AudioSource));
 		lv.cart.SendMessage("OnTriggerEnter", sign.GetComponent<Collider>());
 		lv.player.currentLevel.gold = 7;
-		lv.Touch(Find("_th15"));
+		World.Touch(Find("_th15"));
 		Assert.Equal(15f, MineCartEngine.enginePower);
 		Assert.Equal(4, lv.lever.gear);
 		Assert.Equal(56, MineCartEngine.speedLimit);
@@ -79,11 +79,11 @@ public class RideTests
 		Assert.True((needle - wanted).magnitude < 1e-3f);
 
 		float side = lv.body.velocity.x;
-		lv.Touch(Find("LSFT"));
+		World.Touch(Find("LSFT"));
 		Assert.Equal(2, lv.engine.shiftCount);
 		Assert.True(lv.body.velocity.x < side - 1f);
 		Assert.False(lv.wheels[0].enabled);
-		lv.Touch(Find("_th-15"));
+		World.Touch(Find("_th-15"));
 		Assert.Equal(-15f, MineCartEngine.enginePower);
 		Assert.Equal(-4, lv.lever.gear);
 		Assert.Equal(12, MineCartEngine.speedLimit);
@@ -95,20 +95,20 @@ public class RideTests
 		World.Level lv = Riding();
 		Renderer[] lights = lv.engine.shifts;
 		// A held button shifts once.
-		Input.SetTouches(new Touch { position = lv.OnScreen(Find("LSFT")) });
+		Input.SetTouches(new Touch { position = World.OnScreen(Find("LSFT").transform.position) });
 		Host.Run(0.1f);
 		Input.SetTouches();
 		Host.Step();
 		Assert.Equal(2, lv.engine.shiftCount);
 		Assert.False(lights[2].enabled);
 		Assert.True(lights[1].enabled);
-		lv.Touch(Find("RSFT"));
-		lv.Touch(Find("LSFT"));
+		World.Touch(Find("RSFT"));
+		World.Touch(Find("LSFT"));
 		Assert.Equal(0, lv.engine.shiftCount);
 		Assert.False(lights[0].enabled);
 		Host.Run(0.3f);
 		float side = lv.body.velocity.x;
-		lv.Touch(Find("RSFT"));
+		World.Touch(Find("RSFT"));
 		Assert.Equal(0, lv.engine.shiftCount);
 		Assert.Equal(side, lv.body.velocity.x, 1);
 		lv.Ground(true, true);
@@ -163,7 +163,7 @@ public class RideTests
 	public void PausingFreezesTheCartAndResumingGivesItsVelocityBack()
 	{
 		World.Level lv = Riding();
-		lv.Touch(Find("_th15"));
+		World.Touch(Find("_th15"));
 		Host.Run(2f);
 		Vector3 velocity = lv.body.velocity;
 		Input.SetKey("escape", true);
@@ -190,9 +190,9 @@ public class RideTests
 	{
 		World.Level lv = Riding();
 		lv.player.currentLevel.inventory.booster = 1;
-		lv.Touch(lv.tabShifter);
+		World.Touch(lv.tabShifter);
 		Host.Run(0.5f);
-		lv.Touch(Tab("Booster"));
+		World.Touch(Tab("Booster"));
 		Assert.Equal(0, lv.player.currentLevel.inventory.booster);
 		Assert.Equal(10, lv.player.currentPlayer.inventory.booster);
 		Assert.Equal("10 " + GameMain._left, Find("BoosterIcon(Clone)").GetComponentInChildren<TextMesh>().text);
@@ -202,9 +202,9 @@ public class RideTests
 		Assert.Equal(30f, MineCartEngine.enginePower);
 		Assert.True(lv.cam1.fieldOfView > 65f);
 		// A second use while it runs is refused: the centre menu's booster spends nothing.
-		lv.Touch(Find("CenterMenuButton"));
+		World.Touch(Find("CenterMenuButton"));
 		Host.Run(0.5f);
-		lv.Touch(Find("CenterMenu(Clone)/Booster"));
+		World.Touch(Find("CenterMenu(Clone)/Booster"));
 		Assert.Equal(10, lv.player.currentPlayer.inventory.booster);
 		Host.Run(9f);
 		Assert.False(GameMain.booster);
@@ -218,12 +218,12 @@ public class RideTests
 	public void TheGoldMagnetFollowsTheCartPullsGoldInAndEnds()
 	{
 		World.Level lv = Riding();
-		lv.Touch(Find("CenterMenuButton"));
+		World.Touch(Find("CenterMenuButton"));
 		Host.Run(0.5f);
-		lv.Touch(Find("CenterMenu(Clone)/GoldMagnet"));
+		World.Touch(Find("CenterMenu(Clone)/GoldMagnet"));
 		Assert.Equal(4, lv.player.currentPlayer.inventory.goldmagnet);
 		GameObject magnet = Find("GoldMagnet(Clone)");
-		lv.Touch(Find("_th15"));
+		World.Touch(Find("_th15"));
 		Host.Run(1f);
 		Assert.Equal(lv.cart.transform.position, magnet.transform.position);
 		var gold = new GameObject("Nugget", typeof(SphereCollider)) { tag = "Gold" };
@@ -276,7 +276,7 @@ public class RideTests
 		World.Level lv = Riding();
 		lv.player.currentLevel.lifes = 1;
 		lv.game.currentLevelSettings.checkpointTime = 4f;
-		lv.Touch(Find("_th15"));
+		World.Touch(Find("_th15"));
 		Host.Run(2f);
 		Assert.True(lv.cart.transform.position.z > 10f);
 		Crash(lv);
@@ -314,7 +314,7 @@ public class RideTests
 
 	static void PauseMenu(World.Level lv)
 	{
-		lv.Tap(Find("CallQuickMenu"));
+		World.Tap(Find("CallQuickMenu"));
 		Host.Run(0.6f);
 	}
 
@@ -327,20 +327,20 @@ public class RideTests
 		Assert.Equal(32.48f, lv.quickMenu.transform.localPosition.y, 3);
 		Assert.True(lv.pointer.enabled);
 		Assert.Equal("PauseMenu", lv.pointer.activeMenu);
-		lv.Tap(Find("ExitGame"));
+		World.Tap(Find("ExitGame"));
 		Assert.Equal(lv.game.ReadLine("sureexit"), Find("ConfirmExit(Clone)").GetComponentInChildren<TextMesh>().text);
 		Assert.Equal("ExitIngame", lv.pointer.activeMenu);
 		Assert.Equal(-1, Controller.inputType);
 		Host.Run(0.6f);
 		Assert.Equal(1, Controller.inputType);
-		lv.Tap(Find("ConfirmExit(Clone)/CancelExit"));
+		World.Tap(Find("ConfirmExit(Clone)/CancelExit"));
 		Host.Run(0.6f);
 		Assert.Null(Find("ConfirmExit(Clone)"));
 		Assert.False(GameMain.gamePaused || GuiQuickMenu.activated);
 
 		PauseMenu(lv);
-		lv.Tap(Find("ExitGame"));
-		lv.Tap(Find("ConfirmExit(Clone)/Exit"));
+		World.Tap(Find("ExitGame"));
+		World.Tap(Find("ConfirmExit(Clone)/Exit"));
 		Assert.True(Host.RunUntil(() => Host.levelRequested == "MainMenu", 1.5f));
 	}
 
@@ -349,14 +349,14 @@ public class RideTests
 	{
 		World.Level lv = Riding();
 		PauseMenu(lv);
-		lv.Tap(Find("Retry"));
+		World.Tap(Find("Retry"));
 		Assert.True(GameMain.playerDead);
 		Assert.Equal(9, lv.player.currentPlayer.lifes);
 		Host.Run(3f);
 		Assert.False(GameMain.playerDead || GuiQuickMenu.activated || GameMain.gamePaused);
 		lv.player.currentPlayer.lifes = 0;
 		PauseMenu(lv);
-		lv.Tap(Find("Retry"));
+		World.Tap(Find("Retry"));
 		Assert.False(GameMain.playerDead);
 		Assert.True(GuiQuickMenu.activated);
 	}
@@ -366,18 +366,18 @@ public class RideTests
 	{
 		World.Level lv = Riding();
 		PauseMenu(lv);
-		lv.Tap(Find("CallInventory"));
+		World.Tap(Find("CallInventory"));
 		GameObject inv = Find("ShowInventory(Clone)");
 		Assert.Equal(lv.game.ReadLine("booster") + " X 10", inv.GetComponent<ShowInventory>().invText[4].text);
 		Host.Run(1f);
 		Assert.Equal(-0.7f, lv.main.transform.localPosition.y, 3);
-		lv.Tap(Find("ShowInventory(Clone)/CallInventory"));
+		World.Tap(Find("ShowInventory(Clone)/CallInventory"));
 		Host.Run(1f);
 		Assert.True(inv == null);
 		Assert.Equal(0f, lv.main.transform.localPosition.y);
 		Assert.True(GameMain.gamePaused);
 
-		lv.Tap(Find("CallPannel"));
+		World.Tap(Find("CallPannel"));
 		GameObject panel = Find("SettingsPannel(Clone)");
 		Host.Run(1f);
 		Assert.False(GuiQuickMenu.activated);
@@ -416,7 +416,7 @@ public class RideTests
 
 	static void Hold(World.Level lv, string button, System.Func<bool> done)
 	{
-		Vector3 p = lv.OnScreen(Find(button));
+		Vector3 p = World.OnScreen(Find(button).transform.position);
 		Input.SetMouse(p, true);
 		Assert.True(Host.RunUntil(done, 1f));
 		Input.SetMouse(p, false);
@@ -428,7 +428,7 @@ public class RideTests
 	{
 		World.Level lv = Riding();
 		PauseMenu(lv);
-		lv.Tap(Find("CallRadio"));
+		World.Tap(Find("CallRadio"));
 		Assert.Equal("Radio", lv.pointer.activeMenu);
 		Host.Run(1.5f);
 		Assert.False(GuiQuickMenu.activated);
@@ -470,7 +470,7 @@ public class RideTests
 		// The round start selected the normal display groups.
 		Assert.False(Find("CartCam1/Dive_Camera") || Find("MineCart/CartCam2/Dive_Camera"));
 		Assert.True(Find("SYSTEM/GuiButtons") && lv.main.enabled);
-		lv.Touch(Find("_th15"));
+		World.Touch(Find("_th15"));
 		var shot = new GameObject("MovieShot", typeof(BoxCollider), typeof(MovieCamTrigger));
 		MovieCamTrigger t = shot.GetComponent<MovieCamTrigger>();
 		t.camstate = 3; t.restoretime = 2f; t.camposition = new Vector3(5f, 10f, 5f); t.zoomFactor = 2;

@@ -43,7 +43,7 @@ public class TutorialTests
 		Assert.True(GameMain.gamePaused);
 		Assert.False(lv.engine.miner.animation.IsPlaying("LookRight"));
 
-		lv.Tap(GameObject.Find("TutorialOK"));
+		World.Tap(GameObject.Find("TutorialOK"));
 		Assert.False(GameMain.gamePaused);
 		Assert.True(Host.RunUntil(() => lv.engine.miner.animation.IsPlaying("LookRight"), 3f));
 		Assert.Equal(1f, Time.timeScale);

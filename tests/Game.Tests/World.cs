@@ -376,18 +376,39 @@ public static class World
 		return menu;
 	}
 
-	// A tap: the mouse pressed on the screen point of a world position for a frame, then released.
-	public static void MenuTap(Vector3 world)
+	// A tap on a world point or an object the player can see (on Camera.main's screen): the mouse
+	// held on its screen point for a frame, then released.
+	public static void Tap(Vector3 world)
 	{
-		Vector3 p = Camera.main.WorldToScreenPoint(world);
+		Vector3 p = OnScreen(world);
 		Input.SetMouse(p, true);
 		Host.Step();
 		Input.SetMouse(p, false);
 		Host.Step();
 	}
+	public static void Tap(GameObject obj) { Tap(obj.transform.position); }
+
+	// A touch held on an object for a frame, then lifted.
+	public static void Touch(GameObject obj)
+	{
+		Input.SetTouches(new UnityEngine.Touch { position = OnScreen(obj.transform.position), phase = TouchPhase.Began });
+		Host.Step();
+		Input.SetTouches();
+		Host.Step();
+	}
+
+	// The screen point of a world point the player can see.
+	public static Vector3 OnScreen(Vector3 world)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(world);
+		if (p.z <= 0f || p.x < 0f || p.y < 0f || p.x > Screen.width || p.y > Screen.height) throw new InvalidOperationException(world + " is not on screen");
+		return p;
+	}
+
+	// A tap on the object at a path, then the time the menu takes to follow it.
 	public static void MenuTap(string path, float settle = 1f)
 	{
-		MenuTap(GameObject.Find(path).transform.position);
+		Tap(GameObject.Find(path));
 		Host.Run(settle);
 	}
 	public static void MenuBack(float settle = 1f)
@@ -429,34 +450,6 @@ public static class World
 		// The cart's wheels: the four inner wheels (left1, left2, right1, right2), the two top
 		// wheels, then the four gravity wheels.
 		public WheelCollider[] wheels;
-
-		// A tap on an object as the player makes it: the mouse held on its screen point for a
-		// frame, then released.
-		public void Tap(GameObject obj)
-		{
-			Vector3 p = OnScreen(obj);
-			Input.SetMouse(p, true);
-			Host.Step();
-			Input.SetMouse(p, false);
-			Host.Step();
-		}
-
-		// The screen point of an object the player can see.
-		public Vector3 OnScreen(GameObject obj)
-		{
-			Vector3 p = main.WorldToScreenPoint(obj.transform.position);
-			if (p.z <= 0f || p.x < 0f || p.y < 0f || p.x > Screen.width || p.y > Screen.height) throw new InvalidOperationException(obj.name + " is not on screen");
-			return p;
-		}
-
-		// A touch held on an object for a frame, then lifted.
-		public void Touch(GameObject obj)
-		{
-			Input.SetTouches(new UnityEngine.Touch { position = OnScreen(obj), phase = TouchPhase.Began });
-			Host.Step();
-			Input.SetTouches();
-			Host.Step();
-		}
 
 		// Sets the ground contact of the gravity wheels (the cart is on the track) and of the two
 		// front inner wheels (a contact that gives back the three shifts).
@@ -805,7 +798,7 @@ public static class World
 	public static Level Ride(int level = 1, Action<Level> setup = null)
 	{
 		Level lv = LevelScene(level, 0, setup);
-		lv.Tap(lv.startScreen.transform.Find("StartRound").gameObject);
+		Tap(lv.startScreen.transform.Find("StartRound").gameObject);
 		Host.Run(1.3f);
 		lv.Ground(true, false);
 		return lv;
@@ -893,15 +886,6 @@ public static class World
 		go.AddComponent<BoxCollider>();
 		go.transform.position = pos;
 		return go;
-	}
-
-	// A mouse tap on an object: the button held for one frame on its screen point, then let go.
-	public static void Tap(GameObject obj)
-	{
-		Input.SetMouse(Camera.main.WorldToScreenPoint(obj.transform.position), true);
-		Host.Step();
-		Input.SetMouse(Input.mousePosition, false);
-		Host.Step();
 	}
 
 	// A mesh of one triangle around a point.
