@@ -142,7 +142,7 @@ public class EffectsTests
 		row.direction = ScrollDirection.Vertical;
 		row.scrollSize = new Vector2(4f, 1f);
 		row.transformList = new Transform[3];
-		for (int i = 0; i < 3; i++) row.transformList[i] = Host.MakePrefab(World.Make("Item" + i)).transform;
+		for (int i = 0; i < 3; i++) row.transformList[i] = World.Prefab("Item" + i).transform;
 		Host.Step();
 		Assert.Equal(-4f, row.TransformInstance("Item2").position.z);
 
@@ -241,7 +241,7 @@ public class EffectsTests
 		face.gameObject.AddComponent<MeshFilter>();
 		face.face = faces;
 		var touch = World.Add<TouchPointParticle>("Finger");
-		touch.touchParticle = Host.MakePrefab(World.Make("Sparkle")).transform;
+		touch.touchParticle = World.Prefab("Sparkle").transform;
 		var check = World.Add<DirectionCheck>("Turn45");
 		check.gameObject.AddComponent<MeshRenderer>();
 		var glog = World.Add<Glog_Rotate>("Glog");
@@ -279,7 +279,7 @@ public class EffectsTests
 		Assert.False(low);
 		Assert.True(high);
 
-		var sky = World.TrackTrigger("SkyZone", "SkyBoxSwitch", typeof(SkyBoxSwitch)).GetComponent<SkyBoxSwitch>();
+		var sky = World.Zone("SkyZone", "SkyBoxSwitch", typeof(SkyBoxSwitch)).GetComponent<SkyBoxSwitch>();
 		sky.setBackgroundColor = true;
 		sky.backgroundColor = Color.yellow;
 		sky.newSkybox = new Material { name = "Night" };

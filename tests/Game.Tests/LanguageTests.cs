@@ -9,11 +9,14 @@ public class LanguageTests
 	public void AFlagScrolledToTheCentreSwitchesGameAndProfileLanguageAndRefreshesTheTexts()
 	{
 		World.New();
-		ProfilesInventory inv = World.Menu();
+		MainSettings menu = World.MainMenuScene();
 		World.Flags("English", "Dutch", "French");
 		PlayerMain player = GameObject.Find("SYSTEM").GetComponent<PlayerMain>();
-		Host.Step();
+		ProfilesInventory inv = GameObject.Find("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory").GetComponent<ProfilesInventory>();
+		World.StartMenu(menu);
 		Assert.Equal("English", GameMain.gameLanguage);
+		// The carousel turns on the profiles page, where the camera stands at z = 2.
+		World.MenuTap("Title/Profiles");
 
 		Input.SetAxis("Vertical", 1f);
 		Assert.True(Host.RunUntil(() => GameMain.gameLanguage == "French", 2f));

@@ -91,7 +91,7 @@ public class MenuTests
 		World.New();
 		GameMain.gamePaused = false;
 		var credits = World.Add<MovieLikeCredits>("Credits");
-		credits.textDisplay = World.Part(null, "Text", Vector3.zero, typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
+		credits.textDisplay = World.TextNode(null, "Text");
 		credits.creditList = new[] { "", "Made by", "Thanks" }.Select(l => new movieCredit { line = l, displTime = 4 }).ToArray();
 		Assert.True(Host.RunUntil(() => credits.textDisplay.text == "Made by", 10f));
 		Assert.True(Host.RunUntil(() => credits.textDisplay.text == "Thanks", 10f));

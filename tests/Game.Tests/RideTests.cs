@@ -38,25 +38,14 @@ public class RideTests
 		Assert.True(lv.startScreen == null);
 	}
 
-	// A level whose round has started, the cart on the track with its front wheels in the air.
-	static World.Level Riding(int inputType = 1)
-	{
-		World.New();
-		World.Level lv = World.LevelScene();
-		lv.player.currentPlayer.playerSystemSettings.inputType = inputType;
-		World.Tap(lv.startScreen.transform.Find("StartRound").gameObject);
-		Host.Run(1.3f);
-		lv.Ground(true, false);
-		return lv;
-	}
-
 	static GameObject Find(string path) { return GameObject.Find(path); }
 	static GameObject Tab(string name) { return Find("SYSTEM/TimersAndTabButtons/TabShifter/" + name); }
 
 	[Fact]
 	public void TouchesOnTheLeverAndTheShiftButtonsDriveTheCartAndTheHudShowsTheRide()
 	{
-		World.Level lv = Riding();
+		World.New();
+		World.Level lv = World.Ride(inputType: 1);
 		var sign = new GameObject("StartSign", typeof(BoxCollider), typeof(AudioSource));
 		lv.cart.SendMessage("OnTriggerEnter", sign.GetComponent<Collider>());
 		lv.player.currentLevel.gold = 7;
@@ -92,7 +81,8 @@ public class RideTests
 	[Fact]
 	public void ThreeShiftsPerGroundContactShownByTheShiftLights()
 	{
-		World.Level lv = Riding();
+		World.New();
+		World.Level lv = World.Ride(inputType: 1);
 		Renderer[] lights = lv.engine.shifts;
 		// A held button shifts once.
 		Input.SetTouches(new Touch { position = World.OnScreen(Find("LSFT").transform.position) });
@@ -120,7 +110,8 @@ public class RideTests
 	[Fact]
 	public void KeysAndTheJoystickDriveTheEngineAsTouchesDo()
 	{
-		World.Level lv = Riding(0);
+		World.New();
+		World.Level lv = World.Ride();
 		Input.SetKey("up", true);
 		Host.Run(0.2f);
 		Assert.InRange(MineCartEngine.enginePower, 7f, 9f);
@@ -142,7 +133,8 @@ public class RideTests
 		Input.SetKey("w", false);
 		Assert.True(lv.body.angularVelocity.x > 0.5f);
 
-		lv = Riding(2);
+		World.New();
+		lv = World.Ride(inputType: 2);
 		Input.SetJoystickNames("Pad");
 		lv.player.currentPlayer.playerSystemSettings.joyNum = 0;
 		Input.SetButton("Joystick_ShiftRight", true);
@@ -162,7 +154,8 @@ public class RideTests
 	[Fact]
 	public void PausingFreezesTheCartAndResumingGivesItsVelocityBack()
 	{
-		World.Level lv = Riding();
+		World.New();
+		World.Level lv = World.Ride(inputType: 1);
 		World.Touch(Find("_th15"));
 		Host.Run(2f);
 		Vector3 velocity = lv.body.velocity;
@@ -188,7 +181,8 @@ public class RideTests
 	[Fact]
 	public void TheBoosterFromTheTabSpendsLevelStockFirstAndRunsOut()
 	{
-		World.Level lv = Riding();
+		World.New();
+		World.Level lv = World.Ride(inputType: 1);
 		lv.player.currentLevel.inventory.booster = 1;
 		World.Touch(lv.tabShifter);
 		Host.Run(0.5f);
@@ -217,7 +211,8 @@ public class RideTests
 	[Fact]
 	public void TheGoldMagnetFollowsTheCartPullsGoldInAndEnds()
 	{
-		World.Level lv = Riding();
+		World.New();
+		World.Level lv = World.Ride(inputType: 1);
 		World.Touch(Find("CenterMenuButton"));
 		Host.Run(0.5f);
 		World.Touch(Find("CenterMenu(Clone)/GoldMagnet"));
@@ -239,7 +234,8 @@ public class RideTests
 	[Fact]
 	public void KeysBGAndTStartThePowerUpsAndTimeStretchSlowsTimeAndRestoresIt()
 	{
-		World.Level lv = Riding(0);
+		World.New();
+		World.Level lv = World.Ride();
 		foreach (string key in new[] { "t", "b", "g" })
 		{
 			Input.SetKey(key, true);
@@ -273,7 +269,8 @@ public class RideTests
 	[Fact]
 	public void ADeathSpendsALevelLifeAndPutsTheCartBackAtTheCheckpoint()
 	{
-		World.Level lv = Riding();
+		World.New();
+		World.Level lv = World.Ride(inputType: 1);
 		lv.player.currentLevel.lifes = 1;
 		lv.game.currentLevelSettings.checkpointTime = 4f;
 		World.Touch(Find("_th15"));
@@ -298,7 +295,8 @@ public class RideTests
 	[Fact]
 	public void PlayerLivesGoAfterTheLevelsAndWithNoneLeftTheGameIsOverAndSaved()
 	{
-		World.Level lv = Riding();
+		World.New();
+		World.Level lv = World.Ride(inputType: 1);
 		Crash(lv);
 		Assert.Equal(9, lv.player.currentPlayer.lifes);
 		Host.Run(3f);
@@ -321,7 +319,8 @@ public class RideTests
 	[Fact]
 	public void ThePauseMenuPausesAndItsExitAsksFirstThenLeavesForTheMainMenu()
 	{
-		World.Level lv = Riding();
+		World.New();
+		World.Level lv = World.Ride(inputType: 1);
 		PauseMenu(lv);
 		Assert.True(GameMain.gamePaused && GuiQuickMenu.activated);
 		Assert.Equal(32.48f, lv.quickMenu.transform.localPosition.y, 3);
@@ -347,7 +346,8 @@ public class RideTests
 	[Fact]
 	public void RetryFromThePauseMenuDiesOnlyWhileLivesAreLeft()
 	{
-		World.Level lv = Riding();
+		World.New();
+		World.Level lv = World.Ride(inputType: 1);
 		PauseMenu(lv);
 		World.Tap(Find("Retry"));
 		Assert.True(GameMain.playerDead);
@@ -364,7 +364,8 @@ public class RideTests
 	[Fact]
 	public void TheSettingsPanelAndTheInventoryOpenFromThePauseMenu()
 	{
-		World.Level lv = Riding();
+		World.New();
+		World.Level lv = World.Ride(inputType: 1);
 		PauseMenu(lv);
 		World.Tap(Find("CallInventory"));
 		GameObject inv = Find("ShowInventory(Clone)");
@@ -426,7 +427,8 @@ public class RideTests
 	[Fact]
 	public void TheRadioRemoteChangesSongAndVolumeAndCloses()
 	{
-		World.Level lv = Riding();
+		World.New();
+		World.Level lv = World.Ride(inputType: 1);
 		PauseMenu(lv);
 		World.Tap(Find("CallRadio"));
 		Assert.Equal("Radio", lv.pointer.activeMenu);
@@ -450,7 +452,8 @@ public class RideTests
 	[Fact]
 	public void SwitchCamStepsThroughTheCartCamerasAndStoresThePreferredOne()
 	{
-		World.Level lv = Riding(0);
+		World.New();
+		World.Level lv = World.Ride();
 		int[] expected = { 1, 2, 3, 1 };
 		foreach (int n in expected)
 		{
@@ -466,7 +469,8 @@ public class RideTests
 	[Fact]
 	public void AMovieCameraTriggerTakesTheFollowCameraForItsTimeAndTheOtherCamerasFollow()
 	{
-		World.Level lv = Riding();
+		World.New();
+		World.Level lv = World.Ride(inputType: 1);
 		// The round start selected the normal display groups.
 		Assert.False(Find("CartCam1/Dive_Camera") || Find("MineCart/CartCam2/Dive_Camera"));
 		Assert.True(Find("SYSTEM/GuiButtons") && lv.main.enabled);

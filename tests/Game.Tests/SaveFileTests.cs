@@ -4,17 +4,11 @@ using Xunit;
 
 public class SaveFileTests
 {
-	static void Boot()
-	{
-		World.Make("SYSTEM", typeof(PlayerMain), typeof(Settings));
-		Host.Step();
-	}
-
 	[Fact]
 	public void WrittenValuesComeBackFromAFreshReadOfTheFile()
 	{
 		string dir = World.New();
-		Boot();
+		World.SaveFileScene();
 		Settings.WriteString("playerNamePlayer1", "Digger");
 		Settings.WriteNumber("goldPlayer1", 1234);
 		Settings.WriteFloat("musicvolumePlayer1", 0.25f);
@@ -37,7 +31,7 @@ public class SaveFileTests
 	public void AMissingFileForcesANewProfileThatIsThenOnDisk()
 	{
 		string dir = World.New();
-		Boot();
+		World.SaveFileScene();
 		Assert.True(World.Logged("Forced ! New File"));
 		Assert.True(File.Exists(Path.Combine(dir, "settings.cbs")));
 		Settings.ReadFile();
@@ -53,7 +47,7 @@ public class SaveFileTests
 		var garbage = new byte[64];
 		for (int i = 0; i < garbage.Length; i++) garbage[i] = (byte)(i * 37 + 11);
 		File.WriteAllBytes(Path.Combine(dir, "settings.cbs"), garbage);
-		Boot();
+		World.SaveFileScene();
 		Assert.True(World.Logged("Corrupt file or password"));
 		Assert.True(World.Logged("Forced ! New File"));
 		Settings.ReadFile();

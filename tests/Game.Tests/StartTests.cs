@@ -6,26 +6,12 @@ using Xunit;
 // The start: the boot scene (Logo, splashscreen), the profile store and the licence check with ads.
 public class StartTests
 {
-	// The menu scene with a language asset of its own, so nothing here rests on the language files.
-	static GameMain Menu()
-	{
-		Resources.Register("English", new TextAsset(""));
-		return World.MenuScene();
-	}
-
-	// A first run: Settings makes a new profile file, which the test then changes through Settings.
-	static string FirstRun()
-	{
-		string dir = World.New();
-		World.Make("SYSTEM", typeof(Settings), typeof(PlayerMain));
-		Host.Step();
-		return dir;
-	}
-
 	[Fact]
 	public void BootShowsTheTextsInTheProfileLanguageThenFadesOutAndAsksForTheMenu()
 	{
-		string dir = FirstRun();
+		// A first run: Settings makes a new profile file, which the test then changes through Settings.
+		string dir = World.New();
+		World.SaveFileScene();
 		Settings.WriteString("languagePlayer1", "Dutch");
 		Settings.Save();
 		World.NextRun(dir);
@@ -73,7 +59,7 @@ public class StartTests
 	public void WhatOneRunSavesTheNextMenuStartReadsBack()
 	{
 		string dir = World.New();
-		Menu();
+		World.MainMenuScene();
 		Host.Step();
 		PlayerMain player = PlayerMain.Instance;
 		playerStats p = player.currentPlayer;
@@ -95,7 +81,7 @@ public class StartTests
 		string saved = JsonSerializer.Serialize(p, new JsonSerializerOptions { IncludeFields = true });
 
 		World.NextRun(dir);
-		Menu();
+		World.MainMenuScene();
 		Host.Step();
 		player = PlayerMain.Instance;
 		Assert.Equal(saved, JsonSerializer.Serialize(player.currentPlayer, new JsonSerializerOptions { IncludeFields = true }));
@@ -114,7 +100,7 @@ public class StartTests
 	public void DeletedRecordsReadBackAs99999AndKeepTheirNames()
 	{
 		string dir = World.New();
-		Menu();
+		World.MainMenuScene();
 		Host.Step();
 		PlayerMain player = PlayerMain.Instance;
 		player.minesPlayerLevelTimes[0].levelTime = 42.5f;
@@ -123,7 +109,7 @@ public class StartTests
 		player.DeleteRecords();
 
 		World.NextRun(dir);
-		Menu();
+		World.MainMenuScene();
 		Host.Step();
 		Assert.Equal(99999f, PlayerMain.Instance.minesPlayerLevelTimes[0].levelTime);
 		Assert.Equal("Deep shaft", PlayerMain.Instance.minesPlayerLevelTimes[0].levelName);
@@ -132,13 +118,15 @@ public class StartTests
 	[Fact]
 	public void AProfileStoredForAnotherDeviceIsResetAndAskedForADifficulty()
 	{
-		string dir = FirstRun();
+		string dir = World.New();
+		World.SaveFileScene();
 		Settings.WriteNumber("goldPlayer1", 9999);
 		Settings.WriteString("playerCode", "another device");
 		Settings.Save();
 
 		World.NextRun(dir);
-		GameMain main = Menu();
+		World.MainMenuScene();
+		GameMain main = GameObject.Find("SYSTEM").GetComponent<GameMain>();
 		Host.Step();
 		Assert.True(World.Logged("PlayerCode Failed !"));
 		Assert.Equal(500, PlayerMain.Instance.currentPlayer.gold);
@@ -153,7 +141,8 @@ public class StartTests
 	public void ARefusedLicenceCheckTurnsAdsOnAndStoresItAndAdEventsReachTheAdService()
 	{
 		World.New();
-		GameMain main = Menu();
+		World.MainMenuScene();
+		GameMain main = GameObject.Find("SYSTEM").GetComponent<GameMain>();
 		Host.Step();
 		Assert.True(GameMain.adsEnabled);
 		Settings.ReadFile();
@@ -167,11 +156,11 @@ public class StartTests
 	public void ALaterSessionRepeatsTheStoredRefusalFromItsFirstMenuStart()
 	{
 		string dir = World.New();
-		Menu();
+		World.MainMenuScene();
 		Host.Step();
 
 		World.NextRun(dir);
-		Menu();
+		World.MainMenuScene();
 		Host.Step();
 		Assert.True(World.Logged("Genuine check failed."));
 		Assert.True(GameMain.adsEnabled);

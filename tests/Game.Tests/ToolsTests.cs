@@ -150,8 +150,8 @@ public class ToolsTests
 	{
 		var act = World.Add<Activator>("Activator");
 		act.actText = World.Add<TextMesh>("Activator/Text");
-		act.okActivate = World.Tappable("Activator/ActivateAppButton", new Vector3(0f, 0f, 10f), typeof(MeshRenderer)).transform;
-		act.cancelActivate = World.Tappable("Activator/CancelActivation", new Vector3(3f, 0f, 10f)).transform;
+		act.okActivate = World.TapBox(act.gameObject, "ActivateAppButton", new Vector3(0f, 0f, 10f), Vector3.one).transform;
+		act.cancelActivate = World.TapBox(act.gameObject, "CancelActivation", new Vector3(3f, 0f, 10f), Vector3.one).transform;
 		Host.Step();
 		return act;
 	}

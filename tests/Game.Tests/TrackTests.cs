@@ -12,7 +12,7 @@ public class TrackTests
 		GameObject nugget = World.Zone("TRACK/Nugget", "Gold", typeof(MeshRenderer), typeof(Gold));
 		Gold gold = nugget.GetComponent<Gold>();
 		gold.myTransform = nugget.transform;
-		gold.bling = World.NewPrefab("Bling", typeof(ParticleSystem));
+		gold.bling = World.Prefab("Bling", typeof(ParticleSystem));
 		GameObject pile = World.Zone("TRACK/Pile", "GoldPile");
 		ParticleSystem single = GameObject.Find("SYSTEM/FXCam/GoldParticleSingle").particleSystem;
 		ParticleSystem many = GameObject.Find("SYSTEM/FXCam/GoldParticleMultiple").particleSystem;
@@ -42,7 +42,7 @@ public class TrackTests
 		PickUpCrate crate = World.Zone("TRACK/Crate", "PickUpCrate", typeof(ParticleSystem), typeof(PickUpCrate)).GetComponent<PickUpCrate>();
 		crate.selectType = pickupType.dynamite;
 		crate.amount = 3;
-		crate.woodParticle = World.NewPrefab("Splinters", typeof(ParticleSystem)).transform;
+		crate.woodParticle = World.Prefab("Splinters", typeof(ParticleSystem)).transform;
 		Host.Step();
 		lv.Enter(crate.gameObject);
 		Assert.Equal(3, lv.player.currentLevel.inventory.dynamite);
@@ -280,10 +280,10 @@ public class TrackTests
 		World.Make("TRACK/Bonus/PickUpCrate1").transform.position = new Vector3(0f, 0f, 12f);
 		bonus.getItems = true;
 		bonus.spawnList = new[] { new spawnSet(), new spawnSet() };
-		bonus.goldPile = World.NewPrefab("GoldPile", typeof(BoxCollider)).transform;
-		bonus.crate = World.NewPrefab("PickUpCrate", typeof(BoxCollider), typeof(ParticleSystem), typeof(PickUpCrate)).transform;
-		bonus.goldNugget = World.NewPrefab("GoldNugget").transform;
-		bonus.emptyItem = World.NewPrefab("Empty").transform;
+		bonus.goldPile = World.Prefab("GoldPile", typeof(BoxCollider)).transform;
+		bonus.crate = World.Prefab("PickUpCrate", typeof(BoxCollider), typeof(ParticleSystem), typeof(PickUpCrate)).transform;
+		bonus.goldNugget = World.Prefab("GoldNugget").transform;
+		bonus.emptyItem = World.Prefab("Empty").transform;
 		bonus.message = new[] { "nosuchbonus" };
 		bonus.fallBack = new[] { "Bonus!" };
 		Host.Run(0.2f);

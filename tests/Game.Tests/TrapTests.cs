@@ -20,7 +20,7 @@ public class TrapTests
 		saw.sawTransform = saw.sawRotate = World.Make("TRACK/Traps/Saw/Blade", typeof(AudioSource)).transform;
 		saw.strokeLength = 5;
 		var thrower = Trap<BallTrowerTrap>("TRACK/Traps/Thrower");
-		thrower.ball = World.NewPrefab("Boulder", typeof(SphereCollider), typeof(RollingStones)).transform;
+		thrower.ball = World.Prefab("Boulder", typeof(SphereCollider), typeof(RollingStones)).transform;
 		thrower.timerRange = new Vector2(5f, 5f); thrower.powerRange = new Vector2(1f, 1f); thrower.timer = 0.2f;
 		var fire = Trap<FireStream>("TRACK/Traps/Fire", typeof(BoxCollider));
 		fire.pattern = new[] { 1f, -1f };
@@ -101,7 +101,7 @@ public class TrapTests
 		Collider cart = World.TrackCart();
 		var trigger = Trap<TrapTrigger>("TRACK/RockTrigger", typeof(BoxCollider));
 		trigger.transform.position = new Vector3(3f, 0f, 0f);
-		trigger.spawnTrap = World.NewPrefab("Rock").transform;
+		trigger.spawnTrap = World.Prefab("Rock").transform;
 		trigger.count = 1;
 		trigger.resetTime = 1f;
 		var end = Trap<TrapTrigger>("TRACK/EndTrigger", typeof(BoxCollider));
@@ -233,7 +233,7 @@ public class TrapTests
 		swing.animation.clip = new AnimationClip { name = "Swing", wrapMode = WrapMode.Loop };
 		var stone = Trap<RollingStones>("TRACK/Stone", typeof(SphereCollider));
 		var rocks = Trap<TrapTrigger>("TRACK/RockTrigger", typeof(BoxCollider));
-		rocks.spawnTrap = World.NewPrefab("Rock", typeof(BoxCollider)).transform;
+		rocks.spawnTrap = World.Prefab("Rock", typeof(BoxCollider)).transform;
 		GameObject stopper = World.Zone("TRACK/Stopper", "Stopper");
 		lava.enabled = log.enabled = stone.enabled = false;
 		Host.Step();

@@ -19,7 +19,7 @@ public class TutorialTests
 		Assert.Equal(-1, Controller.inputType);
 		Assert.Equal("Tutorial", GameMain.returnfromplaying);
 
-		Collider item = World.TrackTrigger("Hint1", "TutorialInfoItem", typeof(TutorialTrigger));
+		Collider item = World.Zone("Hint1", "TutorialInfoItem", typeof(TutorialTrigger)).collider;
 		item.GetComponent<TutorialTrigger>().info = new tutorialInfo
 		{
 			pauseLength = 1f, message = "Tap right to shift", messagePos = new Vector3(0.5f, 32.5f, 0f),
@@ -50,7 +50,7 @@ public class TutorialTests
 		Host.Run(0.3f);
 		Assert.Equal(0.001f, tutor.messageText.localScale.x);
 
-		tutor.SendMessage("OnTriggerEnter", World.TrackTrigger("Finish", "Finish"));
+		tutor.SendMessage("OnTriggerEnter", World.Zone("Finish", "Finish").collider);
 		Assert.True(Host.RunUntil(() => Host.levelRequested != null, 2f));
 		Assert.Equal("MainMenu", Host.levelRequested);
 		Assert.False(GameMain.tutorialMode);

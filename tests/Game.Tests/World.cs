@@ -62,39 +62,6 @@ public static class World
 
 	public static bool Logged(string text) { return Debug.messages.Any(m => m.Value.Contains(text)); }
 
-	// The menu scene (build scene 1, "MainMenu"; its LevelSettings say level 0) with what GameMain.Start
-	// and PlayerMain find there. Menu jobs add their own objects to it.
-	// The pad inputs the Controller reads as "Joystick_<name>", with the scene's default bindings.
-	public static readonly string[] PadInputs = { "ShiftLeft", "ShiftRight", "Throttle", "Booster", "TimeStretcher", "GoldMagnet", "Camera", "StartButton", "InventoryButton" };
-
-	// Builds the menu scene as loaded by index 1; its Start methods run on the next Host.Step().
-	public static GameMain MenuScene()
-	{
-		if (Host.sceneNames.Count == 0) Host.sceneNames.AddRange(new[] { "Boot", "MainMenu" });
-		Application.loadedLevel = 1;
-		Application.loadedLevelName = "MainMenu";
-		GameObject system = Make("SYSTEM", typeof(Settings), typeof(PlayerMain), typeof(GameMain), typeof(GuiPointer));
-		Make("SYSTEM/CamPositioner/Main Camera", typeof(Camera)).tag = "MainCamera";
-		Make("SYSTEM/CamPositioner/Main Camera/ScreenFader", typeof(MeshRenderer), typeof(FadeInOut));
-		Make("SYSTEM/CamPositioner/Main Camera/GuiPointer");
-		Make("SCENE/00LevelSettings", typeof(LevelSettings));
-		for (int i = 1; i < 5; i++) Make("ProfilesMenu/ProfileButton" + i + "/ActiveProfile" + i, typeof(MeshRenderer));
-
-		var player = system.GetComponent<PlayerMain>();
-		player.playerInput = PadInputs.Select((n, i) => n == "Throttle"
-			? new InputTypes { inputName = n, inputType = "axis", linkedKeyCode = "0", linkedAxis = "1" }
-			: new InputTypes { inputName = n, inputType = "button", linkedKeyCode = (350 + i).ToString(), linkedAxis = "" }).ToArray();
-		player.minesPlayerLevelTimes = LevelTimes();
-		player.indusPlayerLevelTimes = LevelTimes();
-		player.templePlayerLevelTimes = LevelTimes();
-		player.bonusPlayerLevelTimes = LevelTimes();
-		player.confirmDifficulty = Host.MakePrefab(Make("ConfirmDifficulty/Question", typeof(MeshRenderer), typeof(TextMesh)).transform.parent);
-
-		var main = system.GetComponent<GameMain>();
-		main.AdserverObject = Make("AdServer", typeof(AdServer));
-		return main;
-	}
-
 	// A new start of the player that finds the save folder of an earlier run.
 	public static void NextRun(string dir)
 	{
@@ -102,279 +69,57 @@ public static class World
 		Application.persistentDataPath = dir;
 	}
 
-	// Scene-building for the language jobs: the menu objects GameMain.Start and the flag carousel find.
-	// The menu scene's SYSTEM (Settings, PlayerMain, GameMain), its camera at z = 2 (where the
-	// carousel runs), the level settings of level 0 and the profile inventory with its 13 texts.
-	public static ProfilesInventory Menu()
-	{
-		Make("SYSTEM", typeof(Settings), typeof(PlayerMain), typeof(GameMain));
-		GameObject cam = Make("SYSTEM/CamPositioner/Main Camera", typeof(Camera));
-		cam.tag = "MainCamera";
-		cam.transform.position = new Vector3(0f, 0f, 2f);
-		Make("SYSTEM/CamPositioner/Main Camera/ScreenFader", typeof(MeshRenderer), typeof(FadeInOut));
-		Make("SCENE/00LevelSettings", typeof(LevelSettings));
-		Make("ProfilesMenu/ChooseProfile", typeof(TextMesh));
-		ProfilesInventory inv = Add<ProfilesInventory>("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory");
-		inv.invText = new TextMesh[13];
-		for (int i = 0; i < 13; i++) inv.invText[i] = Add<TextMesh>("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory/Text" + i);
-		return inv;
-	}
-
-	// The flag carousel: one tile per name, the first at the centre, the next ones 0.1 apart behind it.
-	public static TileScoller Flags(params string[] names)
-	{
-		TileScoller scroller = Add<TileScoller>("LanguageFlags");
-		scroller.flagsTrArray = new Transform[names.Length];
-		for (int i = 0; i < names.Length; i++)
-		{
-			scroller.flagsTrArray[i] = Make("LanguageFlags/" + names[i]).transform;
-			scroller.flagsTrArray[i].localPosition = new Vector3(0f, 0f, -0.1f * i);
-		}
-		return scroller;
-	}
-
-	// The main menu scene as its scripts find it: "SYSTEM" with the save, profile, game and pointer
-	// scripts, the camera with its fader, the "SettingsPannel" menu driver, the page buttons and the
-	// profiles menu. The camera looks along +x; pages lie along y and z, at their menuPositions.
-	public static readonly string[] MenuPages = { "MainMenu", "PlayGame", "Settings1", "MineShop", "Profiles", "ProfileSettings", "More", "Credits", "Tutorial" };
-	public static readonly Vector3[] MenuSpots = { new Vector3(0, 0, 0), new Vector3(0, 0, -4), new Vector3(0, -3, -3), new Vector3(0, 0, -6), new Vector3(0, -1, 2), new Vector3(0, -1, 2), new Vector3(0, 3, 0), new Vector3(0, 3, 3), new Vector3(0, 1.1f, 4) };
-
-	// A child of parent (a root when null) at a local position, with components.
-	public static GameObject Part(Transform parent, string name, Vector3 pos, params Type[] components)
+	// A child of parent at its origin (a root when parent is null), with components.
+	public static GameObject Node(GameObject parent, string name, params Type[] components)
 	{
 		var go = new GameObject(name);
-		if (parent != null) go.transform.SetParent(parent, false);
-		go.transform.localPosition = pos;
-		foreach (Type c in components) go.AddComponent(c);
+		if (parent != null) go.transform.SetParent(parent.transform, false);
+		foreach (Type t in components) go.AddComponent(t);
 		return go;
 	}
-	// A tappable thin box facing the camera.
-	public static GameObject TapBox(Transform parent, string name, Vector3 pos)
+
+	// A shown text: a child with its TextMesh and renderer.
+	public static TextMesh TextNode(GameObject parent, string name) { return Node(parent, name, typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>(); }
+
+	// A tappable box at a local position; by default a thin one that faces the menu camera (along +x).
+	public static GameObject TapBox(GameObject parent, string name, Vector3 local, Vector3 size = default)
 	{
-		var b = Part(parent, name, pos, typeof(BoxCollider), typeof(MeshRenderer));
-		b.GetComponent<BoxCollider>().size = new Vector3(0.01f, 0.1f, 0.25f);
+		GameObject b = Node(parent, name, typeof(BoxCollider), typeof(MeshRenderer));
+		b.transform.localPosition = local;
+		b.GetComponent<BoxCollider>().size = size == Vector3.zero ? new Vector3(0.01f, 0.1f, 0.25f) : size;
 		return b;
 	}
-	public static TextMesh TextPart(Transform parent, string name) { return Part(parent, name, Vector3.zero, typeof(TextMesh)).GetComponent<TextMesh>(); }
-	// A prefab root: it is an asset from the start, so its scripts wake only in the clones.
-	public static Transform AssetRoot(string name) { return Host.MakePrefab(new GameObject(name)).transform; }
+
+	// A prefab: an asset from the start (out of the scene, a template for Instantiate), so its
+	// scripts wake only in the clones.
+	public static GameObject Prefab(string name, params Type[] components)
+	{
+		var go = new GameObject(name);
+		Host.MakePrefab(go);
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	// A question prefab: its "Question" text, and the yes and no buttons at height y, at -z and +z.
+	public static GameObject Question(string name, string yes, string no, float y, float z, Vector3 size = default)
+	{
+		GameObject q = Prefab(name);
+		TextNode(q, "Question");
+		TapBox(q, yes, new Vector3(0, y, -z), size);
+		TapBox(q, no, new Vector3(0, y, z), size);
+		return q;
+	}
+
+	// A camera tagged "MainCamera" at the path, looking along +z from the origin.
+	public static Camera Cam(string path = "Main Camera")
+	{
+		GameObject go = Make(path, typeof(Camera));
+		go.tag = "MainCamera";
+		return go.camera;
+	}
+
 	static T[] MenuArray<T>(int n, Func<int, T> make) { return Enumerable.Range(0, n).Select(make).ToArray(); }
 	static Material[] MenuMats(int n) { return MenuArray(n, i => new Material { name = "m" + i }); }
-
-	public static MainSettings MainMenuScene()
-	{
-		Application.loadedLevel = 1;
-		Application.loadedLevelName = "MainMenu";
-		Resources.Register("English", new TextAsset("sureexit=Quit?\ndeleteprofile=Delete?\nchoosepro=Pro?\nshopnbuy=Sorry!*No gold\nunlocked=OPEN\nlocked=LOCKED\nunlockthis=BUY\nfailedunlock=You have\n"));
-		GameObject sys = Make("SYSTEM", typeof(Settings), typeof(PlayerMain), typeof(GameMain), typeof(GuiPointer));
-		var pm = sys.GetComponent<PlayerMain>();
-		pm.minesPlayerLevelTimes = MenuArray(6, i => new levelTimes());
-		pm.minesBonusTimes = MenuArray(6, i => new awardBonusTime { goldTime = 60, silverTime = 80, bronzeTime = 100 });
-		Transform ask = AssetRoot("ConfirmDifficulty");
-		TextPart(ask, "Question");
-		TapBox(ask, "Easy", new Vector3(0, -0.1f, -0.2f));
-		TapBox(ask, "Pro", new Vector3(0, -0.1f, 0.2f));
-		pm.confirmDifficulty = ask;
-		Transform exit = AssetRoot("ConfirmExit");
-		TextPart(exit, "Question");
-		TapBox(exit, "Exit", new Vector3(0, -0.1f, -0.3f));
-		TapBox(exit, "CancelExit", new Vector3(0, -0.1f, 0.3f));
-		sys.GetComponent<GameMain>().confirmExit = exit;
-		Make("SCENE/00LevelSettings", typeof(LevelSettings));
-		GameObject cam = Make("SYSTEM/CamPositioner/Main Camera", typeof(Camera));
-		cam.tag = "MainCamera";
-		cam.transform.localPosition = new Vector3(-1, 0, 0);
-		cam.transform.rotation = Quaternion.Euler(0, 90, 0);
-		Make("SYSTEM/CamPositioner/Main Camera/ScreenFader", typeof(MeshRenderer), typeof(FadeInOut));
-		Make("GuiPointer");
-		Make("SYSTEM/SoundFX", typeof(SoundFX)).GetComponent<SoundFX>().soundList = MenuArray(25, i => new AudioClip());
-		Make("MainMenuBackground", typeof(MeshRenderer));
-		Make("MainMenuBackgroundGradient", typeof(MeshRenderer));
-		Make("DirectionalLight", typeof(Light));
-		Make("MineShop2", typeof(MineShop2)).transform.position = new Vector3(0, 0, -6);
-		Make("MineShop2/Spotlight", typeof(Light));
-		Make("ItemCamera", typeof(Camera)).GetComponent<Camera>().enabled = false;
-		var radio = Add<Radio>("MineCart/CartRadio");
-		radio.songList = MenuArray(2, i => new AudioClip { length = 100 });
-		radio.songLengths = new[] { 100, 100 };
-		radio.played = new bool[2];
-
-		var menu = Add<MainSettings>("SettingsPannel");
-		menu.gameObject.AddComponent<AudioSource>();
-		Make("SettingsPannel/Scroller");
-		menu.transform.position = new Vector3(0, -3, -3);
-		menu.accOn = Make("SettingsPannel/AccOn", typeof(MeshRenderer)).transform;
-		menu.menuNames = MenuPages;
-		menu.menuPositions = MenuSpots;
-		menu.swipeTrsHold = 0.001f;
-		TapBox(menu.transform.Find("Scroller"), "ControllerSetup", new Vector3(0, -0.45f, 0));
-		Transform title = Make("Title").transform;
-		string[] titleButtons = { "PlayGame", "Settings1", "MineShop", "Profiles", "More", "Tutorial" };
-		for (int i = 0; i < titleButtons.Length; i++) TapBox(title, titleButtons[i], new Vector3(0, 0.375f - 0.15f * i, 0));
-		TapBox(null, "Credits", new Vector3(0, 3, 0));
-		Make("CreditsPage").transform.position = new Vector3(0, 3, 3);
-		menu.credits = Part(GameObject.Find("CreditsPage").transform, "CreditsRoll", new Vector3(0.5f, 0, 0), typeof(CreditsScroller)).GetComponent<CreditsScroller>();
-		menu.credits.end = 5;
-		menu.credits.enabled = false;
-		TapBox(null, "Tutorial1", new Vector3(0, 1.1f, 3.7f));
-		TapBox(null, "Tutorial2", new Vector3(0, 1.1f, 4.3f));
-
-		// The profiles page: four slot buttons with their marker and name, the inventory view, and
-		// the rename and delete buttons with the delete question.
-		Transform profiles = Make("ProfilesMenu").transform;
-		for (int i = 1; i < 5; i++)
-		{
-			Transform b = TapBox(profiles, "ProfileButton" + i, new Vector3(0, -0.75f, 0.8f + 0.4f * i)).transform;
-			Part(b, "ActiveProfile" + i, Vector3.zero, typeof(MeshRenderer));
-			TextPart(b, "Player" + i);
-		}
-		TextPart(profiles, "ChooseProfile");
-		var inv = Add<ProfilesInventory>("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory");
-		inv.invText = MenuArray(13, i => TextPart(inv.transform, "t" + i));
-		TapBox(profiles, "ProfileSettings", new Vector3(0, -1.3f, 1.2f));
-		TapBox(profiles, "AskName", new Vector3(0, -1.3f, 1.6f));
-		TapBox(profiles, "DeleteProfile", new Vector3(0, -1.3f, 2.4f));
-		Transform confirm = AssetRoot("ConfirmDelete");
-		TextPart(confirm, "Question");
-		TapBox(confirm, "Delete", new Vector3(0, -0.1f, -0.2f));
-		TapBox(confirm, "CancelDelete", new Vector3(0, -0.1f, 0.2f));
-		menu.confirm = confirm;
-		return menu;
-	}
-
-	// The settings page: a slider per option type in the scrolled list, each with its pointer and
-	// touch area, and the steps and export range the option needs.
-	public static Gui_interface_slider[] MenuSliders()
-	{
-		Transform list = GameObject.Find("SettingsPannel/Scroller").transform;
-		float[] steps = { 10, 10, 10, 10, 10, 1, 5, 2 };
-		return MenuArray(8, i =>
-		{
-			var s = Part(list, "Slider" + i, new Vector3(0, 0.35f - 0.1f * i, 0), typeof(Gui_interface_slider)).GetComponent<Gui_interface_slider>();
-			s.optionType = i;
-			s.steps = steps[i];
-			s.exportProd = i == 2 || i > 4 ? steps[i] : 1;
-			s.myPointer = Part(s.transform, "Pointer", Vector3.zero);
-			Part(s.transform, "Gui_sliderTouchArea", Vector3.zero, typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.01f, 0.05f, 0.3f);
-			return s;
-		});
-	}
-	// The point of a slider's touch area that gives the value v (0 to 1).
-	public static Vector3 SliderAt(Gui_interface_slider s, float v) { return s.transform.TransformPoint(new Vector3(0, 0, s.sliderlength / 2 - s.sliderlength * v)); }
-
-	// The theme and level pickers: the "ThemeSelect" prefab with four theme tiles and the
-	// backgrounds, and the mines "LevelSelect" prefab with five level tiles, the buy dialog and
-	// the loading screen.
-	public static void MenuPickers(MainSettings menu)
-	{
-		Transform themes = AssetRoot("ThemeSelect");
-		var select = Part(themes, "Themes", Vector3.zero, typeof(ThemeSelect2)).GetComponent<ThemeSelect2>();
-		select.spacing = 0.5f;
-		select.fader = GameObject.Find("SYSTEM/CamPositioner/Main Camera/ScreenFader").GetComponent<FadeInOut>();
-		select.showBackground = MenuArray(4, i => Part(themes, "Background" + i, Vector3.zero, typeof(MeshRenderer)).transform);
-		select.themeItems = MenuArray(4, i =>
-		{
-			Transform t = MenuTile("T" + (i + 1));
-			var item = t.gameObject.AddComponent<ThemeItem>();
-			item.myTheme = i;
-			item.themeText = TextPart(t, "Name");
-			item.stateText = TextPart(t, "State");
-			item.stateDisplay = MenuMats(3);
-			return t;
-		});
-		menu.themeSelect = themes;
-
-		Transform levels = AssetRoot("LevelSelect");
-		levels.gameObject.tag = "LevelSelect";
-		var list = levels.gameObject.AddComponent<LevelSelectItem2>();
-		list.levelCount = 5;
-		list.spacing = 0.3f;
-		list.background = Part(levels, "Background", Vector3.zero).transform;
-		Transform tile = MenuTile("Tile");
-		var level = tile.gameObject.AddComponent<LevelItem>();
-		level.levelText = TextPart(tile, "Level");
-		level.stateText = TextPart(tile, "State");
-		level.display = Part(tile, "Display", Vector3.zero, typeof(MeshRenderer)).transform;
-		level.stateDisplay = MenuMats(3);
-		level.awards = MenuArray(3, i => Part(tile, "Medal" + i, Vector3.zero, typeof(MeshRenderer)).transform);
-		foreach (Transform medal in level.awards) medal.renderer.enabled = false;
-		list.levelItems = new[] { tile };
-		Transform unlocker = AssetRoot("Unlocker");
-		TextPart(unlocker, "Question");
-		TapBox(unlocker, "unlocklevel", new Vector3(0, -0.15f, -0.3f));
-		TapBox(unlocker, "cancelunlock", new Vector3(0, -0.15f, 0.3f));
-		GameObject ok = TapBox(unlocker, "unlockOKbutton", new Vector3(0, -0.3f, 0));
-		ok.collider.enabled = ok.renderer.enabled = false;
-		list.unlocker = unlocker;
-		list.unlockerPos = new Vector3(-0.3f, 0, -4);
-		Transform loading = AssetRoot("LoadingScreen");
-		var screens = loading.gameObject.AddComponent<LoadingScreens>();
-		screens.tips = new[] { "Lean into the bends", "Mind the gaps" };
-		screens.textDisplay = TextPart(loading, "Tip");
-		screens.pictures = MenuMats(2);
-		screens.showPicture = Part(loading, "Picture", Vector3.zero, typeof(MeshRenderer)).transform;
-		list.loadingscreen = loading;
-		menu.levelSelect = new[] { levels };
-	}
-	static Transform MenuTile(string name)
-	{
-		Transform t = AssetRoot(name);
-		t.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.01f, 0.2f, 0.25f);
-		t.gameObject.AddComponent<MeshRenderer>();
-		return t;
-	}
-
-	// The shop: two products on the cabinet, the desk to swipe them, the buy, sell and inventory
-	// buttons, the confirm dialog with its quantity slider, the answer dialog (its own script off:
-	// the shop drives it) and the inventory view.
-	public static MineShop2 MenuShop()
-	{
-		var shop = GameObject.Find("MineShop2").GetComponent<MineShop2>();
-		Transform s = shop.transform;
-		shop.itemSpacing = 0.3f;
-		shop.itemsCabinet = Part(s, "Cabinet", new Vector3(0.3f, 0.1f, 0)).transform;
-		shop.products = new[] { "DYNAMITE", "BOOSTER" }.Select((t, i) => new productobject { productItem = AssetRoot(t), productPrice = 100 + 50 * i, productTitle = t }).ToArray();
-		shop.transportarray = new Transform[2];
-		shop.infoText = MenuArray(4, i => TextPart(s, "Info" + i));
-		Part(s, "Desk", new Vector3(0.6f, 0, 0), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.01f, 1, 1);
-		TapBox(s, "Button_buyItem", new Vector3(0, -0.3f, -0.4f));
-		TapBox(s, "Button_sellItem", new Vector3(0, -0.3f, 0.4f));
-		TapBox(s, "ShowInventory", new Vector3(0, 0.3f, -0.6f));
-		Transform confirm = Part(s, "ConfirmBuySell", Vector3.zero).transform;
-		TextPart(confirm, "Question");
-		Part(confirm, "Background2", Vector3.zero, typeof(MeshRenderer));
-		TapBox(confirm, "ConfirmBuy", new Vector3(0, -0.2f, -0.2f));
-		TapBox(confirm, "CancelBuy", new Vector3(0, -0.2f, 0.2f));
-		var slider = Part(confirm, "Slider", new Vector3(0, -0.08f, 0), typeof(Gui_interface_slider)).GetComponent<Gui_interface_slider>();
-		slider.optionType = 8;
-		slider.exportProd = 10;
-		slider.myPointer = Part(slider.transform, "Pointer", Vector3.zero);
-		Part(slider.transform, "Gui_sliderTouchArea", Vector3.zero, typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.01f, 0.05f, 0.3f);
-		shop.slider = slider.transform;
-		var dialog = Part(s, "DialogWindow", Vector3.zero, typeof(DialogWindow)).GetComponent<DialogWindow>();
-		dialog.enabled = false;
-		dialog.myText = TextPart(dialog.transform, "Text");
-		dialog.okBut = TapBox(dialog.transform, "OKButton", new Vector3(0, -0.2f, 0)).transform;
-		dialog.canBut = TapBox(dialog.transform, "CancelButton", new Vector3(0, -0.2f, 0.3f)).transform;
-		shop.confirmBuySell = confirm;
-		shop.dialogWindow = dialog.transform;
-		confirm.position = dialog.transform.position = new Vector3(-0.054f, 2, -6);
-		Transform view = AssetRoot("ShowInventory");
-		view.gameObject.AddComponent<ShowInventory>().invText = MenuArray(9, i => TextPart(view, "t" + i));
-		TapBox(view, "CallInventory", new Vector3(-0.1f, 0.2f, 0.4f));
-		shop.showInventory = view;
-		foreach (string b in new[] { "Button_buyItem", "Button_sellItem", "ConfirmBuySell/ConfirmBuy" })
-			s.Find(b).gameObject.AddComponent<ButtonTouchAnimation>().enabled = false;
-		return shop;
-	}
-
-	// Starts the scene and waits until the menu takes input.
-	public static MainSettings StartMenu(MainSettings menu)
-	{
-		Host.RunUntil(() => menu.menuReady && Controller.menuInput, 2f);
-		Host.Run(0.2f);
-		return menu;
-	}
 
 	// A tap on a world point or an object the player can see (on Camera.main's screen): the mouse
 	// held on its screen point for a frame, then released.
@@ -405,12 +150,114 @@ public static class World
 		return p;
 	}
 
+	// The save store as a first run finds it: "SYSTEM" with Settings and PlayerMain, started, so
+	// Settings has read the save file or made a new one.
+	public static void SaveFileScene()
+	{
+		Make("SYSTEM", typeof(Settings), typeof(PlayerMain));
+		Host.Step();
+	}
+
+	// The main menu scene (build scene 1, "MainMenu"; its LevelSettings say level 0) as its scripts
+	// find it: "SYSTEM" with the save, profile, game and pointer scripts and the scene's pad inputs,
+	// the camera with its fader, the ad service, the "SettingsPannel" menu driver, the page buttons
+	// and the profiles menu, and a language asset of its own. The camera looks along +x; pages lie
+	// along y and z, at their menuPositions.
+	public static readonly string[] MenuPages = { "MainMenu", "PlayGame", "Settings1", "MineShop", "Profiles", "ProfileSettings", "More", "Credits", "Tutorial" };
+	public static readonly Vector3[] MenuSpots = { new Vector3(0, 0, 0), new Vector3(0, 0, -4), new Vector3(0, -3, -3), new Vector3(0, 0, -6), new Vector3(0, -1, 2), new Vector3(0, -1, 2), new Vector3(0, 3, 0), new Vector3(0, 3, 3), new Vector3(0, 1.1f, 4) };
+	// The pad inputs the Controller reads as "Joystick_<name>", with the scene's default bindings.
+	public static readonly string[] PadInputs = { "ShiftLeft", "ShiftRight", "Throttle", "Booster", "TimeStretcher", "GoldMagnet", "Camera", "StartButton", "InventoryButton" };
+
+	public static MainSettings MainMenuScene()
+	{
+		Application.loadedLevel = 1;
+		Application.loadedLevelName = "MainMenu";
+		Resources.Register("English", new TextAsset("sureexit=Quit?\ndeleteprofile=Delete?\nchoosepro=Pro?\nshopnbuy=Sorry!*No gold\nunlocked=OPEN\nlocked=LOCKED\nunlockthis=BUY\nfailedunlock=You have\n"));
+		GameObject sys = Make("SYSTEM", typeof(Settings), typeof(PlayerMain), typeof(GameMain), typeof(GuiPointer));
+		var pm = sys.GetComponent<PlayerMain>();
+		pm.playerInput = PadInputs.Select((n, i) => n == "Throttle"
+			? new InputTypes { inputName = n, inputType = "axis", linkedKeyCode = "0", linkedAxis = "1" }
+			: new InputTypes { inputName = n, inputType = "button", linkedKeyCode = (350 + i).ToString(), linkedAxis = "" }).ToArray();
+		pm.minesPlayerLevelTimes = LevelTimes(); pm.indusPlayerLevelTimes = LevelTimes(); pm.templePlayerLevelTimes = LevelTimes(); pm.bonusPlayerLevelTimes = LevelTimes();
+		pm.minesBonusTimes = BonusTimes();
+		pm.confirmDifficulty = Question("ConfirmDifficulty", "Easy", "Pro", -0.1f, 0.2f).transform;
+		var game = sys.GetComponent<GameMain>();
+		game.confirmExit = Question("ConfirmExit", "Exit", "CancelExit", -0.1f, 0.3f).transform;
+		game.AdserverObject = Make("AdServer", typeof(AdServer));
+		Make("SCENE/00LevelSettings", typeof(LevelSettings));
+		Camera cam = Cam("SYSTEM/CamPositioner/Main Camera");
+		cam.transform.localPosition = new Vector3(-1, 0, 0);
+		cam.transform.rotation = Quaternion.Euler(0, 90, 0);
+		Make("SYSTEM/CamPositioner/Main Camera/ScreenFader", typeof(MeshRenderer), typeof(FadeInOut));
+		Make("GuiPointer");
+		Make("SYSTEM/SoundFX", typeof(SoundFX)).GetComponent<SoundFX>().soundList = MenuArray(25, i => new AudioClip());
+		Make("MainMenuBackground", typeof(MeshRenderer));
+		Make("MainMenuBackgroundGradient", typeof(MeshRenderer));
+		Make("DirectionalLight", typeof(Light));
+		Make("MineShop2", typeof(MineShop2)).transform.position = new Vector3(0, 0, -6);
+		Make("MineShop2/Spotlight", typeof(Light));
+		Make("ItemCamera", typeof(Camera)).GetComponent<Camera>().enabled = false;
+		var radio = Add<Radio>("MineCart/CartRadio");
+		radio.songList = MenuArray(2, i => new AudioClip { length = 100 });
+		radio.songLengths = new[] { 100, 100 };
+		radio.played = new bool[2];
+
+		var menu = Add<MainSettings>("SettingsPannel");
+		menu.gameObject.AddComponent<AudioSource>();
+		GameObject scroller = Make("SettingsPannel/Scroller");
+		menu.transform.position = new Vector3(0, -3, -3);
+		menu.accOn = Make("SettingsPannel/AccOn", typeof(MeshRenderer)).transform;
+		menu.menuNames = MenuPages;
+		menu.menuPositions = MenuSpots;
+		menu.swipeTrsHold = 0.001f;
+		TapBox(scroller, "ControllerSetup", new Vector3(0, -0.45f, 0));
+		GameObject title = Make("Title");
+		string[] titleButtons = { "PlayGame", "Settings1", "MineShop", "Profiles", "More", "Tutorial" };
+		for (int i = 0; i < titleButtons.Length; i++) TapBox(title, titleButtons[i], new Vector3(0, 0.375f - 0.15f * i, 0));
+		TapBox(null, "Credits", new Vector3(0, 3, 0));
+		GameObject creditsPage = Make("CreditsPage");
+		creditsPage.transform.position = new Vector3(0, 3, 3);
+		menu.credits = Node(creditsPage, "CreditsRoll", typeof(CreditsScroller)).GetComponent<CreditsScroller>();
+		menu.credits.transform.localPosition = new Vector3(0.5f, 0, 0);
+		menu.credits.end = 5;
+		menu.credits.enabled = false;
+		TapBox(null, "Tutorial1", new Vector3(0, 1.1f, 3.7f));
+		TapBox(null, "Tutorial2", new Vector3(0, 1.1f, 4.3f));
+
+		// The profiles page: four slot buttons with their marker and name, the inventory view, and
+		// the rename and delete buttons with the delete question.
+		GameObject profiles = Make("ProfilesMenu");
+		for (int i = 1; i < 5; i++)
+		{
+			GameObject b = TapBox(profiles, "ProfileButton" + i, new Vector3(0, -0.75f, 0.8f + 0.4f * i));
+			Node(b, "ActiveProfile" + i, typeof(MeshRenderer));
+			TextNode(b, "Player" + i);
+		}
+		TextNode(profiles, "ChooseProfile");
+		var inv = Add<ProfilesInventory>("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory");
+		inv.invText = MenuArray(13, i => TextNode(inv.gameObject, "t" + i));
+		TapBox(profiles, "ProfileSettings", new Vector3(0, -1.3f, 1.2f));
+		TapBox(profiles, "AskName", new Vector3(0, -1.3f, 1.6f));
+		TapBox(profiles, "DeleteProfile", new Vector3(0, -1.3f, 2.4f));
+		menu.confirm = Question("ConfirmDelete", "Delete", "CancelDelete", -0.1f, 0.2f).transform;
+		return menu;
+	}
+
+	// Starts the scene and waits until the menu takes input.
+	public static MainSettings StartMenu(MainSettings menu)
+	{
+		Host.RunUntil(() => menu.menuReady && Controller.menuInput, 2f);
+		Host.Run(0.2f);
+		return menu;
+	}
+
 	// A tap on the object at a path, then the time the menu takes to follow it.
 	public static void MenuTap(string path, float settle = 1f)
 	{
 		Tap(GameObject.Find(path));
 		Host.Run(settle);
 	}
+	// The back key (Escape) pressed and released, then the time the menu takes to follow it.
 	public static void MenuBack(float settle = 1f)
 	{
 		Input.SetKey(KeyCode.Escape, true);
@@ -420,6 +267,149 @@ public static class World
 	}
 	public static string[] MenuStack() { return GameObject.Find("SYSTEM").GetComponent<GameMain>().guiState; }
 	public static Vector3 MenuCamAt() { return Camera.main.transform.position; }
+
+	// A slider with its pointer and touch area, for an option type.
+	static Gui_interface_slider Slider(GameObject parent, string name, Vector3 local, int optionType)
+	{
+		var s = Node(parent, name, typeof(Gui_interface_slider)).GetComponent<Gui_interface_slider>();
+		s.transform.localPosition = local;
+		s.optionType = optionType;
+		s.myPointer = Node(s.gameObject, "Pointer");
+		Node(s.gameObject, "Gui_sliderTouchArea", typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.01f, 0.05f, 0.3f);
+		return s;
+	}
+
+	// The settings page: a slider per option type in the scrolled list, with the steps and export
+	// range the option needs.
+	public static Gui_interface_slider[] MenuSliders()
+	{
+		GameObject list = GameObject.Find("SettingsPannel/Scroller");
+		float[] steps = { 10, 10, 10, 10, 10, 1, 5, 2 };
+		return MenuArray(8, i =>
+		{
+			Gui_interface_slider s = Slider(list, "Slider" + i, new Vector3(0, 0.35f - 0.1f * i, 0), i);
+			s.steps = steps[i];
+			s.exportProd = i == 2 || i > 4 ? steps[i] : 1;
+			return s;
+		});
+	}
+	// The point of a slider's touch area that gives the value v (0 to 1).
+	public static Vector3 SliderAt(Gui_interface_slider s, float v) { return s.transform.TransformPoint(new Vector3(0, 0, s.sliderlength / 2 - s.sliderlength * v)); }
+
+	// The theme and level pickers: the "ThemeSelect" prefab with four theme tiles and the
+	// backgrounds, and the mines "LevelSelect" prefab with five level tiles, the buy dialog and
+	// the loading screen.
+	public static void MenuPickers(MainSettings menu)
+	{
+		GameObject themes = Prefab("ThemeSelect");
+		var select = Node(themes, "Themes", typeof(ThemeSelect2)).GetComponent<ThemeSelect2>();
+		select.spacing = 0.5f;
+		select.fader = GameObject.Find("SYSTEM/CamPositioner/Main Camera/ScreenFader").GetComponent<FadeInOut>();
+		select.showBackground = MenuArray(4, i => Node(themes, "Background" + i, typeof(MeshRenderer)).transform);
+		select.themeItems = MenuArray(4, i =>
+		{
+			GameObject t = MenuTile("T" + (i + 1));
+			var item = t.AddComponent<ThemeItem>();
+			item.myTheme = i;
+			item.themeText = TextNode(t, "Name");
+			item.stateText = TextNode(t, "State");
+			item.stateDisplay = MenuMats(3);
+			return t.transform;
+		});
+		menu.themeSelect = themes.transform;
+
+		GameObject levels = Prefab("LevelSelect", typeof(LevelSelectItem2));
+		levels.tag = "LevelSelect";
+		var list = levels.GetComponent<LevelSelectItem2>();
+		list.levelCount = 5;
+		list.spacing = 0.3f;
+		list.background = Node(levels, "Background").transform;
+		GameObject tile = MenuTile("Tile");
+		var level = tile.AddComponent<LevelItem>();
+		level.levelText = TextNode(tile, "Level");
+		level.stateText = TextNode(tile, "State");
+		level.display = Node(tile, "Display", typeof(MeshRenderer)).transform;
+		level.stateDisplay = MenuMats(3);
+		level.awards = MenuArray(3, i => Node(tile, "Medal" + i, typeof(MeshRenderer)).transform);
+		foreach (Transform medal in level.awards) medal.renderer.enabled = false;
+		list.levelItems = new[] { tile.transform };
+		GameObject unlocker = Question("Unlocker", "unlocklevel", "cancelunlock", -0.15f, 0.3f);
+		GameObject ok = TapBox(unlocker, "unlockOKbutton", new Vector3(0, -0.3f, 0));
+		ok.collider.enabled = ok.renderer.enabled = false;
+		list.unlocker = unlocker.transform;
+		list.unlockerPos = new Vector3(-0.3f, 0, -4);
+		GameObject loading = Prefab("LoadingScreen", typeof(LoadingScreens));
+		var screens = loading.GetComponent<LoadingScreens>();
+		screens.tips = new[] { "Lean into the bends", "Mind the gaps" };
+		screens.textDisplay = TextNode(loading, "Tip");
+		screens.pictures = MenuMats(2);
+		screens.showPicture = Node(loading, "Picture", typeof(MeshRenderer)).transform;
+		list.loadingscreen = loading.transform;
+		menu.levelSelect = new[] { levels.transform };
+	}
+	static GameObject MenuTile(string name)
+	{
+		GameObject t = Prefab(name, typeof(BoxCollider), typeof(MeshRenderer));
+		t.GetComponent<BoxCollider>().size = new Vector3(0.01f, 0.2f, 0.25f);
+		return t;
+	}
+
+	// The shop: two products on the cabinet, the desk to swipe them, the buy, sell and inventory
+	// buttons, the confirm dialog with its quantity slider, the answer dialog (its own script off:
+	// the shop drives it) and the inventory view.
+	public static MineShop2 MenuShop()
+	{
+		var shop = GameObject.Find("MineShop2").GetComponent<MineShop2>();
+		GameObject s = shop.gameObject;
+		shop.itemSpacing = 0.3f;
+		shop.itemsCabinet = Node(s, "Cabinet").transform;
+		shop.itemsCabinet.localPosition = new Vector3(0.3f, 0.1f, 0);
+		shop.products = new[] { "DYNAMITE", "BOOSTER" }.Select((t, i) => new productobject { productItem = Prefab(t).transform, productPrice = 100 + 50 * i, productTitle = t }).ToArray();
+		shop.transportarray = new Transform[2];
+		shop.infoText = MenuArray(4, i => TextNode(s, "Info" + i));
+		GameObject desk = Node(s, "Desk", typeof(BoxCollider));
+		desk.transform.localPosition = new Vector3(0.6f, 0, 0);
+		desk.GetComponent<BoxCollider>().size = new Vector3(0.01f, 1, 1);
+		TapBox(s, "Button_buyItem", new Vector3(0, -0.3f, -0.4f));
+		TapBox(s, "Button_sellItem", new Vector3(0, -0.3f, 0.4f));
+		TapBox(s, "ShowInventory", new Vector3(0, 0.3f, -0.6f));
+		GameObject confirm = Node(s, "ConfirmBuySell");
+		TextNode(confirm, "Question");
+		Node(confirm, "Background2", typeof(MeshRenderer));
+		TapBox(confirm, "ConfirmBuy", new Vector3(0, -0.2f, -0.2f));
+		TapBox(confirm, "CancelBuy", new Vector3(0, -0.2f, 0.2f));
+		Gui_interface_slider slider = Slider(confirm, "Slider", new Vector3(0, -0.08f, 0), 8);
+		slider.exportProd = 10;
+		shop.slider = slider.transform;
+		var dialog = Node(s, "DialogWindow", typeof(DialogWindow)).GetComponent<DialogWindow>();
+		dialog.enabled = false;
+		dialog.myText = TextNode(dialog.gameObject, "Text");
+		dialog.okBut = TapBox(dialog.gameObject, "OKButton", new Vector3(0, -0.2f, 0)).transform;
+		dialog.canBut = TapBox(dialog.gameObject, "CancelButton", new Vector3(0, -0.2f, 0.3f)).transform;
+		shop.confirmBuySell = confirm.transform;
+		shop.dialogWindow = dialog.transform;
+		confirm.transform.position = dialog.transform.position = new Vector3(-0.054f, 2, -6);
+		GameObject view = Prefab("ShowInventory", typeof(ShowInventory));
+		view.GetComponent<ShowInventory>().invText = MenuArray(9, i => TextNode(view, "t" + i));
+		TapBox(view, "CallInventory", new Vector3(-0.1f, 0.2f, 0.4f));
+		shop.showInventory = view.transform;
+		foreach (string b in new[] { "Button_buyItem", "Button_sellItem", "ConfirmBuySell/ConfirmBuy" })
+			s.transform.Find(b).gameObject.AddComponent<ButtonTouchAnimation>().enabled = false;
+		return shop;
+	}
+
+	// The flag carousel: one tile per name, the first at the centre, the next ones 0.1 apart behind it.
+	public static TileScoller Flags(params string[] names)
+	{
+		TileScoller scroller = Add<TileScoller>("LanguageFlags");
+		scroller.flagsTrArray = new Transform[names.Length];
+		for (int i = 0; i < names.Length; i++)
+		{
+			scroller.flagsTrArray[i] = Make("LanguageFlags/" + names[i]).transform;
+			scroller.flagsTrArray[i].localPosition = new Vector3(0f, 0f, -0.1f * i);
+		}
+		return scroller;
+	}
 
 	// A level scene as it joins: "SYSTEM" (the game's controllers, the GUI camera and the HUD the
 	// scripts find by path), "SCENE/00LevelSettings", "TRACK/StartPoint", "MineCart", the cart cameras,
@@ -467,7 +457,6 @@ public static class World
 	// frame (Awake and Start come after it).
 	public static Level LevelScene(int level = 1, int theme = 0, Action<Level> setup = null)
 	{
-		if (Resources.Load("English") == null) Resources.Register("English", new TextAsset(LevelLanguage) { name = "English" });
 		string sceneName = "MITB"[theme] + level.ToString();
 		Host.sceneNames = new System.Collections.Generic.List<string> { "Logo", "MainMenu", sceneName };
 		Application.loadedLevel = 2;
@@ -559,7 +548,7 @@ public static class World
 		GameObject hud = Node(sys, "HUD");
 		lv.game.infoText = new TextMesh[4];
 		string[] infoNames = { "TimeText", "GoldText", "InfoText", "KmhText" };
-		for (int i = 0; i < 4; i++) lv.game.infoText[i] = Node(hud, infoNames[i], typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
+		for (int i = 0; i < 4; i++) lv.game.infoText[i] = TextNode(hud, infoNames[i]);
 		lv.game.speedo = Node(Node(hud, "Speedo"), "Needle").transform;
 		for (int i = 1; i <= 3; i++) e.shifts[i - 1] = Node(sys, "Shift" + i, typeof(MeshRenderer)).GetComponent<Renderer>();
 
@@ -627,22 +616,20 @@ public static class World
 		ShowInventory show = inv.GetComponent<ShowInventory>();
 		show.popPos = new Vector3(0.5f, 31.7f, 0f);
 		show.invText = new TextMesh[9];
-		for (int i = 0; i < 9; i++) show.invText[i] = Node(inv, "Line" + i, typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
-		Wobbly(PrefabButton(inv, "CallInventory", new Vector3(0f, 0.1f, 0f), 0.04f));
+		for (int i = 0; i < 9; i++) show.invText[i] = TextNode(inv, "Line" + i);
+		Wobbly(TapBox(inv, "CallInventory", new Vector3(0f, 0.1f, 0f), Vector3.one * 0.04f));
 		g.showInventory = inv.transform;
-		GameObject exit = Prefab("ConfirmExit");
-		Node(exit, "Question", typeof(TextMesh), typeof(MeshRenderer));
-		Wobbly(PrefabButton(exit, "Exit", new Vector3(0f, -0.01f, 0.02f), 0.01f));
-		PrefabButton(exit, "CancelExit", new Vector3(0f, -0.01f, -0.02f), 0.01f);
+		GameObject exit = Question("ConfirmExit", "Exit", "CancelExit", -0.01f, -0.02f, Vector3.one * 0.01f);
+		Wobbly(exit.transform.Find("Exit").gameObject);
 		g.confirmExit = exit.transform;
 
 		Controller c = lv.controller;
 		GameObject centre = Prefab("CenterMenu", typeof(CenterMenu));
 		CenterMenu cm = centre.GetComponent<CenterMenu>();
-		cm.booster = PrefabButton(centre, "Booster", new Vector3(0f, 0.05f, 0f), 0.03f).transform;
-		cm.magnet = PrefabButton(centre, "GoldMagnet", new Vector3(0f, 0f, 0.05f), 0.03f).transform;
-		cm.timeStretch = PrefabButton(centre, "TimeStretcher", new Vector3(0f, 0f, -0.05f), 0.03f).transform;
-		cm.camswitch = PrefabButton(centre, "SwitchCam", new Vector3(0f, -0.05f, 0f), 0.03f).transform;
+		cm.booster = TapBox(centre, "Booster", new Vector3(0f, 0.05f, 0f), Vector3.one * 0.03f).transform;
+		cm.magnet = TapBox(centre, "GoldMagnet", new Vector3(0f, 0f, 0.05f), Vector3.one * 0.03f).transform;
+		cm.timeStretch = TapBox(centre, "TimeStretcher", new Vector3(0f, 0f, -0.05f), Vector3.one * 0.03f).transform;
+		cm.camswitch = TapBox(centre, "SwitchCam", new Vector3(0f, -0.05f, 0f), Vector3.one * 0.03f).transform;
 		foreach (Transform b in new[] { cm.booster, cm.magnet, cm.timeStretch, cm.camswitch }) { b.collider.enabled = false; b.renderer.enabled = false; }
 		c.centreMenu = centre;
 		GameObject panel = Prefab("SettingsPannel", typeof(MainSettings));
@@ -653,9 +640,9 @@ public static class World
 		rr.startPosition = new Vector3(0.4f, 33f, 0f);
 		rr.showPosition = 32.4f;
 		rr.enableMouse = true;
-		foreach (string text in new[] { "TrackText", "TrackTime", "VolumeValue" }) Node(remote, text, typeof(TextMesh), typeof(MeshRenderer));
+		foreach (string text in new[] { "TrackText", "TrackTime", "VolumeValue" }) TextNode(remote, text);
 		string[] options = { "NextOption", "BackOption", "PlusOption", "MinusOption", "EscapeOption" };
-		for (int i = 0; i < options.Length; i++) PrefabButton(remote, options[i], new Vector3(0f, -0.1f, 0.2f - 0.1f * i), 0.04f);
+		for (int i = 0; i < options.Length; i++) TapBox(remote, options[i], new Vector3(0f, -0.1f, 0.2f - 0.1f * i), Vector3.one * 0.04f);
 		c.radioRemote = remote;
 
 		lv.vr.NormalModeObjects = new[] { buttons };
@@ -671,7 +658,7 @@ public static class World
 		ss.transform.position = new Vector3(0.45f, 32.53f, 0f);
 		lv.start = ss.GetComponent<StartScreen>();
 		lv.start.textDisplay = new TextMesh[3];
-		for (int i = 0; i < 3; i++) lv.start.textDisplay[i] = Node(ss, "Text" + i, typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
+		for (int i = 0; i < 3; i++) lv.start.textDisplay[i] = TextNode(ss, "Text" + i);
 		lv.start.medals = new Transform[3];
 		for (int i = 0; i < 3; i++)
 		{
@@ -695,22 +682,11 @@ public static class World
 		return go;
 	}
 
-	static GameObject Node(GameObject parent, string name, params Type[] components)
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.transform.localPosition = Vector3.zero;
-		go.transform.localRotation = Quaternion.identity;
-		foreach (Type t in components) go.AddComponent(t);
-		return go;
-	}
-
-	// A tappable GUI button at a world point of the GUI plane in front of the main camera.
+	// A tappable GUI button at a world point of the GUI plane in front of the level's camera.
 	static GameObject Button(GameObject parent, string name, float y, float z, float x = 0.5f)
 	{
-		GameObject b = Node(parent, name, typeof(BoxCollider), typeof(MeshRenderer));
+		GameObject b = TapBox(parent, name, Vector3.zero, Vector3.one * 0.04f);
 		b.transform.position = new Vector3(x, y, z);
-		b.GetComponent<BoxCollider>().size = Vector3.one * 0.04f;
 		return b;
 	}
 
@@ -722,27 +698,11 @@ public static class World
 		wobble.enabled = false;
 	}
 
-	static GameObject Prefab(string name, params Type[] components)
-	{
-		var go = new GameObject(name);
-		Host.MakePrefab(go);
-		foreach (Type t in components) go.AddComponent(t);
-		return go;
-	}
-
-	static GameObject PrefabButton(GameObject prefab, string name, Vector3 local, float size)
-	{
-		GameObject b = Node(prefab, name, typeof(BoxCollider), typeof(MeshRenderer));
-		b.transform.localPosition = local;
-		b.GetComponent<BoxCollider>().size = Vector3.one * size;
-		return b;
-	}
-
 	// An inventory popup icon: the amount text and its box.
 	static Transform Icon(string name)
 	{
 		GameObject icon = Prefab(name, typeof(InventoryIconPopUp));
-		Node(icon, "Text", typeof(TextMesh), typeof(MeshRenderer));
+		TextNode(icon, "Text");
 		icon.GetComponent<InventoryIconPopUp>().textBox = Node(icon, "Box").transform;
 		return icon.transform;
 	}
@@ -751,53 +711,24 @@ public static class World
 	{
 		GameObject m = Node(parent, name, typeof(PopText));
 		PopText pop = m.GetComponent<PopText>();
-		pop.display = Node(m, "Display", typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
+		pop.display = TextNode(m, "Display");
 		pop.textBox = Node(m, "Box").transform;
 		pop.boxRenderer = pop.textBox.gameObject.AddComponent<MeshRenderer>();
 		return pop;
 	}
 
 	// Medal times per level: gold 60 s, silver 80 s, bronze 100 s.
-	static awardBonusTime[] BonusTimes()
-	{
-		var times = new awardBonusTime[10];
-		for (int i = 0; i < times.Length; i++) times[i] = new awardBonusTime { goldTime = 60, silverTime = 80, bronzeTime = 100 };
-		return times;
-	}
+	static awardBonusTime[] BonusTimes() { return MenuArray(10, i => new awardBonusTime { goldTime = 60, silverTime = 80, bronzeTime = 100 }); }
 
-	static levelTimes[] LevelTimes()
-	{
-		var times = new levelTimes[10];
-		for (int i = 0; i < times.Length; i++) times[i] = new levelTimes { levelName = "" };
-		return times;
-	}
+	// The player's record per level: none yet.
+	static levelTimes[] LevelTimes() { return MenuArray(10, i => new levelTimes { levelName = "" }); }
 
-	// Used only when the build has no language file: the lines the ride reads.
-	const string LevelLanguage = "left=left\nmine=mine\nindustrial=industrial\ntemple=temple\nbonus=bonus\ntutorial=tutorial\n"
-		+ "gold=gold\nsilver=silver\nbronze=bronze\nmedal=medal\nawardtimes=award times\nfastesttime=fastest time\nby=by\n"
-		+ "norecord=no record\nsureexit=Exit the level?\nsafetyhat=safety_hat\npickaxe=pickaxe\ndynamite=dynamite\nbooster=booster\n"
-		+ "goldmagnet=gold_magnet\ntimestretcher=time_stretcher\nlevelhint=level_hint\nradio=radio\n";
-
-	// Track pieces: the cart's collider as the track's triggers see it, trigger zones, prefabs, and a
-	// level whose round is running.
-	// The object tagged "MineCart" that enters the track's triggers.
-	public static Collider TrackCart()
-	{
-		GameObject cart = GameObject.Find("MineCart") ?? Make("MineCart", typeof(BoxCollider));
-		cart.tag = "MineCart";
-		return cart.GetComponent<Collider>() ?? cart.AddComponent<BoxCollider>();
-	}
-
-	// A prefab built from the components given (out of the scene, a template for Instantiate).
-	public static GameObject NewPrefab(string name, params Type[] components)
-	{
-		return Prefab(name, components);
-	}
-
-	// A level whose round has started: the start screen tapped, the cart rolling on the track.
-	public static Level Ride(int level = 1, Action<Level> setup = null)
+	// A level whose round has started: the profile's input type chosen (0 keyboard, 1 touch, 2 pad),
+	// the start screen tapped, the cart rolling on the track with its front wheels in the air.
+	public static Level Ride(int level = 1, Action<Level> setup = null, int inputType = 0)
 	{
 		Level lv = LevelScene(level, 0, setup);
+		lv.player.currentPlayer.playerSystemSettings.inputType = inputType;
 		Tap(lv.startScreen.transform.Find("StartRound").gameObject);
 		Host.Run(1.3f);
 		lv.Ground(true, false);
@@ -825,6 +756,14 @@ public static class World
 		zone.SendMessage("OnTriggerExit", lv.cart.transform.Find("MineCartShape").collider, SendMessageOptions.DontRequireReceiver);
 	}
 
+	// The object tagged "MineCart" that enters the track's triggers, where no level is built.
+	public static Collider TrackCart()
+	{
+		GameObject cart = GameObject.Find("MineCart") ?? Make("MineCart", typeof(BoxCollider));
+		cart.tag = "MineCart";
+		return cart.GetComponent<Collider>() ?? cart.AddComponent<BoxCollider>();
+	}
+
 	// The cart trigger's prefabs as the scene sets them: the item popups and the debris effects.
 	public static void CartPrefabs(Level lv)
 	{
@@ -847,20 +786,18 @@ public static class World
 	{
 		GameObject screen = Prefab("RoundFinisher", typeof(RoundFinisher3));
 		RoundFinisher3 r = screen.GetComponent<RoundFinisher3>();
-		Node(Node(screen, "Texts"), "TitelText", typeof(TextMesh), typeof(MeshRenderer));
+		TextNode(Node(screen, "Texts"), "TitelText");
 		GameObject first = Node(screen, "Tab0");
-		r.activeText = Node(first, "Text", typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
+		r.activeText = TextNode(first, "Text");
 		r.activePicture = Node(first, "Picture", typeof(MeshRenderer)).transform;
 		r.stepActionDone = false;
-		r.invGold = Node(screen, "InvGold", typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
-		r.invIcons = new Transform[8];
-		for (int i = 0; i < 8; i++) r.invIcons[i] = Node(screen, "Item" + i, typeof(MeshRenderer)).transform;
+		r.invGold = TextNode(screen, "InvGold");
+		r.invIcons = MenuArray(8, i => Node(screen, "Item" + i, typeof(MeshRenderer)).transform);
 		r.medalPic = new[] { new Material { name = "GoldMedal" }, new Material { name = "SilverMedal" }, new Material { name = "BronzeMedal" } };
-		r.infoStep = new infoTab[29];
-		for (int i = 0; i < 29; i++) r.infoStep[i] = new infoTab();
+		r.infoStep = MenuArray(29, i => new infoTab());
 		r.tabList = new Transform[29];
 		GameObject tab = Prefab("Tab");
-		Node(tab, "Text", typeof(TextMesh), typeof(MeshRenderer));
+		TextNode(tab, "Text");
 		Node(tab, "Picture", typeof(MeshRenderer));
 		r.newTab = tab.transform;
 		lv.game.roundFinisher = screen.transform;
@@ -868,33 +805,6 @@ public static class World
 		radio.songList = radio.songList.Concat(new[] { new AudioClip { name = "Bonus" }, new AudioClip { name = "Finish", length = 30f } }).ToArray();
 		radio.songLengths = radio.songLengths.Concat(new[] { 6, 30 }).ToArray();
 		radio.played = new bool[6];
-	}
-
-	// Scene-building helpers shared by the tutorial, pad setup, message, effect and tool tests.
-	// A camera tagged "MainCamera" at the path, looking along +z from the origin.
-	public static Camera Cam(string path = "Main Camera")
-	{
-		GameObject go = Make(path, typeof(Camera));
-		go.tag = "MainCamera";
-		return go.camera;
-	}
-
-	// A box the raycast of a tap can hit, at a world position.
-	public static GameObject Tappable(string path, Vector3 pos, params Type[] components)
-	{
-		GameObject go = Make(path, components);
-		go.AddComponent<BoxCollider>();
-		go.transform.position = pos;
-		return go;
-	}
-
-	// A mesh of one triangle around a point.
-	public static Mesh Triangle(Vector3 at)
-	{
-		var m = new Mesh();
-		m.vertices = new[] { at, at + Vector3.right, at + Vector3.up };
-		m.triangles = new[] { 0, 1, 2 };
-		return m;
 	}
 
 	// The tutorial level as the menu starts it: GameMain.tutorialMode set (as the menu sets it
@@ -915,19 +825,17 @@ public static class World
 			new GameObject("Text", typeof(TextMesh), typeof(MeshRenderer)).transform.parent = tutor.messageText;
 			tutor.pointer = new GameObject("TutorialPointer", typeof(MeshRenderer)).transform;
 			tutor.pointer.parent = l.main.transform;
-			GameObject ok = new GameObject("TutorialOK", typeof(BoxCollider));
-			ok.transform.parent = l.main.transform;
-			ok.transform.position = new Vector3(0.5f, 32.2f, 0.3f);
-			ok.GetComponent<BoxCollider>().size = Vector3.one * 0.04f;
+			Button(l.main.gameObject, "TutorialOK", 32.2f, 0.3f);
 		});
 		return tutor;
 	}
 
-	// A track trigger the cart runs into: a tagged object with a collider.
-	public static Collider TrackTrigger(string name, string tag, params Type[] components)
+	// A mesh of one triangle around a point.
+	public static Mesh Triangle(Vector3 at)
 	{
-		GameObject go = Make(name, components);
-		go.tag = tag;
-		return go.AddComponent<BoxCollider>();
+		var m = new Mesh();
+		m.vertices = new[] { at, at + Vector3.right, at + Vector3.up };
+		m.triangles = new[] { 0, 1, 2 };
+		return m;
 	}
 }
