@@ -9,8 +9,9 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Shared scene-building helpers: a fresh world per test, objects by path, the game's statics as
-// at a new start of the player.
+// The shared scene-building helpers: a fresh world per test (the game's statics as at a new start
+// of the player), objects by path or under a parent, taps and touches, the main menu scene and its
+// pages, and the level scene with the ride, track, results and tutorial pieces.
 public static class World
 {
 	static List<KeyValuePair<FieldInfo, object>> statics;
@@ -458,7 +459,7 @@ public static class World
 	public static Level LevelScene(int level = 1, int theme = 0, Action<Level> setup = null)
 	{
 		string sceneName = "MITB"[theme] + level.ToString();
-		Host.sceneNames = new System.Collections.Generic.List<string> { "Logo", "MainMenu", sceneName };
+		Host.sceneNames = new List<string> { "Logo", "MainMenu", sceneName };
 		Application.loadedLevel = 2;
 		Application.loadedLevelName = sceneName;
 		var lv = new Level();
