@@ -74,7 +74,6 @@ namespace UnityEngine
 		public static void SetButton(string name, bool down) { if (down) buttons.Add(name); else buttons.Remove(name); }
 		public static void SetAxis(string name, float value) { axes[name] = value; }
 		public static void SetMouse(Vector3 position, bool button0) { mousePosition = position; mouse[0] = button0; }
-		public static void SetMouseButton(int button, bool down) { mouse[button] = down; }
 		public static void SetTouches(params Touch[] touches) { touchList = touches; }
 		public static void SetAcceleration(Vector3 value) { acceleration = value; }
 		public static void SetJoystickNames(params string[] names) { joysticks = names; }
@@ -113,20 +112,16 @@ namespace UnityEngine
 		public static bool GetButtonDown(string name) { return !reset && buttons.Contains(name) && !lastButtons.Contains(name); }
 		public static bool GetButtonUp(string name) { return !reset && !buttons.Contains(name) && lastButtons.Contains(name); }
 		public static float GetAxis(string name) { float v; return !reset && axes.TryGetValue(name, out v) ? v : 0f; }
-		public static float GetAxisRaw(string name) { return GetAxis(name); }
 		public static bool GetMouseButton(int button) { return !reset && mouse[button]; }
-		public static bool GetMouseButtonDown(int button) { return !reset && mouse[button] && !lastMouse[button]; }
 		public static bool GetMouseButtonUp(int button) { return !reset && !mouse[button] && lastMouse[button]; }
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
 		public static string[] GetJoystickNames() { return (string[])joysticks.Clone(); }
 		public static bool anyKey { get { return !reset && (keys.Count > 0 || buttons.Count > 0 || mouse.Any(m => m)); } }
-		public static bool anyKeyDown { get { return !reset && (keys.Except(lastKeys).Any() || buttons.Except(lastButtons).Any()); } }
 		public static void ResetInputAxes() { reset = true; foreach (string k in axes.Keys.ToList()) axes[k] = 0f; }
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 
 	public static class Application
 	{
@@ -134,7 +129,6 @@ namespace UnityEngine
 		public static int loadedLevel;
 		public static string loadedLevelName = "";
 		public static bool isPlaying = true;
-		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		// The licence check: the stand-in cannot verify a build, so it always refuses.
 		public static bool genuineCheckAvailable { get { return true; } }
 		public static bool genuine { get { return false; } }
@@ -149,12 +143,12 @@ namespace UnityEngine
 	}
 
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
-	public struct Resolution { public int width, height, refreshRate; }
+	public struct Resolution { public int width, height; }
 	public static class Screen
 	{
 		public static int width = 1280, height = 720;
 		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 		internal static void Reset() { width = 1280; height = 720; orientation = ScreenOrientation.LandscapeLeft; }
 	}
 
@@ -176,7 +170,7 @@ namespace UnityEngine
 		public static Object Load(string path, Type type) { Object o = Load(path); return type.IsInstanceOfType(o) ? o : null; }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 	}
-	public class AsyncOperation : YieldInstruction { public bool isDone = true; }
+	public class AsyncOperation : YieldInstruction { }
 
 	// Deterministic for a seed: the same seed gives the same sequence.
 	public sealed class Random
@@ -235,9 +229,9 @@ namespace UnityEngine
 	{
 		public static bool fog;
 		public static Color fogColor, ambientLight;
-		public static float fogStartDistance, fogEndDistance = 300f;
+		public static float fogStartDistance;
 		public static Material skybox;
-		internal static void Reset() { fog = false; fogColor = ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f); fogStartDistance = 0f; fogEndDistance = 300f; skybox = null; }
+		internal static void Reset() { fog = false; fogColor = ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f); fogStartDistance = 0f; skybox = null; }
 	}
 
 	public static class QualitySettings
@@ -268,6 +262,5 @@ namespace UnityEngine
 		static string nextName, focused;
 		public static void SetNextControlName(string name) { nextName = name; }
 		public static void FocusControl(string name) { focused = name; }
-		public static string GetNameOfFocusedControl() { return focused ?? ""; }
 	}
 }

@@ -21,7 +21,6 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Object ob ? this == ob : o == null && IsNull(this); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-		public int GetInstanceID() { return base.GetHashCode(); }
 
 		public static Object Instantiate(Object original) { return Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
@@ -46,13 +45,11 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Host.QueueDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Host.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target is GameObject g ? g : target is Component c ? c.gameObject : null;
 			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
 		}
-		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			return GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(type.IsInstanceOfType).Cast<Object>().ToArray();
@@ -60,7 +57,6 @@ namespace UnityEngine
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public sealed class GameObject : Object
 	{
@@ -96,7 +92,6 @@ namespace UnityEngine
 			if (was && !activeInHierarchy) DeactivateTree();
 			else if (!was && activeInHierarchy) ActivateTree();
 		}
-		public void SetActiveRecursively(bool state) { foreach (Transform t in AllTransforms()) t.gameObject.SetActive(state); }
 
 		internal IEnumerable<Transform> AllTransforms()
 		{
@@ -225,13 +220,6 @@ namespace UnityEngine
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return scene.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return scene.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			var go = new GameObject(type.ToString());
-			go.AddComponent<MeshFilter>(); go.AddComponent<MeshRenderer>();
-			if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>(); else go.AddComponent<BoxCollider>();
-			return go;
-		}
 	}
 
 	public class Component : Object
@@ -278,7 +266,6 @@ namespace UnityEngine
 		internal bool enabledField = true;
 		internal bool awoken, started;
 		public bool enabled { get { return enabledField; } set { enabledField = value; } }
-		public bool isActiveAndEnabled { get { return enabledField && gameObject.activeInHierarchy; } }
 		internal void Activate()
 		{
 			if (!awoken) { awoken = true; (this as MonoBehaviour)?.Call("Awake"); }
@@ -287,7 +274,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
 		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
@@ -301,9 +287,7 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(string methodName) { Host.StopCoroutines(this, methodName); }
 		public void StopCoroutine(IEnumerator routine) { Host.StopCoroutine(routine); }
-		public void StopAllCoroutines() { Host.StopCoroutines(this, null); }
 		public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Host.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }
 		public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
@@ -351,11 +335,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
 
 	// Unity's serializer rules: what a scene object's fields hold when it is created, and what
 	// Instantiate copies.

@@ -72,7 +72,6 @@ namespace UnityEngine
 		{
 			get { Matrix4x4 m = Matrix4x4.TRS(localPosition, localRotation, localScale); return parentField == null ? m : parentField.localToWorldMatrix * m; }
 		}
-		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -86,7 +85,6 @@ namespace UnityEngine
 			return new Vector3(q.x / localScale.x, q.y / localScale.y, q.z / localScale.z);
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.World ? translation : TransformDirection(translation); }
@@ -107,12 +105,6 @@ namespace UnityEngine
 		{
 			if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
 			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
 		}
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
@@ -137,8 +129,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string name) { return Find(name); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentField) if (t == p) return true; return false; }
-		public void DetachChildren() { foreach (Transform c in children.ToList()) c.parent = null; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 }
