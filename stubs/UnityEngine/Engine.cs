@@ -62,7 +62,6 @@ namespace UnityEngine
 			mouse = new bool[3]; lastMouse = new bool[3]; touchList = new Touch[0]; joysticks = new string[0];
 			mousePosition = acceleration = Vector3.zero; reset = false;
 		}
-		internal static void BeginFrame() { }
 		internal static void EndFrame()
 		{
 			lastKeys.Clear(); lastKeys.UnionWith(keys); lastButtons.Clear(); lastButtons.UnionWith(buttons);

@@ -31,7 +31,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static float fixedAccumulator;
 		static int fixedCount;
-		static bool inFixed;
 
 		class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
 
@@ -59,7 +58,6 @@ namespace UnityEngine
 		// Runs one frame: start, fixed steps, Update, coroutines, LateUpdate, OnGUI, then destroys.
 		public static void Step()
 		{
-			Input.BeginFrame();
 			Time.BeginFrame(frameTime);
 			RunStarts();
 			fixedAccumulator += Time.deltaTime;
@@ -67,12 +65,12 @@ namespace UnityEngine
 			while (Time.fixedDeltaTime > 0 && fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
 			{
 				fixedAccumulator -= Time.fixedDeltaTime;
-				inFixed = true; Time.deltaTime = Time.fixedDeltaTime;
+				Time.deltaTime = Time.fixedDeltaTime;
 				Time.fixedTime += Time.fixedDeltaTime; fixedCount++;
 				Broadcast("FixedUpdate");
 				foreach (Rigidbody rb in Behaviours<Rigidbody>().ToList()) rb.Integrate(Time.fixedDeltaTime);
 				ResumeCoroutines(true);
-				inFixed = false; Time.deltaTime = dt;
+				Time.deltaTime = dt;
 			}
 			Broadcast("Update");
 			RunInvokes();
