@@ -105,6 +105,7 @@ public class BonusSpawn : MonoBehaviour
 		Transform instance = emptyItem;
 		int i = 0;
 		for (i = 0; i < spawnList.Length; i += 1) {
+			instance = emptyItem;
 			if (spawnList[i].item.name.StartsWith("GoldPile")) {
 				instance = goldPile;
 			}

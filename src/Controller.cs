@@ -620,8 +620,7 @@ public class Controller : MonoBehaviour
 
     /// <summary>
     /// number 0 means step to the next camera: the saved position plus one, wrapping from 3 back to
-    /// 1. For example, saved 3 gives 1, and the wrap is always written back even when save is
-    /// false. Other step results are stored only when save is true.
+    /// 1. For example, saved 3 gives 1. The step result is stored only when save is true.
     /// </summary>
     public virtual void SwitchCam(int number, bool save)
     {
@@ -633,7 +632,6 @@ public class Controller : MonoBehaviour
                 number++;
                 if (number > 3)
                 {
-                    playerMain.currentPlayer.playerSystemSettings.preferedCamPos = 1;
                     number = 1;
                 }
                 if (save)

@@ -193,6 +193,7 @@ public class GameMain : MonoBehaviour
 
 	public virtual void Awake()
 	{
+		VrMode = VrOverride;
 	}
 
 	public virtual void Start()

@@ -465,6 +465,7 @@ public class MainSettings : MonoBehaviour
                 // Closing the keyboard and clearing consoleBusy lets ShowKeyboard open a new
                 // keyboard for the next rename.
                 if (keyboard != null) keyboard.active = false;
+                gameMain.GuiPosition("back", false);
                 menuState = "Profiles";
                 consoleBusy = false;
             }

@@ -23,6 +23,9 @@ public class MovieLikeCredits : MonoBehaviour
 
 	public new virtual void Start()
 	{
+		timer = creditList[step].displTime;
+		textDisplay.text = creditList[step].line;
+		startText = true;
 	}
 
 	public new virtual void Update()
@@ -30,8 +33,6 @@ public class MovieLikeCredits : MonoBehaviour
 		if (!GameMain.gamePaused)
 		{
 			timer -= Time.deltaTime;
-			// The timer starts at 0, so the first frame begins a fade-out and entry 0 is never
-			// shown; the first entry displayed is index 1.
 			if (!(timer > 0f))
 			{
 				endText = true;

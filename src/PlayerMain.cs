@@ -275,6 +275,7 @@ public class PlayerMain : MonoBehaviour
 		// Second save so the freshly made or freshly read slot, and "currentProfile", are written
 		// under the new slot name.
 		WritePlayerStats();
+		GetCurrentProfile();
 		
 		GameObject.Find("ProfilesMenu/ProfilesSettingsMenu/ProfilesInventory").GetComponent<ProfilesInventory>().ShowInv();
 		

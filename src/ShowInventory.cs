@@ -49,15 +49,15 @@ public class ShowInventory : MonoBehaviour // used to show Inventory on Pause
 		SoundFX.io(SoundFXlist.inventory,1);
 		gameMain =GameObject.Find ("SYSTEM").GetComponent (typeof(GameMain)) as GameMain;
 		string temp = null;
-		// Counts shown are the player's stored amount plus the current level's amount, except gold
-		// and pickaxe, which show the player's amount only.
+		// Counts shown are the player's stored amount plus the current level's amount, except gold,
+		// which shows the player's amount only.
 		temp = gameMain.ReadLine ("safetyhat") + " X " + (playerMain.currentPlayer.lifes+ playerMain.currentLevel.lifes);
 		// Localized labels use '_' in place of spaces.
 		temp = temp.Replace ("_", " "); //replace "_" with space
 		invText[0].text = temp;
 
 		invText[1].text = gameMain.ReadLine ("gold") + " X " + playerMain.currentPlayer.gold;
-		invText[2].text = gameMain.ReadLine ("pickaxe") + " X " + playerMain.currentPlayer.inventory.pickaxe;
+		invText[2].text = gameMain.ReadLine ("pickaxe") + " X " + (playerMain.currentPlayer.inventory.pickaxe + playerMain.currentLevel.inventory.pickaxe);
 		invText[3].text = gameMain.ReadLine ("dynamite") + " X " + (playerMain.currentPlayer.inventory.dynamite + playerMain.currentLevel.inventory.dynamite);
 		invText[4].text = gameMain.ReadLine ("booster") + " X " + (playerMain.currentPlayer.inventory.booster + playerMain.currentLevel.inventory.booster);
 

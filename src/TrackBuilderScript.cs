@@ -46,6 +46,16 @@ public class TrackBuilderScript : MonoBehaviour {
 	public void BuildLast(object trackType) {
 		print("BuildLast");
 		print(trackType);
+		Transform NewT = (Transform)Instantiate(tracks[((int)backwards)], transform.position, transform.rotation);
 		backwards = global::trackType.choose;
+		// The mirror of BuildNext: the new piece hangs under its Adir, placed on this Bdir.
+		Transform oldBdir = NewT.transform.Find("Adir");
+		oldBdir.parent = null;
+		NewT.transform.parent = oldBdir;
+		oldBdir.position = transform.Find("Bdir").transform.position;
+		oldBdir.rotation = transform.Find("Bdir").transform.rotation;
+		NewT.parent = null;
+		oldBdir.parent = NewT;
+		enabled = false;
 	}
 }

@@ -17,6 +17,8 @@ public class MenuProfileTests
 		Player.currentPlayer.gold = 777;
 		World.MenuTap("ProfilesMenu/ProfileButton2");
 		Assert.Equal("Player2", GameMain.currentProfile);
+		Assert.True(GameObject.Find("ProfilesMenu/ProfileButton2/ActiveProfile2").renderer.enabled);
+		Assert.False(GameObject.Find("ProfilesMenu/ProfileButton1/ActiveProfile1").renderer.enabled);
 		Assert.Equal(777, Settings.ReadNumber("goldPlayer1"));
 		Assert.Equal(500, Player.currentPlayer.gold);
 		Assert.Equal("PLAYER 2 PROFILE", Inventory[9].text);
@@ -72,6 +74,7 @@ public class MenuProfileTests
 		Assert.Equal("Digger Dan", Settings.ReadString("playerNamePlayer1"));
 		Assert.False(Host.keyboard.active);
 		Assert.Equal("DIGGER D", GameObject.Find("ProfilesMenu/ProfileButton1/Player1").GetComponent<TextMesh>().text);
+		Assert.Equal(new[] { "Profiles" }, World.MenuStack());
 	}
 
 	[Fact]

@@ -92,8 +92,9 @@ public class MenuTests
 		GameMain.gamePaused = false;
 		var credits = World.Add<MovieLikeCredits>("Credits");
 		credits.textDisplay = World.TextNode(null, "Text");
-		credits.creditList = new[] { "", "Made by", "Thanks" }.Select(l => new movieCredit { line = l, displTime = 4 }).ToArray();
-		Assert.True(Host.RunUntil(() => credits.textDisplay.text == "Made by", 10f));
+		credits.creditList = new[] { "Made by", "Thanks" }.Select(l => new movieCredit { line = l, displTime = 4 }).ToArray();
+		Host.Step();
+		Assert.Equal("Made by", credits.textDisplay.text);
 		Assert.True(Host.RunUntil(() => credits.textDisplay.text == "Thanks", 10f));
 		Assert.True(Host.RunUntil(() => !credits, 10f));
 	}

@@ -366,10 +366,12 @@ public class RideTests
 	{
 		World.New();
 		World.Level lv = World.Ride(inputType: 1);
+		lv.player.currentLevel.inventory.pickaxe = 3;
 		PauseMenu(lv);
 		World.Tap(Find("CallInventory"));
 		GameObject inv = Find("ShowInventory(Clone)");
 		Assert.Equal(lv.game.ReadLine("booster") + " X 10", inv.GetComponent<ShowInventory>().invText[4].text);
+		Assert.Equal(lv.game.ReadLine("pickaxe") + " X " + (lv.player.currentPlayer.inventory.pickaxe + 3), inv.GetComponent<ShowInventory>().invText[2].text);
 		Host.Run(1f);
 		Assert.Equal(-0.7f, lv.main.transform.localPosition.y, 3);
 		World.Tap(Find("ShowInventory(Clone)/CallInventory"));
@@ -452,10 +454,9 @@ public class RideTests
 	[Fact]
 	public void SwitchCamStepsThroughTheCartCamerasAndStoresThePreferredOne()
 	{
-		World.New();
+		string dir = World.New();
 		World.Level lv = World.Ride();
-		int[] expected = { 1, 2, 3, 1 };
-		foreach (int n in expected)
+		void Switch(int n)
 		{
 			Input.SetKey("c", true);
 			Host.Step();
@@ -464,6 +465,32 @@ public class RideTests
 			Assert.Equal(n, lv.player.currentPlayer.playerSystemSettings.preferedCamPos);
 			Assert.Equal(new[] { n == 1, n == 2, n == 3 }, new[] { lv.cam1.enabled, lv.cam2.enabled, lv.cam3.enabled });
 		}
+		Switch(1);
+		Switch(2);
+		Switch(3);
+		// The saved camera 3 is kept and shown through the next level's start.
+		lv.player.WritePlayerStats();
+		World.NextRun(dir);
+		lv = World.Ride();
+		Assert.Equal(3, lv.player.currentPlayer.playerSystemSettings.preferedCamPos);
+		Assert.True(lv.cam3.enabled);
+		Switch(1);
+	}
+
+	[Fact]
+	public void ACardboardLevelRidesWithTheDiveCamerasAndSwitchesThem()
+	{
+		World.New();
+		World.Level lv = World.Ride(setup: l => l.game.VrOverride = VR.CardBoard1);
+		Assert.False(lv.cam1.enabled || lv.cam2.enabled || lv.cam3.enabled || Find("SYSTEM/GuiButtons"));
+		Assert.True(Find("CartCam1/Dive_Camera") && !Find("MineCart/CartCam2/Dive_Camera"));
+		lv.player.currentPlayer.playerSystemSettings.preferedCamPos = 1;
+		Input.SetKey("c", true);
+		Host.Step();
+		Input.SetKey("c", false);
+		Host.Run(1f);
+		Assert.True(Find("MineCart/CartCam2/Dive_Camera") && !Find("CartCam1/Dive_Camera"));
+		Assert.Equal(lv.main, Camera.main);
 	}
 
 	[Fact]

@@ -6,7 +6,7 @@ using Xunit;
 public class ToolsTests
 {
 	[Fact]
-	public void TrackBuilderSnapsTheChosenPieceToThisPiecesAdir()
+	public void TrackBuilderSnapsTheChosenPieceToThisPiecesAdirOrBehindToItsBdir()
 	{
 		World.New();
 		GameObject piece = World.Make("Turn");
@@ -31,6 +31,17 @@ public class ToolsTests
 		Assert.False(builder.enabled);
 		Host.Run(0.3f);
 		Assert.True(World.Logged("RunTime"));
+
+		// Backwards, the chosen piece's Adir goes on this piece's Bdir.
+		built.name = "Turn1";
+		Transform bdir = World.Make("Track/Bdir").transform;
+		bdir.localPosition = new Vector3(0f, 0f, -3f);
+		builder.enabled = true;
+		builder.backwards = trackType.turn90;
+		Host.Step();
+		built = GameObject.Find("Turn(Clone)").transform;
+		Assert.True(Vector3.Distance(built.Find("Adir").position, bdir.position) < 1e-4f);
+		Assert.Equal(trackType.choose, builder.backwards);
 	}
 
 	[Fact]

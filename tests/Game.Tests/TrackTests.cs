@@ -278,8 +278,9 @@ public class TrackTests
 		BonusSpawn bonus = World.Zone("TRACK/Bonus", "BonusSpawn", typeof(AudioSource), typeof(BonusSpawn)).GetComponent<BonusSpawn>();
 		World.Make("TRACK/Bonus/GoldPile1").transform.position = new Vector3(2f, 0f, 10f);
 		World.Make("TRACK/Bonus/PickUpCrate1").transform.position = new Vector3(0f, 0f, 12f);
+		World.Make("TRACK/Bonus/Marker").transform.position = new Vector3(0f, 0f, 14f);
 		bonus.getItems = true;
-		bonus.spawnList = new[] { new spawnSet(), new spawnSet() };
+		bonus.spawnList = new[] { new spawnSet(), new spawnSet(), new spawnSet() };
 		bonus.goldPile = World.Prefab("GoldPile", typeof(BoxCollider)).transform;
 		bonus.crate = World.Prefab("PickUpCrate", typeof(BoxCollider), typeof(ParticleSystem), typeof(PickUpCrate)).transform;
 		bonus.goldNugget = World.Prefab("GoldNugget").transform;
@@ -293,6 +294,7 @@ public class TrackTests
 		Assert.Equal("Bonus!", lv.game.message2.display.text);
 		Assert.Equal(new Vector3(2f, 0f, 10f), GameObject.Find("GoldPile(Clone)").transform.position);
 		Assert.Equal(new Vector3(0f, 0f, 12f), GameObject.Find("PickUpCrate(Clone)").transform.position);
+		Assert.Equal(new Vector3(0f, 0f, 14f), GameObject.Find("Empty(Clone)").transform.position);
 	}
 
 	[Fact]

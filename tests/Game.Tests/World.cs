@@ -647,7 +647,7 @@ public static class World
 		c.radioRemote = remote;
 
 		lv.vr.NormalModeObjects = new[] { buttons };
-		lv.vr.NormalModeCameras = new[] { lv.main };
+		lv.vr.NormalModeCameras = new[] { lv.cam1, lv.cam2, lv.cam3 };
 		lv.vr.CardBoard1Objects = new[] { dive1, dive2, dive3 };
 
 		PlayerMain p = lv.player;
