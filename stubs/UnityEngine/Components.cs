@@ -141,7 +141,8 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public bool isVisible = true;
+		// As Unity: true while an enabled camera sees the renderer's box, kept by the frame loop.
+		public bool isVisible { get; internal set; }
 		Material[] mats = new Material[0];
 
 		public Material sharedMaterial
@@ -310,6 +311,18 @@ namespace UnityEngine
 			return new Ray(near, near - transform.position);
 		}
 		public Ray ScreenPointToRay(Vector3 p) { return ViewportPointToRay(ScreenToViewportPoint(p)); }
+
+		// The camera's view as it stands: whether a world box is at least partly in it, that is not
+		// wholly behind one of its six planes (near, far, the sides), each an inward normal and a point.
+		internal Func<Bounds, bool> View()
+		{
+			Quaternion rot = transform.rotation;
+			Vector3 at = transform.position, f = rot * Vector3.forward;
+			float t = TanHalf, a = t * aspect;
+			var planes = new[] { (n: f, p: at + f * nearClipPlane), (n: -f, p: at + f * farClipPlane), (n: rot * new Vector3(-1f, 0f, a), p: at),
+				(n: rot * new Vector3(1f, 0f, a), p: at), (n: rot * new Vector3(0f, -1f, t), p: at), (n: rot * new Vector3(0f, 1f, t), p: at) };
+			return b => planes.All(q => Vector3.Dot(q.n, b.center - q.p) + Math.Abs(q.n.x) * b.extents.x + Math.Abs(q.n.y) * b.extents.y + Math.Abs(q.n.z) * b.extents.z >= 0f);
+		}
 	}
 
 	// ---- Physics ----
@@ -483,7 +496,10 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
+		public float pitch = 1f;
+		float vol = 1f;
+		// As Unity: kept in 0..1.
+		public float volume { get { return vol; } set { vol = Mathf.Clamp01(value); } }
 		public bool loop;
 		bool playing, paused;
 		float startedAt, startTime, oneShotEnd = float.NegativeInfinity;

@@ -118,7 +118,8 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return touchList[index]; }
 		public static string[] GetJoystickNames() { return (string[])joysticks.Clone(); }
 		public static bool anyKey { get { return !reset && (keys.Count > 0 || buttons.Count > 0 || mouse.Any(m => m)); } }
-		public static void ResetInputAxes() { reset = true; foreach (string k in axes.Keys.ToList()) axes[k] = 0f; }
+		// As Unity: input reads as nothing for the rest of this frame only.
+		public static void ResetInputAxes() { reset = true; }
 	}
 
 

@@ -76,6 +76,7 @@ namespace UnityEngine
 			RunInvokes();
 			ResumeCoroutines(false);
 			Broadcast("LateUpdate");
+			UpdateVisibility();
 			Broadcast("OnGUI");
 			RunDestroys();
 			if (pendingLevel != -2)
@@ -95,6 +96,20 @@ namespace UnityEngine
 		static IEnumerable<T> Behaviours<T>() where T : Component
 		{
 			return GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(c => !c.destroyed);
+		}
+		// As the engine's culling: a renderer is visible while an enabled camera sees it, and a
+		// change sends OnBecameVisible or OnBecameInvisible to its object.
+		static void UpdateVisibility()
+		{
+			List<Func<Bounds, bool>> views = Behaviours<Camera>().Where(c => c.enabled).Select(c => c.View()).ToList();
+			foreach (Renderer r in GameObject.scene.SelectMany(g => g.components.OfType<Renderer>()).Where(r => !r.destroyed).ToList())
+			{
+				bool seen = r.enabled && r.gameObject.activeInHierarchy;
+				if (seen) { Bounds box = r.bounds; seen = views.Any(v => v(box)); }
+				if (seen == r.isVisible) continue;
+				r.isVisible = seen;
+				if (r.gameObject.activeInHierarchy) r.gameObject.SendMessage(seen ? "OnBecameVisible" : "OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
+			}
 		}
 		static void RunStarts()
 		{

@@ -118,14 +118,19 @@ public class EffectsTests
 
 		Host.Run(1f);
 		Assert.Equal(0f, sky.renderer.material.GetTextureOffset("_MainTex").x);
-		sky.SendMessage("OnBecameVisible");
+		// A camera comes that sees the sky, then turns away from it, then back.
+		sky.transform.position = new Vector3(0f, 0f, 10f);
+		Camera cam = World.Cam();
 		Host.Run(1f);
 		Assert.InRange(sky.renderer.material.GetTextureOffset("_MainTex").x, 0.45f, 0.55f);
-		sky.SendMessage("OnBecameInvisible");
+		cam.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 		Host.Run(1f);
 		Assert.InRange(sky.renderer.material.GetTextureOffset("_MainTex").x, 0.45f, 0.55f);
+		Assert.False(sky.enabled || sky.renderer.isVisible);
 		GameMain.detailSetting = 1;
-		sky.SendMessage("OnBecameVisible");
+		cam.transform.rotation = Quaternion.identity;
+		Host.Step();
+		Assert.True(sky.renderer.isVisible);
 		Assert.False(sky.enabled);
 	}
 
@@ -220,6 +225,14 @@ public class EffectsTests
 		MineCartEngine.grounded = true;
 		Host.Step();
 		Assert.Same(cs.railsSpeed2, cs.audio.clip);
+		// A short hop fades the sound out, down to silence; landed, it rises again from there.
+		Time.timeScale = 1f;
+		MineCartEngine.grounded = false;
+		MineCartEngine.airTime = 0.2f;
+		Host.Run(3f);
+		MineCartEngine.grounded = true;
+		Host.Run(0.2f);
+		Assert.InRange(cs.audio.volume, 0.15f, 0.25f);
 	}
 
 	// Small effects a level places: the tilt-driven rotator, the controller monitor, a random

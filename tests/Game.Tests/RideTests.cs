@@ -145,6 +145,11 @@ public class RideTests
 		Host.Run(0.1f);
 		Assert.Equal(9f, MineCartEngine.enginePower, 3);
 		Assert.Equal(45, MineCartEngine.speedLimit);
+		// Held through a respawn, the throttle drives again the frame after the cart is back.
+		Crash(lv);
+		Assert.True(Host.RunUntil(() => !GameMain.playerDead, 3f));
+		Host.Step();
+		Assert.Equal(9f, MineCartEngine.enginePower, 3);
 		Input.SetAxis("Joystick_Throttle", 0f);
 		Host.Run(3.5f);
 		Assert.Equal(0f, MineCartEngine.enginePower);
