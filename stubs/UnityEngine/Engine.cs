@@ -154,15 +154,8 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
-		internal static void Reset() { registered.Clear(); }
-		// Host side (not Unity): what Resources.Load returns for a name that is not a text file.
-		public static void Register(string name, Object asset) { registered[name] = asset; }
-
 		public static Object Load(string path)
 		{
-			Object found;
-			if (registered.TryGetValue(path, out found)) return found;
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
 			if (!File.Exists(file)) return null;
 			return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };

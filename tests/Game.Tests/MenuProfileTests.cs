@@ -22,7 +22,7 @@ public class MenuProfileTests
 		Assert.Equal(777, Settings.ReadNumber("goldPlayer1"));
 		Assert.Equal(500, Player.currentPlayer.gold);
 		Assert.Equal("PLAYER 2 PROFILE", Inventory[9].text);
-		Assert.Equal("Pro?", GameObject.Find("ConfirmDifficulty(Clone)").GetComponentInChildren<TextMesh>().text);
+		Assert.Equal("Choose your difficulty\nEasy or Pro?", GameObject.Find("ConfirmDifficulty(Clone)").GetComponentInChildren<TextMesh>().text);
 		Assert.Equal(new[] { "Profiles", "AskDifficulty" }, World.MenuStack());
 
 		World.MenuTap("ConfirmDifficulty(Clone)/Pro");
@@ -47,7 +47,7 @@ public class MenuProfileTests
 		World.MenuTap("ProfilesMenu/ProfileSettings");
 		Player.currentPlayer.gold = 50;
 		World.MenuTap("ProfilesMenu/DeleteProfile");
-		Assert.Equal("Delete?", GameObject.Find("ConfirmDelete(Clone)").GetComponentInChildren<TextMesh>().text);
+		Assert.Equal("Delete this profile?", GameObject.Find("ConfirmDelete(Clone)").GetComponentInChildren<TextMesh>().text);
 		Assert.Equal(50, Player.currentPlayer.gold);
 		World.MenuTap("ConfirmDelete(Clone)/Delete");
 		Assert.Null(GameObject.Find("ConfirmDelete(Clone)"));

@@ -15,7 +15,7 @@ public class MenuShopTests
 		World.StartMenu(menu);
 		before();
 		World.MenuTap("Title/PlayGame");
-		Assert.Equal("LOCKED", Text("ThemeSelect(Clone)/Themes/T2/State").text);
+		Assert.Equal("Locked", Text("ThemeSelect(Clone)/Themes/T2/State").text);
 		World.MenuTap("ThemeSelect(Clone)/Themes/T1", 1.5f);
 		Assert.Null(GameObject.Find("ThemeSelect(Clone)"));
 		Assert.Equal(new[] { "PlayGame", "LoadSelectLevel" }, World.MenuStack());
@@ -26,15 +26,17 @@ public class MenuShopTests
 	{
 		World.New();
 		OpenLevels(() => Player.minesPlayerLevelTimes[1].levelTime = 50);
-		Assert.Equal("OPEN", Text("LevelSelect(Clone)/2/State").text);
-		Assert.Equal("LOCKED", Text("LevelSelect(Clone)/3/State").text);
+		Assert.Equal("Unlocked", Text("LevelSelect(Clone)/2/State").text);
+		Assert.Equal("Locked", Text("LevelSelect(Clone)/3/State").text);
 		Assert.False(GameObject.Find("LevelSelect(Clone)/3").collider.enabled);
 		Assert.True(GameObject.Find("LevelSelect(Clone)/1/Medal2").renderer.enabled);
 		Assert.False(GameObject.Find("LevelSelect(Clone)/2/Medal0").renderer.enabled);
 
 		World.MenuTap("LevelSelect(Clone)/2");
 		var screen = GameObject.Find("LoadingScreen(Clone)").GetComponent<LoadingScreens>();
-		Assert.Equal(screen.tips[Array.IndexOf(screen.pictures, screen.showPicture.renderer.sharedMaterial)], screen.textDisplay.text);
+		// The tip is the language file's line for the picture shown.
+		string[] lines = { "Pickaxes break wooden blocks\non the track.", "Dynamite blasts through\nstone and steel." };
+		Assert.Equal(lines[Array.IndexOf(screen.pictures, screen.showPicture.renderer.sharedMaterial)], screen.textDisplay.text);
 		Assert.False(GameObject.Find("ItemCamera").camera.enabled);
 		Assert.Equal(2, Settings.ReadNumber("lastplayedlevelPlayer1"));
 		Assert.Null(Host.levelRequested);
@@ -48,7 +50,7 @@ public class MenuShopTests
 	{
 		World.New();
 		OpenLevels(() => Player.currentPlayer.levelstate = "unlockable");
-		Assert.Equal("BUY", Text("LevelSelect(Clone)/3/State").text);
+		Assert.Equal("Ready to unlock", Text("LevelSelect(Clone)/3/State").text);
 		World.MenuTap("LevelSelect(Clone)/3");
 		Assert.Equal(new[] { "PlayGame", "LoadSelectLevel", "LevelUnlock" }, World.MenuStack());
 		World.MenuTap("Unlocker(Clone)/unlocklevel");
@@ -62,7 +64,7 @@ public class MenuShopTests
 		Player.currentPlayer.levelstate = "unlockable";
 		World.MenuTap("LevelSelect(Clone)/4");
 		World.MenuTap("Unlocker(Clone)/unlocklevel");
-		Assert.StartsWith("You have 200", Text("Unlocker(Clone)/Question").text);
+		Assert.StartsWith("Not enough gold!\nYou have 200", Text("Unlocker(Clone)/Question").text);
 		Assert.Equal(3, Player.currentPlayer.level);
 		Assert.Equal(200, Player.currentPlayer.gold);
 		World.MenuTap("Unlocker(Clone)/unlockOKbutton");
@@ -138,7 +140,7 @@ public class MenuShopTests
 		Player.currentPlayer.gold = 50;
 		World.MenuTap("MineShop2/Button_buyItem", 0.5f);
 		World.MenuTap("MineShop2/ConfirmBuySell/ConfirmBuy", 0.2f);
-		Assert.Equal("Sorry!\nNo gold", Text("MineShop2/ConfirmBuySell/Question").text);
+		Assert.Equal("Sorry!\nYou need more gold!", Text("MineShop2/ConfirmBuySell/Question").text);
 		Assert.Equal(50, Player.currentPlayer.gold);
 		Assert.Equal(15, Player.currentPlayer.inventory.dynamite);
 		Assert.Equal(new[] { "MineShop", "BuySellConfirm" }, World.MenuStack());

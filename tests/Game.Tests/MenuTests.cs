@@ -45,7 +45,7 @@ public class MenuTests
 
 		World.MenuBack();
 		World.MenuBack();
-		Assert.Equal("Quit?", GameObject.Find("ConfirmExit(Clone)").GetComponentInChildren<TextMesh>().text);
+		Assert.Equal("Are you sure\nyou want to quit?", GameObject.Find("ConfirmExit(Clone)").GetComponentInChildren<TextMesh>().text);
 		Assert.Equal(new[] { "ExitGame" }, World.MenuStack());
 		Assert.False(Host.quitRequested);
 		World.MenuBack();

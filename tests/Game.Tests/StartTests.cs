@@ -15,7 +15,6 @@ public class StartTests
 		Settings.WriteString("languagePlayer1", "Dutch");
 		Settings.Save();
 		World.NextRun(dir);
-		Resources.Register("Dutch", new TextAsset("logo0=nul\nlogo1=een\nlogo2=twee\n"));
 		Host.sceneNames.AddRange(new[] { "Boot", "MainMenu" });
 		GameObject system = World.Make("SYSTEM", typeof(Settings), typeof(PlayerMain), typeof(GameMain), typeof(Logo));
 		system.GetComponent<GameMain>().enabled = false;
@@ -32,7 +31,7 @@ public class StartTests
 
 		Assert.True(Host.RunUntil(() => Host.levelRequested != null, 15f));
 		Assert.Equal("Dutch", GameMain.gameLanguage);
-		Assert.Contains(logo.text[3].text, new[] { "nul", "een", "twee" });
+		Assert.Contains(logo.text[3].text, new[] { "Hou je helm vast!", "Pas op het gat!", "Diep beneden wacht het goud." });
 		Assert.All(shown, r => Assert.True(r.enabled));
 		Assert.True(light.enabled);
 		Assert.Equal(1f, screen.color.a);

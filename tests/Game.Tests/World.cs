@@ -173,7 +173,6 @@ public static class World
 	{
 		Application.loadedLevel = 1;
 		Application.loadedLevelName = "MainMenu";
-		Resources.Register("English", new TextAsset("sureexit=Quit?\ndeleteprofile=Delete?\nchoosepro=Pro?\nshopnbuy=Sorry!*No gold\nunlocked=OPEN\nlocked=LOCKED\nunlockthis=BUY\nfailedunlock=You have\n"));
 		GameObject sys = Make("SYSTEM", typeof(Settings), typeof(PlayerMain), typeof(GameMain), typeof(GuiPointer));
 		var pm = sys.GetComponent<PlayerMain>();
 		pm.playerInput = PadInputs.Select((n, i) => n == "Throttle"
