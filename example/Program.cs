@@ -40,7 +40,11 @@ static class Program
 
 		Console.WriteLine("Save folder: " + Application.persistentDataPath);
 		Host.Step();
-		Console.WriteLine(Debug.messages.Any(m => m.Value.Contains("Forced ! New File")) ? "No save file: a new profile was made and saved." : "Save file read.");
+		// What Settings logged tells a missing file from one that did not decode (another device's
+		// or a damaged one); either way it made a new profile and saved it.
+		Console.WriteLine(Logged("Could not find data file.") ? "No save file: a new profile was made and saved."
+			: Logged("Corrupt file or password") ? "The save file did not decode (another device's, or damaged): a new profile was made and saved in its place."
+			: "Save file read.");
 		Host.RunUntil(() => GameMain.langArray.length > 0 || Time.time > 0.5f);
 		string profile = Settings.ReadString("currentProfile");
 		Console.WriteLine("Profile " + profile + ": name \"" + Settings.ReadString("playerName" + profile) + "\", gold " + Settings.ReadNumber("gold" + profile)
@@ -62,6 +66,8 @@ static class Program
 		go.transform.parent = parent.transform;
 		return go;
 	}
+
+	static bool Logged(string text) { return Debug.messages.Any(m => m.Value.Contains(text)); }
 
 	static string On(bool on) { return on ? "on" : "off"; }
 }
