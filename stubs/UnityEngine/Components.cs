@@ -141,8 +141,9 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		// As Unity: true while an enabled camera sees the renderer's box, kept by the frame loop.
-		public bool isVisible { get; internal set; }
+		// As Unity: true while an enabled camera sees the renderer's box, kept by the frame loop (a
+		// new copy starts unseen).
+		public bool isVisible { get { return Host.visible.Contains(this); } }
 		Material[] mats = new Material[0];
 
 		public Material sharedMaterial

@@ -28,6 +28,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
 		static readonly List<Invocation> invokes = new List<Invocation>();
+		internal static readonly HashSet<Renderer> visible = new HashSet<Renderer>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static float fixedAccumulator;
 		static int fixedCount;
@@ -39,7 +40,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in GameObject.scene.ToList()) g.destroyed = true;
 			GameObject.scene.Clear();
-			coroutines.Clear(); destroys.Clear(); invokes.Clear();
+			coroutines.Clear(); destroys.Clear(); invokes.Clear(); visible.Clear();
 			fixedAccumulator = 0f; frameTime = 0.02f; catchScriptErrors = false;
 			sceneNames = new List<string>(); levelRequested = null; quitRequested = false; openedURL = screenshot = null; pendingLevel = -2;
 			Time.Reset(); Input.Reset(); Application.Reset(); Screen.Reset();
@@ -101,13 +102,14 @@ namespace UnityEngine
 		// change sends OnBecameVisible or OnBecameInvisible to its object.
 		static void UpdateVisibility()
 		{
+			visible.RemoveWhere(r => r.destroyed);
 			List<Func<Bounds, bool>> views = Behaviours<Camera>().Where(c => c.enabled).Select(c => c.View()).ToList();
 			foreach (Renderer r in GameObject.scene.SelectMany(g => g.components.OfType<Renderer>()).Where(r => !r.destroyed).ToList())
 			{
 				bool seen = r.enabled && r.gameObject.activeInHierarchy;
 				if (seen) { Bounds box = r.bounds; seen = views.Any(v => v(box)); }
-				if (seen == r.isVisible) continue;
-				r.isVisible = seen;
+				if (seen == visible.Contains(r)) continue;
+				if (seen) visible.Add(r); else visible.Remove(r);
 				if (r.gameObject.activeInHierarchy) r.gameObject.SendMessage(seen ? "OnBecameVisible" : "OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
 			}
 		}
