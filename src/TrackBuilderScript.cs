@@ -30,32 +30,30 @@ public class TrackBuilderScript : MonoBehaviour {
 		// tracks must follow trackType order; entry 0 (choose) is never built from Update.
 		Transform NewT = (Transform)Instantiate(tracks[((int)forwards)], transform.position, transform.rotation);
 		forwards = global::trackType.choose;
-		Transform oldAdir = NewT.transform.Find("Bdir");
-		oldAdir.parent = null;
-		// Hanging the piece under its Bdir means placing Bdir on this Adir drags the piece along.
-		NewT.transform.parent = oldAdir;
-		oldAdir.position = transform.Find("Adir").transform.position;
-		oldAdir.rotation = transform.Find("Adir").transform.rotation;
-		NewT.parent = null;
-		oldAdir.parent = NewT;
-		oldAdir = null;
-		NewT = null;
-		// Stops Update after one piece.
-		enabled = false;
+		Snap(NewT, "Bdir", "Adir");
 	}	
 	public void BuildLast(object trackType) {
 		print("BuildLast");
 		print(trackType);
 		Transform NewT = (Transform)Instantiate(tracks[((int)backwards)], transform.position, transform.rotation);
 		backwards = global::trackType.choose;
-		// The mirror of BuildNext: the new piece hangs under its Adir, placed on this Bdir.
-		Transform oldBdir = NewT.transform.Find("Adir");
-		oldBdir.parent = null;
-		NewT.transform.parent = oldBdir;
-		oldBdir.position = transform.Find("Bdir").transform.position;
-		oldBdir.rotation = transform.Find("Bdir").transform.rotation;
+		Snap(NewT, "Adir", "Bdir");
+	}
+
+	// Puts the new piece's end newEnd on this piece's end thisEnd: forwards its Bdir on this Adir,
+	// backwards its Adir on this Bdir.
+	void Snap(Transform NewT, string newEnd, string thisEnd) {
+		Transform oldAdir = NewT.transform.Find(newEnd);
+		oldAdir.parent = null;
+		// Hanging the piece under that end means placing the end drags the piece along.
+		NewT.transform.parent = oldAdir;
+		oldAdir.position = transform.Find(thisEnd).transform.position;
+		oldAdir.rotation = transform.Find(thisEnd).transform.rotation;
 		NewT.parent = null;
-		oldBdir.parent = NewT;
+		oldAdir.parent = NewT;
+		oldAdir = null;
+		NewT = null;
+		// Stops Update after one piece.
 		enabled = false;
 	}
 }

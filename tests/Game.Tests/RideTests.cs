@@ -456,6 +456,15 @@ public class RideTests
 		Assert.False(GameMain.gamePaused);
 	}
 
+	// The camera key, pressed for a frame and let go.
+	static void CamKey()
+	{
+		Input.SetKey("c", true);
+		Host.Step();
+		Input.SetKey("c", false);
+		Host.Step();
+	}
+
 	[Fact]
 	public void SwitchCamStepsThroughTheCartCamerasAndStoresThePreferredOne()
 	{
@@ -463,10 +472,7 @@ public class RideTests
 		World.Level lv = World.Ride();
 		void Switch(int n)
 		{
-			Input.SetKey("c", true);
-			Host.Step();
-			Input.SetKey("c", false);
-			Host.Step();
+			CamKey();
 			Assert.Equal(n, lv.player.currentPlayer.playerSystemSettings.preferedCamPos);
 			Assert.Equal(new[] { n == 1, n == 2, n == 3 }, new[] { lv.cam1.enabled, lv.cam2.enabled, lv.cam3.enabled });
 		}
@@ -490,9 +496,7 @@ public class RideTests
 		Assert.False(lv.cam1.enabled || lv.cam2.enabled || lv.cam3.enabled || Find("SYSTEM/GuiButtons"));
 		Assert.True(Find("CartCam1/Dive_Camera") && !Find("MineCart/CartCam2/Dive_Camera"));
 		lv.player.currentPlayer.playerSystemSettings.preferedCamPos = 1;
-		Input.SetKey("c", true);
-		Host.Step();
-		Input.SetKey("c", false);
+		CamKey();
 		Host.Run(1f);
 		Assert.True(Find("MineCart/CartCam2/Dive_Camera") && !Find("CartCam1/Dive_Camera"));
 		Assert.Equal(lv.main, Camera.main);
