@@ -154,8 +154,15 @@ namespace UnityEngine
 
 	public static class Resources
 	{
+		static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
+		internal static void Reset() { registered.Clear(); }
+		// Host side (not Unity): an asset of the scene's data that Resources.Load returns by name.
+		public static void Register(string name, Object asset) { registered[name] = asset; }
+
 		public static Object Load(string path)
 		{
+			Object found;
+			if (registered.TryGetValue(path, out found)) return found;
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
 			if (!File.Exists(file)) return null;
 			return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };

@@ -43,7 +43,7 @@ namespace UnityEngine
 			coroutines.Clear(); destroys.Clear(); invokes.Clear(); visible.Clear();
 			fixedAccumulator = 0f; frameTime = 0.02f; catchScriptErrors = false;
 			sceneNames = new List<string>(); levelRequested = null; quitRequested = false; openedURL = screenshot = null; pendingLevel = -2;
-			Time.Reset(); Input.Reset(); Application.Reset(); Screen.Reset();
+			Time.Reset(); Input.Reset(); Application.Reset(); Resources.Reset(); Screen.Reset();
 			RenderSettings.Reset(); QualitySettings.Reset(); TouchScreenKeyboard.Reset(); Debug.Reset(); Physics.Reset();
 			Random.seed = 0;
 		}

@@ -100,7 +100,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void AfterTheIdleTimeTheDemoTimerStartsADemoLevel()
+	public void AfterTheIdleTimeADemoLevelRidesByItselfUntilItsExitIsTapped()
 	{
 		World.New();
 		MainSettings menu = World.MainMenuScene();
@@ -113,5 +113,25 @@ public class MenuTests
 		Assert.False(menu.enabled);
 		Assert.True(Host.RunUntil(() => Host.levelRequested != null, 2f));
 		Assert.Contains(Host.levelRequested, new[] { "Tutorial2", "I9", "M5", "I5", "T2", "M10" });
+
+		// The demo level: its prefab rides the cart with the player's controller off; only a tap
+		// on "ExitTutorial" ends the demo.
+		string scene = Host.levelRequested;
+		Host.levelRequested = null;
+		Host.frameTime = 0.02f;
+		World.Level lv = World.DemoLevel(scene);
+		co demo = GameObject.Find(scene + "Demo(Clone)").GetComponent<co>();
+		Assert.False(lv.controller.enabled);
+		Assert.Equal(demo.transform.position, lv.cart.transform.position);
+		Host.Run(1.5f);
+		Assert.True(lv.body.velocity.magnitude > 0f);
+		World.Tap(new Vector3(0.5f, 32.2f, 0.2f));
+		Host.Run(1.5f);
+		Assert.True(GameMain.demoMode);
+		Assert.Null(Host.levelRequested);
+		World.Tap(GameObject.Find("ExitTutorial"));
+		Assert.False(GameMain.demoMode);
+		Assert.True(Host.RunUntil(() => Host.levelRequested != null, 2f));
+		Assert.Equal("MainMenu", Host.levelRequested);
 	}
 }

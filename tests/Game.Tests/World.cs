@@ -11,7 +11,7 @@ using Xunit;
 
 // The shared scene-building helpers: a fresh world per test (the game's statics as at a new start
 // of the player), objects by path or under a parent, taps and touches, the main menu scene and its
-// pages, and the level scene with the ride, track, results and tutorial pieces.
+// pages, and the level scene with the ride, track, results, tutorial and demo pieces.
 public static class World
 {
 	static List<KeyValuePair<FieldInfo, object>> statics;
@@ -828,6 +828,21 @@ public static class World
 			Button(l.main.gameObject, "TutorialOK", 32.2f, 0.3f);
 		});
 		return tutor;
+	}
+
+	// The demo level that the demo timer asked for: a level scene of that name, its demo prefab
+	// (the scene name plus "Demo", served by Resources) with the "co" driver at the start, and the
+	// "ExitTutorial" button on the screen.
+	public static Level DemoLevel(string scene)
+	{
+		return LevelScene(1, 0, l =>
+		{
+			Application.loadedLevelName = scene;
+			GameObject demo = Prefab(scene + "Demo", typeof(BoxCollider), typeof(co));
+			demo.transform.position = new Vector3(40f, 2f, 0f);
+			Resources.Register(scene + "Demo", demo);
+			Button(l.main.gameObject, "ExitTutorial", 32.2f, 0.3f);
+		});
 	}
 
 	// A mesh of one triangle around a point.
