@@ -43,13 +43,14 @@ public class BonusSpawn : MonoBehaviour
 			getItems = false;
 			GetItems();
 		}
+		// Runs before any test spawn, which then shows translated messages; they are replaced in
+		// place only once.
+		BonusLanguage();
 		if (test) {
 			test = false;
 			yield return new WaitForSeconds(2);
 			StartCoroutine(SpawnBonus());
 		}
-		// Runs after any test spawn has started, so messages are replaced in place only once.
-		BonusLanguage();
 	}
 	
 	public virtual void GetItems()

@@ -94,6 +94,8 @@ public class CartSound : MonoBehaviour {
 		{
 			if (myTransform.audio.clip != wind)
 			{
+				// Landing then counts as a speed change, so the clip for the speed is played.
+				lastSpeed = -1;
 				myTransform.audio.clip = wind;
 				myTransform.audio.Play();
 			}

@@ -87,11 +87,17 @@ public class FireStream : MonoBehaviour {
 
 	public void TrapStart () {
 		enabled = true;
+		// Starts the current phase afresh, so the first pattern entry runs first.
+		SetStuff();
 	}
 
 
 	public void TrapStop () {
 		enabled = false;
+		particle.enableEmission = false;
+		if (audioEnable)
+			audio.Stop();
+		collider.enabled = false;
 	}
 
 	

@@ -50,6 +50,7 @@ public class FireWorksLauncher : MonoBehaviour
         else
         {
             targetForce = 0;
+            force = Vector3.zero;
             if (UnityScript.Lang.Extensions.get_length(load) != 0)
             {
                 // Disabled first so the next Update does not start the payload coroutine again.

@@ -38,14 +38,15 @@ if (!GameMain.gamePaused && !GameMain.playerDead) {
 		if (turn) {
 			myTransform.LookAt(move[step].targetPos);
 			
-			if (Vector3.Angle(myTransform.eulerAngles, move[step].targetPos) < 1)
+			if (Vector3.Angle(myTransform.forward, move[step].targetPos - myTransform.position) < 1)
 				turn = false;
 		}
 
 		
 		// On arrival it snaps to the waypoint, then heads for the next one. Each direction axis is
-		// clamped to -1..1, so the flow does not move at a constant speed along diagonals.
-		if (Vector3.Distance(move[step].targetPos, myTransform.position) < 1) {
+		// clamped to -1..1, so the flow does not move at a constant speed along diagonals. Once
+		// stopped at the last waypoint it does not arrive again.
+		if (moveDirection != Vector3.zero && Vector3.Distance(move[step].targetPos, myTransform.position) < 1) {
 			
 			myTransform.position = move[step].targetPos;
 			

@@ -41,7 +41,7 @@ using System.Collections;
 	/// </summary>
 	virtual public IEnumerator Start (){
 		yield return new WaitForSeconds(1);
-		HintLanguage();
+		if(!done) HintLanguage();
 	}
 	
 	virtual public void HintLanguage (){

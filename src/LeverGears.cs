@@ -25,7 +25,7 @@ public class LeverGears : MonoBehaviour
 	{
 		// -10 is not a value Gear assigns, so the first call always differs from lastChange and
 		// the lever moves.
-		gear = -10;
+		gear = lastChange = -10;
 	}
 
 	public new virtual void Start()
@@ -110,7 +110,7 @@ public class LeverGears : MonoBehaviour
 			gear = -1;
 			MineCartEngine.speedLimit = 12;
 		}
-		else if (MineCartEngine.enginePower > -1)
+		else if (MineCartEngine.enginePower >= -1)
 		{
 			gear = 0;
 			MineCartEngine.speedLimit = 12;

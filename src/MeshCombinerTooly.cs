@@ -33,9 +33,9 @@ public class MeshCombinerTooly : MonoBehaviour
 		    while( i1 < filters.Length ) 
 		    {
 		      combine[i1].mesh = ((MeshFilter)filters[i1].GetComponent( typeof(MeshFilter) )).sharedMesh;
-		      // World matrices are baked into the vertices, which is why this object's local
-		      // transform is reset to identity below.
-		      combine[i1].transform = filters[i1].transform.localToWorldMatrix;
+		      // Matrices relative to the parent are baked into the vertices, which is why this
+		      // object's local transform is reset to identity below.
+		      combine[i1].transform = (transform.parent ? transform.parent.worldToLocalMatrix : Matrix4x4.identity) * filters[i1].transform.localToWorldMatrix;
 		      if (deleteMergedMeshes)
 		      {
 		      		// Index 0 is this object, so it is only deactivated and then reactivated after

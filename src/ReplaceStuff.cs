@@ -32,7 +32,8 @@ using UnityEngine;
 			else{
 				Transform ppp = (Transform)Instantiate(crate, cratez[i].transform.position, cratez[i].transform.rotation);
 				ppp.parent = cratez[i].transform.parent;
-				Destroy(cratez[i].gameObject);
+				if (Application.isPlaying) Destroy(cratez[i].gameObject);
+				else DestroyImmediate(cratez[i].gameObject);
 				count++;
 			}
 				

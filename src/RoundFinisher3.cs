@@ -470,11 +470,11 @@ public class RoundFinisher3 : MonoBehaviour
 	{
 		//last level of theme
 		bool ok = false;
-		// Finishing the last level of a theme unlocks the next theme only if this theme is already
-		// unlocked; theme 3 shows the win text instead.
+		// Finishing the last level of a theme unlocks the next theme only if this is the player's
+		// current theme; theme 3 shows the win text instead.
 		if (GameMain.thisLevel == (levelTimes.Length - 1)) {
 			if (currentTheme <= playerMain.currentPlayer.theme) {
-				ok = true;
+				ok = currentTheme == playerMain.currentPlayer.theme;
 				if (currentTheme == 3) {
 					ok = false;
 					activeText.text = gameMain.ReadLine("wongame");

@@ -43,9 +43,9 @@ using System.Collections;
 			myAnimation.Play();
 		}
 		
-		// This starts a new Reset coroutine on every frame while the player is dead, and each one
-		// disables the script after 3 seconds.
-		if(GameMain.playerDead && resetOnDead) StartCoroutine(Reset());
+		// Disabling at once starts one Reset coroutine per death; it puts the trap back after 3
+		// seconds.
+		if(GameMain.playerDead && resetOnDead) { enabled = false; StartCoroutine(Reset()); }
 	}
 	
 	virtual public IEnumerator Reset (){
@@ -58,6 +58,7 @@ using System.Collections;
 	}
 	
 	virtual public void Activate (){
+		StopAllCoroutines();
 		enabled = true;
 		myAnimation.Play();
 	}

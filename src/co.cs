@@ -212,7 +212,7 @@ if (Input.GetKeyUp("escape") || Input.GetButtonUp("Cancel"))
             }
             item = null;
         }
-        else if (Input.GetButton("Submit") && !GameMain.demoMode)
+        else if (wait && Input.GetButton("Submit") && !GameMain.demoMode)
         {
             next = true;
         }
@@ -242,6 +242,9 @@ if (Input.GetKeyUp("escape") || Input.GetButtonUp("Cancel"))
     }
     public virtual void EndTutorial()
     {
+        // After a crash CrashTutorial already returns; disabled so Update cannot end it again.
+        if (crashed) return;
+        enabled = false;
         Time.timeScale = 1;
         Time.fixedDeltaTime = 0.02f;
         ((FadeInOut)GameObject.Find("SYSTEM/CamPositioner/Main Camera/ScreenFader").GetComponent(typeof(FadeInOut))).FadeOut(1);
@@ -465,8 +468,7 @@ public virtual IEnumerator BlinkPointer(float interval, int count)
                 mineCartEngine.Shift(1);
             }
         }
-        // Clears only the parameter, which hides the field of the same name; the field keeps its
-        // value.
-        switchDir = null;
+        // Clears the stored shift so a later resume ramp does not shift again.
+        this.switchDir = null;
     }
 }

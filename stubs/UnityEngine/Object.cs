@@ -44,7 +44,9 @@ namespace UnityEngine
 		}
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Host.QueueDestroy(obj, t); }
+		// As in the engine, Destroy is refused in edit mode, where DestroyImmediate is the way.
+		public static void Destroy(Object obj, float t) { if (!Application.isPlaying) Debug.LogError("Destroy may not be called in edit mode"); else if (!IsNull(obj)) Host.QueueDestroy(obj, t); }
+		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Host.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target is GameObject g ? g : target is Component c ? c.gameObject : null;
@@ -287,6 +289,7 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(string methodName) { Host.StopCoroutines(this, methodName); }
 		public void StopCoroutine(IEnumerator routine) { Host.StopCoroutine(routine); }
+		public void StopAllCoroutines() { Host.StopCoroutines(this, null); }
 		public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
 		public void CancelInvoke() { Host.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }

@@ -72,6 +72,7 @@ namespace UnityEngine
 		{
 			get { Matrix4x4 m = Matrix4x4.TRS(localPosition, localRotation, localScale); return parentField == null ? m : parentField.localToWorldMatrix * m; }
 		}
+		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{

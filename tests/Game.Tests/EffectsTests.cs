@@ -224,7 +224,7 @@ public class EffectsTests
 		Assert.Same(cs.wind, cs.audio.clip);
 		MineCartEngine.grounded = true;
 		Host.Step();
-		Assert.Same(cs.railsSpeed2, cs.audio.clip);
+		Assert.Same(cs.railsSpeed3, cs.audio.clip);
 		// A short hop fades the sound out, down to silence; landed, it rises again from there.
 		Time.timeScale = 1f;
 		MineCartEngine.grounded = false;

@@ -78,4 +78,17 @@ public class FinishTests
 		Assert.Equal(50f, Settings.ReadFloat("minesLevelTime1Player1"));
 		Assert.NotEqual("unlockable", Settings.ReadString("levelstatePlayer1"));
 	}
+
+	// The last level of a theme already passed unlocks no further theme when it is played again.
+	[Fact]
+	public void ReplayingTheLastLevelOfAnEarlierThemeUnlocksNothing()
+	{
+		World.New();
+		World.Level lv = World.Ride(9, World.ResultsScreen);
+		lv.player.currentPlayer.theme = 1;
+		CrossTheLine(lv, 150f);
+		Assert.True(Host.RunUntil(() => Host.levelRequested == "MainMenu", 20f));
+		Settings.ReadFile();
+		Assert.Equal(1, Settings.ReadNumber("themePlayer1"));
+	}
 }

@@ -49,6 +49,10 @@ public class RideTests
 		var sign = new GameObject("StartSign", typeof(BoxCollider), typeof(AudioSource));
 		lv.cart.SendMessage("OnTriggerEnter", sign.GetComponent<Collider>());
 		lv.player.currentLevel.gold = 7;
+		// The first power set is shown too: below 2 it is gear 0, the roller at 60 degrees.
+		MineCartEngine.enginePower = 1f;
+		Host.Run(0.5f);
+		Assert.Equal(60f, Find("SYSTEM/GuiButtons/lever/GearRoller").transform.localEulerAngles.z, 1);
 		World.Touch(Find("_th15"));
 		Assert.Equal(15f, MineCartEngine.enginePower);
 		Assert.Equal(4, lv.lever.gear);

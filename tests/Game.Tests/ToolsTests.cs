@@ -78,6 +78,15 @@ public class ToolsTests
 		Transform fresh = World.Make("Level").transform.Find("Crate(Clone)");
 		Assert.Equal(new Vector3(3f, 0f, 7f), fresh.position);
 		Assert.True(replace.done);
+		// In the editor the old crate goes at once too.
+		Application.isPlaying = false;
+		GameObject other = World.Make("Level/Other");
+		other.tag = "PickUpCrate";
+		replace.done = false;
+		Host.Step();
+		Assert.False(other);
+		Assert.Equal(2, replace.count);
+		Application.isPlaying = true;
 
 		Assert.Equal(Color.red, light.color);
 		Assert.Equal(0.8f, light.intensity);
@@ -91,24 +100,26 @@ public class ToolsTests
 	public void MeshCombinerMergesTheChildMeshesIntoOneWithACollider()
 	{
 		World.New();
-		var combiner = World.Add<MeshCombinerTooly>("Rocks");
+		World.Make("Cave").transform.position = new Vector3(0f, 5f, 0f);
+		var combiner = World.Add<MeshCombinerTooly>("Cave/Rocks");
 		combiner.allowDetail = 0;
 		combiner.createMeshCollider = true;
-		combiner.transform.position = new Vector3(1f, 0f, 0f);
+		combiner.transform.localPosition = new Vector3(1f, 0f, 0f);
 		var stone = new Material { name = "stone" };
 		for (int i = 0; i < 2; i++)
 		{
-			GameObject part = World.Make("Rocks/Part" + i, typeof(MeshFilter), typeof(MeshRenderer));
+			GameObject part = World.Make("Cave/Rocks/Part" + i, typeof(MeshFilter), typeof(MeshRenderer));
 			part.GetComponent<MeshFilter>().sharedMesh = World.Triangle(Vector3.zero);
 			part.renderer.sharedMaterial = stone;
 			part.transform.localPosition = new Vector3(0f, 0f, 10f * i);
 		}
 		Host.Step();
 
-		GameObject rocks = World.Make("Rocks");
+		GameObject rocks = World.Make("Cave/Rocks");
 		Mesh merged = rocks.GetComponent<MeshFilter>().sharedMesh;
 		Assert.Equal(6, merged.vertexCount);
 		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, merged.triangles);
+		// In the parent's space, as the combined object's transform is reset under the cave.
 		Assert.Contains(new Vector3(1f, 0f, 10f), merged.vertices);
 		Assert.Equal(0, rocks.transform.childCount);
 		Assert.True(rocks.activeSelf);

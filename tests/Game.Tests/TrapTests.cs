@@ -41,10 +41,11 @@ public class TrapTests
 		Assert.True(saw.sawTransform.localPosition.x > 4f);
 		Assert.True(stamper.transform.localPosition.y < 4.1f);
 		Assert.True(glog.transform.eulerAngles.y > 40f && glog.audio.isPlaying);
-		Assert.False(flame.enableEmission);
+		// The fire begins with the pattern's first phase, a burn.
+		Assert.True(flame.enableEmission && fire.collider.enabled);
 		Assert.True(Host.RunUntil(() => GameObject.Find("Boulder(Clone)"), 1f));
 		Assert.True(GameObject.Find("Boulder(Clone)").rigidbody.velocity.y > 0f);
-		Assert.True(Host.RunUntil(() => flame.enableEmission && fire.collider.enabled, 1f));
+		Assert.True(Host.RunUntil(() => flame.enableEmission && fire.collider.enabled, 2f));
 
 		zone.SendMessage("OnTriggerExit", cart);
 		Vector3 blade = saw.sawTransform.localPosition, stamp = stamper.transform.localPosition;
@@ -52,6 +53,7 @@ public class TrapTests
 		Assert.Equal(blade, saw.sawTransform.localPosition);
 		Assert.Equal(stamp, stamper.transform.localPosition);
 		Assert.False(glog.audio.isPlaying);
+		Assert.False(flame.enableEmission || fire.collider.enabled);
 		Assert.Single(Object.FindObjectsOfType(typeof(RollingStones)));
 	}
 
@@ -65,6 +67,10 @@ public class TrapTests
 		var lava = Trap<LavaFlowTrap>("TRACK/Lava", typeof(AudioSource));
 		lava.move = new[] { new moveSet { speed = 10f }, new moveSet { speed = 10f, targetPos = new Vector3(0f, 0f, 20f) } };
 		lava.audio.clip = clip;
+		lava.disableAtEnd = false;
+		var gate = World.Add<Animation>("TRACK/Gate");
+		gate.clip = new AnimationClip { name = "Open", length = 0.2f };
+		lava.move[1].triggerAnimation = gate;
 		var stone = Trap<RollingStones>("TRACK/Stone", typeof(SphereCollider));
 		var sparks = Trap<ParticleTimer>("TRACK/Sparks", typeof(ParticleSystem));
 		sparks.particleSystem.enableEmission = false;
@@ -92,6 +98,18 @@ public class TrapTests
 		Assert.True(swing.enabled && swing.animation.isPlaying);
 		Host.Run(1.1f);
 		Assert.False(sparks.particleSystem.enableEmission);
+		// Stopped at its last waypoint, the lava does not set off that waypoint's animation again.
+		Host.Run(0.5f);
+		Assert.Equal(20f, lava.transform.position.z);
+		Assert.False(gate.isPlaying);
+
+		// After a death the swing goes back; activated again in the meantime, it keeps going.
+		GameMain.playerDead = true;
+		Host.Run(0.5f);
+		GameMain.playerDead = false;
+		swing.SendMessage("Activate");
+		Host.Run(3f);
+		Assert.True(swing.enabled && swing.animation.isPlaying);
 	}
 
 	[Fact]

@@ -50,6 +50,28 @@ public class TutorialTests
 		Host.Run(0.3f);
 		Assert.Equal(0.001f, tutor.messageText.localScale.x);
 
+		// Submit while riding changes nothing; in a pause it resumes. A step with no pause met
+		// while resuming shifts at once, and the end of the resume does not shift again.
+		Input.SetButton("Submit", true);
+		Host.Step();
+		Input.SetButton("Submit", false);
+		Assert.Equal(1f, Time.timeScale);
+		Collider stop = World.Zone("Hint2", "TutorialInfoItem", typeof(TutorialTrigger)).collider;
+		stop.GetComponent<TutorialTrigger>().info = new tutorialInfo { pauseLength = 1f };
+		tutor.SendMessage("OnTriggerEnter", stop);
+		Assert.True(Host.RunUntil(() => GameMain.gamePaused, 5f));
+		Input.SetButton("Submit", true);
+		Host.Step();
+		Input.SetButton("Submit", false);
+		Assert.False(GameMain.gamePaused);
+		Collider shift = World.Zone("Hint3", "TutorialInfoItem", typeof(TutorialTrigger)).collider;
+		shift.GetComponent<TutorialTrigger>().info = new tutorialInfo { switchDir = "L" };
+		tutor.SendMessage("OnTriggerEnter", shift);
+		Assert.True(lv.engine.miner.animation.IsPlaying("LookLeft") && lv.engine.shiftLocked);
+		lv.engine.shiftLocked = false;
+		Assert.True(Host.RunUntil(() => Time.timeScale == 1f, 3f));
+		Assert.False(lv.engine.shiftLocked);
+
 		tutor.SendMessage("OnTriggerEnter", World.Zone("Finish", "Finish").collider);
 		Assert.True(Host.RunUntil(() => Host.levelRequested != null, 2f));
 		Assert.Equal("MainMenu", Host.levelRequested);
