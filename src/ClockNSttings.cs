@@ -37,8 +37,9 @@ public class ClockNSttings : MonoBehaviour
 			float  remainder = timeInMinutes - intMinutes;  
 			SecRemainder = remainder * 60;
 
-			if (intMinutes >= 10) displayedTime = ("" + intMinutes + ":" + (Mathf.Round(SecRemainder * 100) / 100));
-			else displayedTime = ("0" + intMinutes + ":" + (Mathf.Round(SecRemainder * 100) / 100));
+			// Seconds under ten get a leading zero, e.g. 62 s gives "01:02".
+			if (intMinutes >= 10) displayedTime = ("" + intMinutes + ":" + (Mathf.Round(SecRemainder * 100) < 1000 ? "0" : "") + (Mathf.Round(SecRemainder * 100) / 100));
+			else displayedTime = ("0" + intMinutes + ":" + (Mathf.Round(SecRemainder * 100) < 1000 ? "0" : "") + (Mathf.Round(SecRemainder * 100) / 100));
 			
 		
 		} else  if (timeInSeconds >= 3600) { // One houe or greater

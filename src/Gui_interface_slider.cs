@@ -44,17 +44,17 @@ public class Gui_interface_slider : MonoBehaviour
 		else if (optionType == 1)
 			inputValue= ((PlayerMain) GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.musicVolume;
 		else if (optionType == 2)
-			inputValue = ((PlayerMain) GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.airControl / (exportProd + exportAd);
+			inputValue = (((PlayerMain) GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.airControl - exportAd) / exportProd;
 		else if (optionType == 3)
-			inputValue = ((PlayerMain) GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.buttonsSize / (exportProd + exportAd);
+			inputValue = (((PlayerMain) GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.buttonsSize - exportAd) / exportProd;
 		else if (optionType == 4)
-			inputValue = ((PlayerMain) GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.leverSize / (exportProd + exportAd);
+			inputValue = (((PlayerMain) GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.leverSize - exportAd) / exportProd;
 		else if (optionType == 5)
-			inputValue = ((PlayerMain) GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.physicsLevel / (exportProd + exportAd);
+			inputValue = (((PlayerMain) GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.physicsLevel - exportAd) / exportProd;
 		else if (optionType == 6)
-			inputValue = ((PlayerMain) GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.qualitySetting / (exportProd + exportAd);
+			inputValue = (((PlayerMain) GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.qualitySetting - exportAd) / exportProd;
 		else if (optionType == 7)
-			inputValue = ((PlayerMain) GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.inputType / (exportProd + exportAd);
+			inputValue = (((PlayerMain) GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain))).currentPlayer.playerSystemSettings.inputType - exportAd) / exportProd;
 		if (titleText)
 		{
 			GameMain gameMain = (GameMain)GameObject.Find("SYSTEM").GetComponent(typeof(GameMain));

@@ -61,13 +61,13 @@ public class Interface : MonoBehaviour
 			
 			
 			public static GameObject ObjectFromPosition (Vector2 position){
-			// These overloads pass layer 0 as the raycast mask, which matches no layer;
-			// ObjectFromHit passes -1, which matches every layer.
-			return ObjectFromPosition( position, Camera.main, 0);
+			// Without a layer these overloads pass -1 as the raycast mask, which matches every
+			// layer, as ObjectFromHit does.
+			return ObjectFromPosition( position, Camera.main, -1);
 			}
 			
 			public static GameObject ObjectFromPosition (Vector2 position, Camera cam){
-			return ObjectFromPosition( position, cam, 0);
+			return ObjectFromPosition( position, cam, -1);
 			}
 			
 			public static GameObject ObjectFromPosition (Vector2 position, int layer){

@@ -148,7 +148,7 @@ public class MainSettings : MonoBehaviour
         {
             cam1 = GameObject.Find("CartCam1").GetComponent("Camera") as Camera;
             cam2 = GameObject.Find("CartCam2").GetComponent("Camera") as Camera;
-            cam3 = GameObject.Find("CartCam2").GetComponent("Camera") as Camera;
+            cam3 = GameObject.Find("CartCam3").GetComponent("Camera") as Camera;
             yield return new WaitForSeconds(0.3f);
 
             menuState = "Settings1";
@@ -599,7 +599,7 @@ public class MainSettings : MonoBehaviour
     }
     public IEnumerator UserInfo(string message, float time)
     {
-        GUIText infoText = ((TextMesh)GameObject.Find("SYSTEM/CamPositioner/MainCamera/ShowMessage.DisplayTextDisplay").GetComponent(typeof(TextMesh))).guiText;
+        TextMesh infoText = (TextMesh)GameObject.Find("SYSTEM/CamPositioner/Main Camera/UserMessageDisplay").GetComponent(typeof(TextMesh));
         infoText.text = message;
         yield return new WaitForSeconds(time);
         infoText.text = string.Empty;

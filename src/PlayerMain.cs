@@ -260,6 +260,9 @@ public class PlayerMain : MonoBehaviour
 		currentPlayer.profileName = "Player"+profile;
 		currentPlayer.name="Player "+profile;
 		NewProfile(false);
+		// The outgoing profile's records and pad bindings are not kept for the new slot.
+		SetGetPlayerTimes();
+		ReadControllerSetup();
 		}else{
 			print("existing profile loaded");
 		// This value is replaced by the new playerStats on the next line; ReadPlayerStats then

@@ -51,7 +51,8 @@ public class Radio : MonoBehaviour
 
     public void Update()
     {
-        if (runSong)
+        // A looping clip, as in the main menu, never ends, so it is not counted down.
+        if (runSong && !audio.loop)
         {
             // Dividing by timeScale makes the countdown run in real time, so slow motion does not
             // stretch songs. A timeScale of 0 would divide by zero.

@@ -160,7 +160,7 @@ public class RadioRemote : MonoBehaviour {
 		
 		//show track
 		string tempString = string.Empty + radio.clip;
-		tempString.Replace("RadioStatic",string.Empty);
+		tempString = tempString.Replace("RadioStatic",string.Empty);
 		trackText.text = tempString.Replace("(UnityEngine.AudioClip)",string.Empty);
 	}
 

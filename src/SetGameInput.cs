@@ -19,10 +19,10 @@ public class SetGameInput : MonoBehaviour
     }
     public virtual void Update()
     {
-        if (Mathf.Abs(Input.GetAxis("Horizontal")) > 0.2f || !(Mathf.Abs(Input.GetAxis("Vertical")) <= 0.2f))
+        // GetJoystickNames returns an empty array when no joystick is connected, so the name is
+        // logged only when one is present.
+        if ((Mathf.Abs(Input.GetAxis("Horizontal")) > 0.2f || !(Mathf.Abs(Input.GetAxis("Vertical")) <= 0.2f)) && Input.GetJoystickNames().Length > 0)
         {
-            // GetJoystickNames returns an empty array when no joystick is connected, so indexing
-            // [0] assumes at least one is present.
             Debug.Log(Input.GetJoystickNames()[0] + " button => ");
         }
 

@@ -48,7 +48,7 @@ public class SoundFX : MonoBehaviour
         audio.volume = soundfxVol;
         if (pitchSensitive)
         {
-            audio.PlayOneShot(soundList[nr], vol * soundfxVol);
+            audio.PlayOneShot(soundList[nr], vol);
             enabled = true;
         }
         else
@@ -57,7 +57,7 @@ public class SoundFX : MonoBehaviour
             // motion.
             audio.pitch = 1;
             enabled = false;
-            audio.PlayOneShot(soundList[nr], vol * soundfxVol);
+            audio.PlayOneShot(soundList[nr], vol);
         }
     }
 

@@ -75,8 +75,8 @@ public class ThemeSelect : MonoBehaviour
 		 if(Input.GetMouseButtonUp(0) || Input.GetButton("Submit")){
 			obj = Interface.ObjectFromHit();
 			 
-			// enableInput stays false until no touch or mouse button is held, so one press
-			// triggers one action only.
+			// enableInput stays false until no touch, mouse button or Submit is held, so one
+			// press triggers one action only.
 			if(enableInput && obj) {
 				 enableInput=false;
 
@@ -164,8 +164,8 @@ public class ThemeSelect : MonoBehaviour
 		}	
 	}
 	
-	// Input is re-armed only after every touch and mouse button is released.
-	if(Input.touchCount==0 && !Input.GetMouseButton(0))enableInput = true;
+	// Input is re-armed only after every touch, mouse button and Submit is released.
+	if(Input.touchCount==0 && !Input.GetMouseButton(0) && !Input.GetButton("Submit"))enableInput = true;
 
 	}
 	

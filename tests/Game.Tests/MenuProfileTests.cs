@@ -15,12 +15,17 @@ public class MenuProfileTests
 		World.StartMenu(World.MainMenuScene());
 		World.MenuTap("Title/Profiles");
 		Player.currentPlayer.gold = 777;
+		Player.minesPlayerLevelTimes[2].levelTime = 40f;
+		SInput.KeyAdd(new Key { name = "Joystick_Booster", code = 353 });
 		World.MenuTap("ProfilesMenu/ProfileButton2");
 		Assert.Equal("Player2", GameMain.currentProfile);
 		Assert.True(GameObject.Find("ProfilesMenu/ProfileButton2/ActiveProfile2").renderer.enabled);
 		Assert.False(GameObject.Find("ProfilesMenu/ProfileButton1/ActiveProfile1").renderer.enabled);
 		Assert.Equal(777, Settings.ReadNumber("goldPlayer1"));
 		Assert.Equal(500, Player.currentPlayer.gold);
+		// The new slot has no records and no pad bindings of the old one.
+		Assert.Equal(999999f, Player.minesPlayerLevelTimes[2].levelTime);
+		Assert.Null(SInput.KeyGet("Joystick_Booster"));
 		Assert.Equal("PLAYER 2 PROFILE", Inventory[9].text);
 		Assert.Equal("Choose your difficulty\nEasy or Pro?", GameObject.Find("ConfirmDifficulty(Clone)").GetComponentInChildren<TextMesh>().text);
 		Assert.Equal(new[] { "Profiles", "AskDifficulty" }, World.MenuStack());
@@ -83,12 +88,16 @@ public class MenuProfileTests
 		World.New();
 		MainSettings menu = World.MainMenuScene();
 		Gui_interface_slider[] sliders = World.MenuSliders();
+		// Air control runs from 2 to 12; the menu's own tune loops.
+		sliders[2].exportAd = 2;
+		AudioClip tune = GameObject.Find("MineCart/CartRadio").audio.clip = new AudioClip { length = 100 };
 		World.StartMenu(menu);
 		World.MenuTap("Title/Settings1");
 		playerSystemSettings ps = Player.currentPlayer.playerSystemSettings;
+		Assert.Equal(6f, sliders[2].exportValue);
 		Func<float>[] setting = { () => ps.soundfxVolume, () => ps.musicVolume, () => ps.airControl, () => ps.buttonsSize, () => ps.leverSize, () => ps.physicsLevel, () => ps.qualitySetting, () => ps.inputType };
 		float[] tapAt = { 0.3f, 0.6f, 0.8f, 0.5f, 0.9f, 0.9f, 0.4f, 0.1f };
-		float[] expected = { 0.3f, 0.6f, 8, 0.5f, 0.9f, 1, 2, 0 };
+		float[] expected = { 0.3f, 0.6f, 10, 0.5f, 0.9f, 1, 2, 0 };
 		for (int i = 0; i < 8; i++)
 		{
 			World.Tap(World.SliderAt(sliders[i], tapAt[i]));
@@ -97,6 +106,8 @@ public class MenuProfileTests
 		}
 		Assert.Equal(0.3f, SoundFX.soundfxVol, 3);
 		Assert.Equal(0.6f, GameObject.Find("MineCart/CartRadio").audio.volume, 3);
+		Host.Run(1.5f);
+		Assert.Same(tune, GameObject.Find("MineCart/CartRadio").audio.clip);
 		Assert.Equal(0, Controller.inputType);
 		Assert.False(menu.accOn.renderer.enabled);
 

@@ -139,9 +139,14 @@ public class ToolsTests
 		Input.SetKey(KeyCode.JoystickButton0, true);
 		Host.Run(0.1f);
 		Assert.Equal("02:14.92", go.GetComponent<ClockNSttings>().displayTime);
+		Assert.Equal("01:02", go.GetComponent<ClockNSttings>().SecondsToDisplayTime(62f));
 		Assert.True(World.Logged("System.String Trim ()"));
 		Assert.True(go.GetComponent<SetGameInput>().receiveInput);
 		Assert.True(World.Logged("pressed joystick button"));
+		// An arrow key with no joystick connected.
+		Input.SetAxis("Horizontal", 1f);
+		Host.Step();
+		Assert.False(World.Logged("button =>"));
 	}
 
 	// The activation dialog never activates: OK only says it is trying, and from then on it
