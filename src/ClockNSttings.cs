@@ -38,8 +38,10 @@ public class ClockNSttings : MonoBehaviour
 			SecRemainder = remainder * 60;
 
 			// Seconds under ten get a leading zero, e.g. 62 s gives "01:02".
-			if (intMinutes >= 10) displayedTime = ("" + intMinutes + ":" + (Mathf.Round(SecRemainder * 100) < 1000 ? "0" : "") + (Mathf.Round(SecRemainder * 100) / 100));
-			else displayedTime = ("0" + intMinutes + ":" + (Mathf.Round(SecRemainder * 100) < 1000 ? "0" : "") + (Mathf.Round(SecRemainder * 100) / 100));
+			float shownSec = Mathf.Round(SecRemainder * 100) / 100;
+			string secText = (shownSec < 10 ? "0" : "") + shownSec;
+			if (intMinutes >= 10) displayedTime = ("" + intMinutes + ":" + secText);
+			else displayedTime = ("0" + intMinutes + ":" + secText);
 			
 		
 		} else  if (timeInSeconds >= 3600) { // One houe or greater

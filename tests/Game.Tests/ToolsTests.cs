@@ -86,7 +86,6 @@ public class ToolsTests
 		Host.Step();
 		Assert.False(other);
 		Assert.Equal(2, replace.count);
-		Application.isPlaying = true;
 
 		Assert.Equal(Color.red, light.color);
 		Assert.Equal(0.8f, light.intensity);
