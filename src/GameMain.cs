@@ -324,30 +324,22 @@ public class GameMain : MonoBehaviour
 			{
 				mainTimer += Time.deltaTime;
 			}
-			string text = null;
-			text = string.Empty + SecondsToDisplayTime(mainTimer);
-			infoText[0].text = text;
-			string text2 = null;
-			text2 = string.Empty + playerMain.currentLevel.gold;
-			infoText[1].text = text2;
+			infoText[0].text = string.Empty + SecondsToDisplayTime(mainTimer);
+			infoText[1].text = string.Empty + playerMain.currentLevel.gold;
 			// MineCartEngine.speed is treated as metres per second and shown in km/h. For example,
 			// 25 m/s shows as 90.
 			kmh = (int)(3.6f * MineCartEngine.speed);
-			string text3 = null;
-			text3 = string.Empty + kmh;
-			infoText[3].text = text3;
+			infoText[3].text = string.Empty + kmh;
 			// The needle turns one degree per km/h about its local x axis, with z fixed at 270.
-			Vector3 eulerAngles = new Vector3(-kmh, 0f, 270f);
 			Quaternion localRotation = speedo.localRotation;
-			localRotation.eulerAngles = eulerAngles;
+			localRotation.eulerAngles = new Vector3(-kmh, 0f, 270f);
 			speedo.localRotation = localRotation;
 			if (booster)
 			{
 				boosterTimer -= Time.deltaTime;
 				// The bar height is the fraction left of the 10 s boost.
-				float y = boosterTimer / 10f;
 				Vector3 localScale = boostertimerbar.localScale;
-				localScale.y = y;
+				localScale.y = boosterTimer / 10f;
 				boostertimerbar.localScale = localScale;
 				// Extra engine power is applied only while more than 8 s remain, which is the
 				// first 2 s. After that the raised speed limit of 95 stays until expiry, when it
@@ -358,9 +350,8 @@ public class GameMain : MonoBehaviour
 					{
 						GameObject.Find("SYSTEM/TimersAndTabButtons/TabShifter/Gui_interface_Booster").transform.renderer.enabled = false;
 						MineCartEngine.speedLimit = 56;
-						int y2 = 0;
 						Vector3 localScale2 = boostertimerbar.localScale;
-						localScale2.y = y2;
+						localScale2.y = 0;
 						boostertimerbar.localScale = localScale2;
 						booster = false;
 					}
@@ -375,9 +366,8 @@ public class GameMain : MonoBehaviour
 			{
 				magnetTimer -= Time.deltaTime;
 				// The bar height is the fraction left of the 15 s magnet.
-				float y3 = magnetTimer / 15f;
 				Vector3 localScale3 = magnettimerbar.localScale;
-				localScale3.y = y3;
+				localScale3.y = magnetTimer / 15f;
 				magnettimerbar.localScale = localScale3;
 				// On expiry this expects a "GoldMagnet(Clone)" object to exist, which
 				// StartGoldMagnet created.
@@ -385,9 +375,8 @@ public class GameMain : MonoBehaviour
 				{
 					GameObject.Find("SYSTEM/TimersAndTabButtons/TabShifter/Gui_interface_GoldMagnet").transform.renderer.enabled = false;
 					StartCoroutine_Auto(((GoldMagnet)GameObject.Find("GoldMagnet(Clone)").transform.GetComponent(typeof(GoldMagnet))).EndMagnet());
-					int y4 = 0;
 					Vector3 localScale4 = magnettimerbar.localScale;
-					localScale4.y = y4;
+					localScale4.y = 0;
 					magnettimerbar.localScale = localScale4;
 					magnet = false;
 				}
@@ -405,14 +394,12 @@ public class GameMain : MonoBehaviour
 					// Physics steps scale with the time scale so each game second still gets 50
 					// fixed updates. For example, a time scale of 0.5 gives a fixed step of 0.01
 					// s.
-					float fixedDeltaTime = Time.timeScale / 50f;
-					Time.fixedDeltaTime = fixedDeltaTime;
+					Time.fixedDeltaTime = Time.timeScale / 50f;
 				}
 				// The bar height is the fraction left of the 10 s stretch. For example, 4 s left
 				// gives 0.4.
-				float y5 = stretchTimer / 10f;
 				Vector3 localScale5 = timestretchbar.localScale;
-				localScale5.y = y5;
+				localScale5.y = stretchTimer / 10f;
 				timestretchbar.localScale = localScale5;
 				if (stretchTimer > 0f)
 				{
@@ -439,9 +426,8 @@ public class GameMain : MonoBehaviour
 					{
 						Time.fixedDeltaTime = 0.02f;
 						Time.timeScale = 1f;
-						int y6 = 0;
 						Vector3 localScale6 = timestretchbar.localScale;
-						localScale6.y = y6;
+						localScale6.y = 0;
 						timestretchbar.localScale = localScale6;
 						timestretch = false;
 						GameObject.Find("SYSTEM/TimersAndTabButtons/TabShifter/Gui_interface_TimeStretcher").transform.renderer.enabled = false;
@@ -478,9 +464,8 @@ public class GameMain : MonoBehaviour
 				boosterTimer = 10f;
 				booster = true;
 				MineCartEngine.speedLimit = 95;
-				int num = 1;
 				Vector3 localScale = boostertimerbar.localScale;
-				localScale.y = num;
+				localScale.y = 1;
 				boostertimerbar.localScale = localScale;
 				SpawnIcon(4, 7, 0, 0, playerMain.currentLevel.inventory.booster + playerMain.currentPlayer.inventory.booster);
 				Burst();
@@ -492,9 +477,8 @@ public class GameMain : MonoBehaviour
 				boosterTimer = 10f;
 				booster = true;
 				MineCartEngine.speedLimit = 95;
-				int num2 = 1;
 				Vector3 localScale2 = boostertimerbar.localScale;
-				localScale2.y = num2;
+				localScale2.y = 1;
 				boostertimerbar.localScale = localScale2;
 				SpawnIcon(4, 7, 0, 0, playerMain.currentLevel.inventory.booster + playerMain.currentPlayer.inventory.booster);
 				Burst();
@@ -531,9 +515,8 @@ public class GameMain : MonoBehaviour
 				GameObject.Find("SYSTEM/TimersAndTabButtons/TabShifter/Gui_interface_GoldMagnet").transform.renderer.enabled = true;
 				magnetTimer = 15f;
 				magnet = true;
-				int num = 1;
 				Vector3 localScale = magnettimerbar.localScale;
-				localScale.y = num;
+				localScale.y = 1;
 				magnettimerbar.localScale = localScale;
 				SpawnIcon(3, 0, 0, 0, playerMain.currentLevel.inventory.goldmagnet + playerMain.currentPlayer.inventory.goldmagnet);
 			}
@@ -544,9 +527,8 @@ public class GameMain : MonoBehaviour
 				GameObject.Find("SYSTEM/TimersAndTabButtons/TabShifter/Gui_interface_GoldMagnet").transform.renderer.enabled = true;
 				magnetTimer = 15f;
 				magnet = true;
-				int num2 = 1;
 				Vector3 localScale2 = magnettimerbar.localScale;
-				localScale2.y = num2;
+				localScale2.y = 1;
 				magnettimerbar.localScale = localScale2;
 				SpawnIcon(3, 0, 0, 0, playerMain.currentLevel.inventory.goldmagnet + playerMain.currentPlayer.inventory.goldmagnet);
 			}
@@ -577,9 +559,8 @@ public class GameMain : MonoBehaviour
 			{
 				GameObject.Find("SYSTEM/TimersAndTabButtons/TabShifter/Gui_interface_TimeStretcher").transform.renderer.enabled = true;
 				stretchTimer = 10f;
-				int num = 1;
 				Vector3 localScale = timestretchbar.localScale;
-				localScale.y = num;
+				localScale.y = 1;
 				timestretchbar.localScale = localScale;
 				SpawnIcon(5, 20, 0, 0, playerMain.currentLevel.inventory.timeStretch + playerMain.currentPlayer.inventory.timeStretch);
 				((SoundFX)GameObject.Find("MineCart/SoundFX").GetComponent(typeof(SoundFX))).enabled = true;
