@@ -240,19 +240,17 @@ public class GameMain : MonoBehaviour
 			boostertimerbar = GameObject.Find("SYSTEM/TimersAndTabButtons/TabShifter/BoosterTimer").transform;
 			timestretchbar = GameObject.Find("SYSTEM/TimersAndTabButtons/TabShifter/TimeStretchTimer").transform;
 			magnettimerbar = GameObject.Find("SYSTEM/TimersAndTabButtons/TabShifter/GoldMagnetTimer").transform;
-			float num = playerMain.currentPlayer.playerSystemSettings.buttonsSize;
-			GameObject.Find("SYSTEM/GuiButtons/arrowkeys").transform.localScale = new Vector3(num, num, num);
-			num = playerMain.currentPlayer.playerSystemSettings.leverSize;
-			GameObject.Find("SYSTEM/GuiButtons/lever").transform.localScale = new Vector3(num, num, num);
+			float size = playerMain.currentPlayer.playerSystemSettings.buttonsSize;
+			GameObject.Find("SYSTEM/GuiButtons/arrowkeys").transform.localScale = new Vector3(size, size, size);
+			size = playerMain.currentPlayer.playerSystemSettings.leverSize;
+			GameObject.Find("SYSTEM/GuiButtons/lever").transform.localScale = new Vector3(size, size, size);
 			infoText[3].renderer.material.color = Color.yellow;
 			SetQualityLevel(playerMain.currentPlayer.playerSystemSettings.qualitySetting);
 			if (demoMode)
 			{
-				string message = null;
 				// The demo prefab is found by convention as the scene name plus "Demo" in
 				// Resources.
-				message = string.Empty + Application.loadedLevelName + "Demo";
-				UnityEngine.Object.Instantiate(Resources.Load(message));
+				UnityEngine.Object.Instantiate(Resources.Load(string.Empty + Application.loadedLevelName + "Demo"));
 			}
 		}
 		else
@@ -583,23 +581,22 @@ public class GameMain : MonoBehaviour
 		// Successive popups alternate between two sides, at z +0.15 and z -0.15, so they do not
 		// overlap.
 		iconLeft = !iconLeft;
-		Vector3 vector = default(Vector3);
-		vector = (iconLeft ? new Vector3(0.5f, 32.55f, 0.15f) : new Vector3(0.5f, 32.55f, -0.15f));
+		Vector3 position = (iconLeft ? new Vector3(0.5f, 32.55f, 0.15f) : new Vector3(0.5f, 32.55f, -0.15f));
 		if (icon == 0)
 		{
-			instance = (Transform)UnityEngine.Object.Instantiate(helmeticon, vector, Quaternion.Euler(0f, 0f, 0f));
+			instance = (Transform)UnityEngine.Object.Instantiate(helmeticon, position, Quaternion.Euler(0f, 0f, 0f));
 		}
 		else if (icon == 3)
 		{
-			instance = (Transform)UnityEngine.Object.Instantiate(magneticon, vector, Quaternion.Euler(0f, 0f, 0f));
+			instance = (Transform)UnityEngine.Object.Instantiate(magneticon, position, Quaternion.Euler(0f, 0f, 0f));
 		}
 		else if (icon == 4)
 		{
-			instance = (Transform)UnityEngine.Object.Instantiate(boostericon, vector, Quaternion.Euler(0f, 0f, 0f));
+			instance = (Transform)UnityEngine.Object.Instantiate(boostericon, position, Quaternion.Euler(0f, 0f, 0f));
 		}
 		else if (icon == 5)
 		{
-			instance = (Transform)UnityEngine.Object.Instantiate(timestretchicon, vector, Quaternion.Euler(0f, 0f, 0f));
+			instance = (Transform)UnityEngine.Object.Instantiate(timestretchicon, position, Quaternion.Euler(0f, 0f, 0f));
 		}
 		if (icon > -1)
 		{
@@ -756,7 +753,7 @@ public class GameMain : MonoBehaviour
 			Controller.inputType = -1;
 			ShowInventory showInventory = (ShowInventory)GameObject.Find("ShowInventory(Clone)").GetComponent(typeof(ShowInventory));
 			showInventory.state = "PoppingDown";
-			SoundFX.io(18, 1f);
+			SoundFX.io(SoundFXlist.unInventory, 1f);
 			showInventory.moveSpeed = new Vector3(0f, 2f, 0f);
 			((ButtonTouchAnimation)GameObject.Find("ShowInventory(Clone)/CallInventory").GetComponent(typeof(ButtonTouchAnimation))).Wobble();
 		}
@@ -942,7 +939,7 @@ public class GameMain : MonoBehaviour
 						else if (RuntimeServices.EqualityOperator(guiPos[num], "Inventory"))
 						{
 							ShowInventory showInventory = (ShowInventory)GameObject.Find("ShowInventory(Clone)").GetComponent(typeof(ShowInventory));
-							SoundFX.io(18, 1f);
+							SoundFX.io(SoundFXlist.unInventory, 1f);
 							showInventory.state = "PoppingDown";
 							showInventory.moveSpeed = new Vector3(0f, 1.5f, 0f);
 							guiPos.RemoveAt(num);
@@ -1001,8 +998,8 @@ public class GameMain : MonoBehaviour
 		{
 			((GuiPointer)GetComponent(typeof(GuiPointer))).activeMenu = "MainMenu";
 			((MainSettings)GameObject.Find("SettingsPannel").GetComponent(typeof(MainSettings))).menuState = "MainMenu";
-			((Component)GameObject.Find("MineShop2/Spotlight").GetComponent(typeof(Light))).light.enabled = false;
-			((Component)GameObject.Find("DirectionalLight").GetComponent(typeof(Light))).light.enabled = true;
+			GameObject.Find("MineShop2/Spotlight").GetComponent(typeof(Light)).light.enabled = false;
+			GameObject.Find("DirectionalLight").GetComponent(typeof(Light)).light.enabled = true;
 			if ((bool)GameObject.Find("ConfirmExit(Clone)"))
 			{
 				UnityEngine.Object.Destroy(GameObject.Find("ConfirmExit(Clone)"));
@@ -1225,7 +1222,7 @@ public class GameMain : MonoBehaviour
 		detailSetting = qualityLevel[quality].detailSetting;
 		for (int i = 1; i < 4; i++)
 		{
-			((Component)GameObject.Find("CartCam" + i).GetComponent(typeof(Camera))).camera.farClipPlane = qualityLevel[quality].viewDistance;
+			GameObject.Find("CartCam" + i).GetComponent(typeof(Camera)).camera.farClipPlane = qualityLevel[quality].viewDistance;
 		}
 		((LevelSettings)GameObject.Find("SCENE/00LevelSettings").GetComponent(typeof(LevelSettings))).SetShader(qualityLevel[quality].shader);
 		RenderSettings.fog = qualityLevel[quality].fog;
