@@ -828,7 +828,7 @@ public class GameMain : MonoBehaviour
 	/// </summary>
 	public virtual void SetGuiState(object addPos, object user)
 	{
-		bool flag = false;
+		bool backToMainMenu = false;
 		if (!RuntimeServices.ToBool(user))
 		{
 			if (RuntimeServices.EqualityOperator(addPos, "back"))
@@ -843,7 +843,7 @@ public class GameMain : MonoBehaviour
 					{
 						// An empty stack on a system back press falls through to the full reset
 						// below.
-						flag = true;
+						backToMainMenu = true;
 					}
 				}
 				catch (Exception)
@@ -873,46 +873,46 @@ public class GameMain : MonoBehaviour
 				{
 					if (guiPos.length > 0)
 					{
-						int num = guiPos.length - 1;
+						int top = guiPos.length - 1;
 						// Backing out of a top-level menu clears the whole stack and resets the
 						// exit counter.
-						if (RuntimeServices.EqualityOperator(guiPos[num], "PlayGame") || RuntimeServices.EqualityOperator(guiPos[num], "Settings1") || RuntimeServices.EqualityOperator(guiPos[num], "MineShop") || RuntimeServices.EqualityOperator(guiPos[num], "More") || RuntimeServices.EqualityOperator(guiPos[num], "Profiles") || RuntimeServices.EqualityOperator(guiPos[num], "Tutorial"))
+						if (RuntimeServices.EqualityOperator(guiPos[top], "PlayGame") || RuntimeServices.EqualityOperator(guiPos[top], "Settings1") || RuntimeServices.EqualityOperator(guiPos[top], "MineShop") || RuntimeServices.EqualityOperator(guiPos[top], "More") || RuntimeServices.EqualityOperator(guiPos[top], "Profiles") || RuntimeServices.EqualityOperator(guiPos[top], "Tutorial"))
 						{
-							flag = true;
+							backToMainMenu = true;
 							guiPos.Clear();
 							backHits = 0;
 						}
-						else if (RuntimeServices.EqualityOperator(guiPos[num], "BuySellConfirm"))
+						else if (RuntimeServices.EqualityOperator(guiPos[top], "BuySellConfirm"))
 						{
 							((MineShop2)GameObject.Find("MineShop2").GetComponent(typeof(MineShop2))).ResetShop();
-							guiPos.RemoveAt(num);
+							guiPos.RemoveAt(top);
 						}
-						else if (RuntimeServices.EqualityOperator(guiPos[num], "ShopSellDialog"))
+						else if (RuntimeServices.EqualityOperator(guiPos[top], "ShopSellDialog"))
 						{
 							((MineShop2)GameObject.Find("MineShop2").GetComponent(typeof(MineShop2))).ResetShop();
-							guiPos.RemoveAt(num);
+							guiPos.RemoveAt(top);
 						}
-						else if (RuntimeServices.EqualityOperator(guiPos[num], "LoadSelectLevel"))
+						else if (RuntimeServices.EqualityOperator(guiPos[top], "LoadSelectLevel"))
 						{
 							((MainSettings)GameObject.Find("SettingsPannel").GetComponent(typeof(MainSettings))).menuState = "LoadSelectTheme";
-							guiPos.RemoveAt(num);
+							guiPos.RemoveAt(top);
 						}
-						else if (RuntimeServices.EqualityOperator(guiPos[num], "LevelUnlock"))
+						else if (RuntimeServices.EqualityOperator(guiPos[top], "LevelUnlock"))
 						{
 							UnityEngine.Object.Destroy(GameObject.Find("Unlocker(Clone)"));
-							guiPos.RemoveAt(num);
+							guiPos.RemoveAt(top);
 						}
-						else if (RuntimeServices.EqualityOperator(guiPos[num], "UnlockOk"))
+						else if (RuntimeServices.EqualityOperator(guiPos[top], "UnlockOk"))
 						{
 							UnityEngine.Object.Destroy(GameObject.Find("Unlocker(Clone)"));
-							guiPos.RemoveAt(num);
+							guiPos.RemoveAt(top);
 						}
-						else if (RuntimeServices.EqualityOperator(guiPos[num], "Credits"))
+						else if (RuntimeServices.EqualityOperator(guiPos[top], "Credits"))
 						{
-							guiPos.RemoveAt(num);
+							guiPos.RemoveAt(top);
 							((MainSettings)GameObject.Find("SettingsPannel").GetComponent(typeof(MainSettings))).menuState = "More";
 						}
-						else if (RuntimeServices.EqualityOperator(guiPos[num], "ProfileSettings"))
+						else if (RuntimeServices.EqualityOperator(guiPos[top], "ProfileSettings"))
 						{
 							if ((bool)GameObject.Find("ConfirmDelete(Clone)"))
 							{
@@ -921,33 +921,33 @@ public class GameMain : MonoBehaviour
 							playerMain.GetProfilesNames();
 							playerMain.WritePlayerStats();
 							((MainSettings)GameObject.Find("SettingsPannel").GetComponent(typeof(MainSettings))).menuState = "Profiles";
-							guiPos.RemoveAt(num);
+							guiPos.RemoveAt(top);
 						}
-						else if (RuntimeServices.EqualityOperator(guiPos[num], "DeleteProfile"))
+						else if (RuntimeServices.EqualityOperator(guiPos[top], "DeleteProfile"))
 						{
 							if ((bool)GameObject.Find("ConfirmDelete(Clone)"))
 							{
 								UnityEngine.Object.Destroy(GameObject.Find("ConfirmDelete(Clone)"));
 							}
 							((MainSettings)GameObject.Find("SettingsPannel").GetComponent(typeof(MainSettings))).menuState = "ProfilesSettings";
-							guiPos.RemoveAt(num);
+							guiPos.RemoveAt(top);
 						}
-						else if (RuntimeServices.EqualityOperator(guiPos[num], "AskDifficulty"))
+						else if (RuntimeServices.EqualityOperator(guiPos[top], "AskDifficulty"))
 						{
 							SoundFX.io(21, 1f);
 						}
-						else if (RuntimeServices.EqualityOperator(guiPos[num], "Inventory"))
+						else if (RuntimeServices.EqualityOperator(guiPos[top], "Inventory"))
 						{
 							ShowInventory showInventory = (ShowInventory)GameObject.Find("ShowInventory(Clone)").GetComponent(typeof(ShowInventory));
 							SoundFX.io(SoundFXlist.unInventory, 1f);
 							showInventory.state = "PoppingDown";
 							showInventory.moveSpeed = new Vector3(0f, 1.5f, 0f);
-							guiPos.RemoveAt(num);
+							guiPos.RemoveAt(top);
 						}
 						else
 						{
 							Debug.Log("found no back-pos @ " + guiPos.join(" / "));
-							flag = true;
+							backToMainMenu = true;
 						}
 					}
 					else
@@ -959,7 +959,7 @@ public class GameMain : MonoBehaviour
 				catch (Exception)
 				{
 					Debug.Log("SetGuiState: " + guiPos.join(" / "));
-					flag = true;
+					backToMainMenu = true;
 				}
 			}
 			else
@@ -978,7 +978,7 @@ public class GameMain : MonoBehaviour
 		}
 		// A flag set above returns everything to the main menu and clears the stack. Otherwise the
 		// method stops here.
-		if (!flag)
+		if (!backToMainMenu)
 		{
 			return;
 		}
@@ -1007,7 +1007,7 @@ public class GameMain : MonoBehaviour
 			}
 		}
 		guiPos.Clear();
-		flag = false;
+		backToMainMenu = false;
 	}
 
 	public virtual void FirstBoot()
@@ -1050,33 +1050,33 @@ public class GameMain : MonoBehaviour
 
 	public virtual void ReadLanguageFile()
 	{
-		string[] array = null;
+		string[] lines = null;
 		string text = null;
 		int i = default(int);
 		IniData iniData = null;
-		int num = default(int);
+		int separator = default(int);
 		text = mainLangText.text;
 		if (text.Length > 0)
 		{
 			// The file is split on line feeds only. Lines without '=' are logged by their
 			// zero-based index and skipped. Empty lines are ignored.
-			array = text.Split("\n"[0]);
+			lines = text.Split("\n"[0]);
 			// The old table is cleared only when the new file has text. If the file is empty, the
 			// previous language stays loaded.
 			langArray.Clear();
 			i = 0;
-			while (i < array.Length)
+			while (i < lines.Length)
 			{
-				if (!(array[i] == string.Empty))
+				if (!(lines[i] == string.Empty))
 				{
-					num = array[i].IndexOf("=");
-					if (num != -1)
+					separator = lines[i].IndexOf("=");
+					if (separator != -1)
 					{
 						iniData = new IniData();
 						// The key is everything before the first '='. The value is everything
 						// after it, so values may themselves contain '='.
-						iniData.key = array[i].Substring(0, num);
-						iniData.val = array[i].Substring(array[i].IndexOf("=") + 1);
+						iniData.key = lines[i].Substring(0, separator);
+						iniData.val = lines[i].Substring(lines[i].IndexOf("=") + 1);
 						// '*' in the language file stands for a line break in the displayed text.
 						iniData.val = iniData.val.Replace("*", "\n");
 						langArray.Push(iniData);
@@ -1108,19 +1108,19 @@ public class GameMain : MonoBehaviour
 	{
 		// This splits the time into whole minutes and seconds. Below ten minutes the minutes are
 		// not padded. For example, 125.7 s gives "2:05" and 725 s gives "12:05".
-		int num = Mathf.FloorToInt(timeInSeconds / 60f);
-		int num2 = Mathf.FloorToInt(timeInSeconds - (float)(num * 60));
+		int minutes = Mathf.FloorToInt(timeInSeconds / 60f);
+		int seconds = Mathf.FloorToInt(timeInSeconds - (float)(minutes * 60));
 		// Negative input floors downward, so minutes can come out negative.
-		return (num >= 10) ? $"{num:00}:{num2:00}" : $"{num:0}:{num2:00}";
+		return (minutes >= 10) ? $"{minutes:00}:{seconds:00}" : $"{minutes:0}:{seconds:00}";
 	}
 
 	public virtual string SecondsToDisplayTimeFrag(float timeInSeconds)
 	{
-		int num = Mathf.FloorToInt(timeInSeconds / 60f);
-		int num2 = Mathf.FloorToInt(timeInSeconds - (float)(num * 60));
+		int minutes = Mathf.FloorToInt(timeInSeconds / 60f);
+		int seconds = Mathf.FloorToInt(timeInSeconds - (float)(minutes * 60));
 		// This adds the leftover fraction as two decimals. For example, 65.25 s gives "01:05.25".
-		float num3 = timeInSeconds - (float)(num * 60) - (float)num2;
-		return $"{num:00}:{num2:00}{num3:.00}";
+		float fraction = timeInSeconds - (float)(minutes * 60) - (float)seconds;
+		return $"{minutes:00}:{seconds:00}{fraction:.00}";
 	}
 
 	public static Vector3 GetTextSize(Renderer textRenderer)
@@ -1158,12 +1158,12 @@ public class GameMain : MonoBehaviour
 	{
 		// An out-of-range joystick index throws and is caught; a missing or empty entry also
 		// pauses the game and shows the warning.
-		bool flag = false;
+		bool connected = false;
 		try
 		{
 			if (Input.GetJoystickNames()[playerMain.currentPlayer.playerSystemSettings.joyNum] != string.Empty)
 			{
-				flag = true;
+				connected = true;
 			}
 			else
 			{
@@ -1174,7 +1174,7 @@ public class GameMain : MonoBehaviour
 		{
 			gamePaused = true;
 		}
-		if (!flag)
+		if (!connected)
 		{
 			ShowMessage.DisplayText("Joystick warning!:\nPlease check connection or try configure it\ngo to: Main menu > Settings > GamePad Setup", 2.5f, false, new Vector3(0f, -0.25f, 0.227f), 0.015f);
 		}
@@ -1182,7 +1182,7 @@ public class GameMain : MonoBehaviour
 
 	public virtual void CheckJoystick()
 	{
-		bool flag = false;
+		bool found = false;
 		// Only gamepad input, type 2, is checked. Without a first joystick the profile switches to
 		// touch input with the accelerometer.
 		if (playerMain.currentPlayer.playerSystemSettings.inputType == 2)
@@ -1193,15 +1193,15 @@ public class GameMain : MonoBehaviour
 				{
 					Debug.Log("Joystick:" + Input.GetJoystickNames()[0]);
 					ShowMessage.DisplayText("Joystick: " + Input.GetJoystickNames()[0], 1, false, new Vector3(-0.135f, -0.198f, 0.227f), 0.015f);
-					flag = true;
+					found = true;
 				}
 			}
 			catch (Exception)
 			{
 				Debug.Log("No primary joystick found return to Touch Input");
-				flag = false;
+				found = false;
 			}
-			if (!flag)
+			if (!found)
 			{
 				ShowMessage.DisplayText("No primary joystick found\nreturning to Touch Input !", 3, false, new Vector3(-0.135f, -0.198f, 0.227f), 0.015f);
 				playerMain.currentPlayer.playerSystemSettings.inputType = 1;
