@@ -28,12 +28,11 @@ public class Activator : MonoBehaviour
 
             if (!(hitObject == null))
             {
-                GameObject objectFromHit = hitObject;
-                if (objectFromHit.name == "ActivateAppButton")
+                if (hitObject.name == "ActivateAppButton")
                     StartCoroutine(StartActivation());
-                else if (objectFromHit.name == "CancelActivation")
+                else if (hitObject.name == "CancelActivation")
                     StartCoroutine(EndActivation());
-                else if (objectFromHit.name == "ActivatedOKbutton")
+                else if (hitObject.name == "ActivatedOKbutton")
                     StartCoroutine(EndActivation());
             }
         }

@@ -39,7 +39,7 @@ public class AnimateTextureXY2 : MonoBehaviour
         steprateY = 1 / framesY;
         // Nothing animates until preWait has passed and the first cell is shown.
         yield return new WaitForSeconds(preWait);
-        ImagePos((float)(0), (float)(0));
+        ImagePos(0, 0);
         running = true;
         if (playSound)
             audio.Play();

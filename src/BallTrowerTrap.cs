@@ -70,7 +70,7 @@ public class BallTrowerTrap : MonoBehaviour
 	{
 		// With randomRangeTimer, timerRange (2, 5) yields any float from 2 to 5. Otherwise
 		// timerRange.x is always used.
-		return ((!randomRangeTimer)? (float)timerRange.x : (float)UnityEngine.Random.Range(timerRange.x, timerRange.y));
+		return ((!randomRangeTimer)? timerRange.x : UnityEngine.Random.Range(timerRange.x, timerRange.y));
 	}
 	
 	public virtual void TrapStart()
