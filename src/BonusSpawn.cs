@@ -55,27 +55,26 @@ public class BonusSpawn : MonoBehaviour
 	
 	public virtual void GetItems()
 	{
-		Component[] tempList = null;
 		// The result includes this object's own Transform at index 0, so the markers start at
 		// index 1.
-		tempList = gameObject.GetComponentsInChildren(typeof(Transform));
-		for (int child = 1; child < tempList.Length; child += 1) {
+		Component[] transforms = gameObject.GetComponentsInChildren(typeof(Transform));
+		for (int child = 1; child < transforms.Length; child += 1) {
 			// spawnList must have exactly one entry per marker. Otherwise only a warning is logged
 			// for each marker and nothing is filled.
-			if (spawnList.Length == (tempList.Length - 1)) {
-				spawnList[count].position = tempList[(count + 1)].transform.position;
-				spawnList[count].rot = tempList[(count + 1)].transform.eulerAngles;
+			if (spawnList.Length == (transforms.Length - 1)) {
+				spawnList[count].position = transforms[(count + 1)].transform.position;
+				spawnList[count].rot = transforms[(count + 1)].transform.eulerAngles;
 				// The marker name prefix picks the prefab. Names with no known prefix get
 				// emptyItem.
-				if (tempList[(count + 1)].name.StartsWith("GoldPile")) {
+				if (transforms[(count + 1)].name.StartsWith("GoldPile")) {
 					spawnList[count].item = goldPile;
 				}
 				else {
-					if (tempList[(count + 1)].name.StartsWith("PickUpCrate")) {
+					if (transforms[(count + 1)].name.StartsWith("PickUpCrate")) {
 						spawnList[count].item = crate;
 					}
 					else {
-						if (tempList[(count + 1)].name.StartsWith("GoldNugget")) {
+						if (transforms[(count + 1)].name.StartsWith("GoldNugget")) {
 							spawnList[count].item = goldNugget;
 						}
 						else {
@@ -83,15 +82,15 @@ public class BonusSpawn : MonoBehaviour
 						}
 					}
 				}
-				if (count < tempList.Length) count++;
+				if (count < transforms.Length) count++;
 			}
 			else Debug.LogWarning("BonusSpawn Spawnlist / item count not equal @ : " + transform.position);
 		}
 		count = 1;
 		// Markers are destroyed after their position and rotation are copied, so GetItems can run
 		// only once per setup.
-		for (count = 1; count < tempList.Length; count += 1) {
-			Destroy(tempList[count].gameObject);
+		for (count = 1; count < transforms.Length; count += 1) {
+			Destroy(transforms[count].gameObject);
 		}
 		count = 0;
 	}
@@ -120,7 +119,7 @@ public class BonusSpawn : MonoBehaviour
 					}
 				}
 			}
-			Instantiate(instance, new Vector3(spawnList[i].position.x, spawnList[i].position.y, spawnList[i].position.z), Quaternion.Euler(new Vector3(spawnList[i].rot.x, spawnList[i].rot.y, spawnList[i].rot.z)));
+			Instantiate(instance, spawnList[i].position, Quaternion.Euler(spawnList[i].rot));
 		}
 		if (guiSpawn.Length != 0) {
 			Transform guiItem = null;
@@ -150,22 +149,22 @@ public class BonusSpawn : MonoBehaviour
 	public virtual void BonusLanguage()
 	{
 		GameMain	gameScript = (GameMain) GameObject.Find("SYSTEM").GetComponent(typeof(GameMain));
-		string tempString = null;
+		string translated = null;
 		int	i = 0;
-		string tempAlt = default(string);
+		string insertText = default(string);
 		for (i = 0; i < message.Length; i += 1) {
-			tempString = gameScript.ReadLine(message[i]);
+			translated = gameScript.ReadLine(message[i]);
 			// When includeText is non-empty, it and fallBack must be at least as long as message.
-			if (includeText.Length > 0) tempAlt = includeText[i];
-			if (tempString != System.String.Empty) {
-				// Concatenating with an empty string turns a null tempAlt into "" before "{}" is
+			if (includeText.Length > 0) insertText = includeText[i];
+			if (translated != System.String.Empty) {
+				// Concatenating with an empty string turns a null insertText into "" before "{}" is
 				// replaced.
-				tempString = tempString.Replace("{}", System.String.Empty + tempAlt);
-				message[i] = tempString;
+				translated = translated.Replace("{}", System.String.Empty + insertText);
+				message[i] = translated;
 			}
 			else {
 				Debug.Log(message[i] + ": No " + GameMain.gameLanguage + " bonusspawn text found @ :" + transform.position);
-				fallBack[i] = fallBack[i].Replace("{}", System.String.Empty + tempAlt);
+				fallBack[i] = fallBack[i].Replace("{}", System.String.Empty + insertText);
 				message[i] = fallBack[i];
 			}
 		}
