@@ -72,30 +72,27 @@ public class LevelSelectItem2 : MonoBehaviour
 	{
 		gameMain = (GameMain)GameObject.Find("SYSTEM").GetComponent(typeof(GameMain));
 		float offset = 0f;
-		int index = 0;
 		playerMain = (PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain));
 		for (int i = 0; i < levelCount; i++)
 		{
 			// Every tile is cloned from the first prefab and laid out at spacing intervals toward
 			// negative z; with spacing 0.3 the fifth tile sits 1.2 below the first.
-			Transform transform = (Transform)Instantiate(levelItems[0], base.transform.localPosition + new Vector3(0.5f, 0f, -4f + offset), Quaternion.Euler(0f, 0f, 0f));
-			transform.transform.parent = base.transform;
+			Transform tile = (Transform)Instantiate(levelItems[0], base.transform.localPosition + new Vector3(0.5f, 0f, -4f + offset), Quaternion.Euler(0f, 0f, 0f));
+			tile.parent = base.transform;
 			// The tile name holds its level number, and the scene name is later built from it, so
 			// tiles must not be renamed.
-			transform.name = RuntimeServices.op_Addition(index + 1, string.Empty);
-			LevelItem levelItem = (LevelItem)transform.GetComponent(typeof(LevelItem));
-			levelItem.myLevel = index + 1;
+			tile.name = RuntimeServices.op_Addition(i + 1, string.Empty);
+			LevelItem levelItem = (LevelItem)tile.GetComponent(typeof(LevelItem));
+			levelItem.myLevel = i + 1;
 			levelItem.myTheme = thisTheme;
 			// Price grows with the level number: level 7 costs 700 gold.
 			levelItem.levelPrice = levelItem.myLevel * 100;
-			transform = null;
-			index++;
 			offset -= spacing;
 		}
 		bgShiftPart = 1f / (float)levelCount;
 		// Starts scrolled to the last played level; level 1 gives z 0, level 3 with spacing 0.3
 		// gives 0.6.
-		stepPos = (float)((playerMain.currentPlayer.playerSystemSettings.lastPlayedLevel - 1) * spacing);
+		stepPos = (playerMain.currentPlayer.playerSystemSettings.lastPlayedLevel - 1) * spacing;
 		Vector3 position = base.transform.localPosition;
 		position.z = stepPos;
 		base.transform.localPosition = position;
@@ -282,7 +279,7 @@ public class LevelSelectItem2 : MonoBehaviour
 		background.localPosition = backgroundPos;
 	}
 
-	public new virtual IEnumerator LoadLevel(string name)
+	public new virtual IEnumerator LoadLevel(string sceneName)
 	{
 		// Stats are saved before the four-second loading delay so that progress survives the scene
 		// change.
@@ -291,7 +288,7 @@ public class LevelSelectItem2 : MonoBehaviour
 		mainsettings.menuState = "LoadScene";
 		UnityEngine.Object.Instantiate(loadingscreen, new Vector3(0.2f, 32.383f, 0f), Quaternion.Euler(0f, 0f, 0f));
 		yield return new WaitForSeconds(4f);
-		UnityEngine.Application.LoadLevel(name);
+		UnityEngine.Application.LoadLevel(sceneName);
 	}
 
 	public new virtual void ShiftLevels(string direction)
