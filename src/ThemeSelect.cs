@@ -45,14 +45,12 @@ public class ThemeSelect : MonoBehaviour
 		
 		// Instantiate all levels
 		float posOffy = 0;
-		int count = 0;
-		for(int items=0; items< themeItems.Length;items++) {
+		for(int i=0; i< themeItems.Length;i++) {
 			// Item i sits at z = -4 - i*spacing relative to this object, so moving the parent by
 			// +spacing brings the next item into the same spot.
-			Transform t = (Transform) Instantiate(themeItems[count],transform.localPosition + new Vector3(0.5f,0f,-4+posOffy), Quaternion.Euler(0,0,0));
+			Transform t = (Transform) Instantiate(themeItems[i],transform.localPosition + new Vector3(0.5f,0f,-4+posOffy), Quaternion.Euler(0,0,0));
 			t.transform.parent = transform;
-			t.name =  themeItems[count].name;
-			count ++;
+			t.name =  themeItems[i].name;
 			posOffy -= spacing;
 		}
 
@@ -101,10 +99,10 @@ public class ThemeSelect : MonoBehaviour
 				      // Item names are expected as "T" plus a number, e.g. "T3" gives 3; other
 				      // names make float.Parse throw.
 				      nr = nr.Replace("T",string.Empty);
-				      int x = (int)float.Parse(nr);				
+				      int themeNumber = (int)float.Parse(nr);				
 				     //load level select
 					this.enabled = false;
-					StartCoroutine(LoadLevelSelect(x));
+					StartCoroutine(LoadLevelSelect(themeNumber));
 			       }
               
 		        }else if(obj.name == "unlocklevel"){    // YES UNLOCK		                  
@@ -149,16 +147,14 @@ public class ThemeSelect : MonoBehaviour
 		// Snaps exactly onto stepPos once within 0.05 of it, so small frame overshoot does not
 		// pile up.
 		if(moveThemeDir == new Vector3(0f,0f,1f))if(transform.localPosition.z > -0.05f + stepPos){
-			float newz = 0+stepPos;
 			Vector3 lp = transform.localPosition;
-			lp.z = newz;
+			lp.z = stepPos;
 			transform.localPosition = lp;
 			moveThemeDir = Vector3.zero;
 		}
 		if(moveThemeDir == new Vector3(0f,0f,-1f))if(transform.localPosition.z < 0.05f + stepPos){
-			float newz = 0+stepPos;
 			Vector3 lp = transform.localPosition;
-			lp.z = newz;
+			lp.z = stepPos;
 			transform.localPosition = lp;
 			moveThemeDir = Vector3.zero;
 		}	
