@@ -105,27 +105,27 @@ public class FunkyText : MonoBehaviour
 		}
 		else if (this.moveType == 1)
 		{
-			// num is reset on every frame, so the step 1 checks below never see the direction set
-			// in step 0.
-			int num = 0;
+			// startSide is reset on every frame, so the step 1 checks below never see the direction
+			// set in step 0.
+			int startSide = 0;
 			if (this.step == 0)
 			{
 				if (!(myTransform.position.x >= 0.5f))
 				{
 					this.moveDirection = new Vector3(1, 0, 0);
-					num = -1;
+					startSide = -1;
 					this.step = 1;
 				}
 				else if (!(myTransform.position.x <= 0.5f))
 				{
 					this.moveDirection = new Vector3(-1, 0, 0);
-					num = 1;
+					startSide = 1;
 					this.step = 1;
 				}
 			}
 			else if (this.step == 1)
 			{
-				if (num == -1)
+				if (startSide == -1)
 				{
 					if (!(myTransform.position.x > 0.5f))
 					{
@@ -133,7 +133,7 @@ public class FunkyText : MonoBehaviour
 						this.step = 2;
 					}
 				}
-				else if (num == 1) if (!(myTransform.position.x < 0.5f))
+				else if (startSide == 1) if (!(myTransform.position.x < 0.5f))
 				{
 					this.moveDirection = Vector3.zero;
 					this.step = 2;
