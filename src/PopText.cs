@@ -68,13 +68,12 @@ public class PopText : MonoBehaviour
 				this.boxList.Shift();
 				if (this.messageList.length > 0)
 				{
-					TextMesh textMesh = this.display;
 					System.Object text = this.messageList[0];
 					if (!(text is string))
 					{
 						text = Boo.Lang.Runtime.RuntimeServices.Coerce(text, typeof(string));
 					}
-					textMesh.text = ((string)text);
+					this.display.text = ((string)text);
 					this.PresetTextBox();
 					this.display.renderer.material.color = ((Color)this.colorList[0]);
 					this.msgTimer = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(this.durationList[0]);
@@ -99,13 +98,12 @@ public class PopText : MonoBehaviour
 		// the current one shrinks away.
 		if (this.messageList.length == 1)
 		{
-			TextMesh textMesh = this.display;
 			System.Object text = this.messageList[0];
 			if (!(text is string))
 			{
 				text = Boo.Lang.Runtime.RuntimeServices.Coerce(text, typeof(string));
 			}
-			textMesh.text = ((string)text);
+			this.display.text = ((string)text);
 			this.PresetTextBox();
 			this.display.renderer.material.color = ((Color)this.colorList[0]);
 			this.msgTimer = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(this.durationList[0]);
