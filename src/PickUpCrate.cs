@@ -47,16 +47,14 @@ using System.Collections;
 				quat.eulerAngles = newRot;
 				transform.localRotation = quat;
 				
-				float newPos = transform.position.y + 0.4f;
 				Vector3 newVec = transform.position;
-				newVec.y = newPos;
+				newVec.y += 0.4f;
 				transform.position = newVec;
 				}
 				else{
 								transform.gameObject.tag = "GoldPile";
-								float newPos2 = transform.position.y - 0.4f;
 								Vector3 newVec2 = transform.position;
-								newVec2.y = newPos2;
+								newVec2.y -= 0.4f;
 								transform.position = newVec2;
 								// The collider centre is raised by 1 to make up for the lowered
 								// gold pile.
