@@ -21,7 +21,7 @@ public class FireWorksExploder : MonoBehaviour
         Light light = (Light)GetComponentInChildren(typeof(Light));
         yield return new WaitForSeconds(flashTime);
         light.enabled = false;
-        yield return new WaitForSeconds((float)7);
+        yield return new WaitForSeconds(7f);
         UnityEngine.Object.Destroy(gameObject);
     }
 

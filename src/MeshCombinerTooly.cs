@@ -67,8 +67,7 @@ public class MeshCombinerTooly : MonoBehaviour
 		    // create the collider after everything if wished
 		    if (createMeshCollider)
 		    {
-		    	MeshCollider thisCollider = null;
-		    	thisCollider = (MeshCollider)gameObject.AddComponent(typeof(MeshCollider));
+		    	MeshCollider thisCollider = (MeshCollider)gameObject.AddComponent(typeof(MeshCollider));
 				thisCollider.sharedMesh = ((MeshFilter)GetComponent( typeof(MeshFilter) )).mesh;
 		    }
 		    // Removes only this script; the combined mesh and collider remain.
