@@ -373,16 +373,16 @@ public class Controller : MonoBehaviour
                     // W/S give forward or back, and A/D give side tilt. This roll is applied every
                     // keyboard frame, even at zero, and the axis or tilt roll below may also run
                     // in the same frame.
-                    Vector3 hopDir = Vector3.zero;
+                    Vector3 keyRoll = Vector3.zero;
                     if (Input.GetKey("w"))
-                        hopDir.x = 1;
+                        keyRoll.x = 1;
                     else if (Input.GetKey("s"))
-                        hopDir.x = -1;
+                        keyRoll.x = -1;
                     if (Input.GetKey("a"))
-                        hopDir.z = 1;
+                        keyRoll.z = 1;
                     else if (Input.GetKey("d"))
-                        hopDir.z = -1;
-                    mineCartEngine.Roll(hopDir);
+                        keyRoll.z = -1;
+                    mineCartEngine.Roll(keyRoll);
                 }
             }
         }
@@ -704,9 +704,7 @@ public class Controller : MonoBehaviour
 
     public virtual GameObject ObjectFromHitUp(Vector2 inputPos)
     {
-        GameObject obj = null;
-        obj = ObjectFromPosition(inputPos);
-        return obj;
+        return ObjectFromPosition(inputPos);
     }
 
     public virtual GameObject ObjectFromPosition(Vector2 position)
