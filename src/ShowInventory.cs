@@ -48,30 +48,29 @@ public class ShowInventory : MonoBehaviour // used to show Inventory on Pause
 		moveSpeed = new Vector3(0,-2,0);
 		SoundFX.io(SoundFXlist.inventory,1);
 		gameMain =GameObject.Find ("SYSTEM").GetComponent (typeof(GameMain)) as GameMain;
-		string temp = null;
 		// Counts shown are the player's stored amount plus the current level's amount, except gold,
 		// which shows the player's amount only.
-		temp = gameMain.ReadLine ("safetyhat") + " X " + (playerMain.currentPlayer.lifes+ playerMain.currentLevel.lifes);
+		string label = gameMain.ReadLine ("safetyhat") + " X " + (playerMain.currentPlayer.lifes+ playerMain.currentLevel.lifes);
 		// Localized labels use '_' in place of spaces.
-		temp = temp.Replace ("_", " "); //replace "_" with space
-		invText[0].text = temp;
+		label = label.Replace ("_", " "); //replace "_" with space
+		invText[0].text = label;
 
 		invText[1].text = gameMain.ReadLine ("gold") + " X " + playerMain.currentPlayer.gold;
 		invText[2].text = gameMain.ReadLine ("pickaxe") + " X " + (playerMain.currentPlayer.inventory.pickaxe + playerMain.currentLevel.inventory.pickaxe);
 		invText[3].text = gameMain.ReadLine ("dynamite") + " X " + (playerMain.currentPlayer.inventory.dynamite + playerMain.currentLevel.inventory.dynamite);
 		invText[4].text = gameMain.ReadLine ("booster") + " X " + (playerMain.currentPlayer.inventory.booster + playerMain.currentLevel.inventory.booster);
 
-		temp = gameMain.ReadLine ("goldmagnet") + " X " + (playerMain.currentPlayer.inventory.goldmagnet + playerMain.currentLevel.inventory.goldmagnet);
-		temp = temp.Replace ("_", " "); //replace "_" with space
-		invText[5].text = temp;
+		label = gameMain.ReadLine ("goldmagnet") + " X " + (playerMain.currentPlayer.inventory.goldmagnet + playerMain.currentLevel.inventory.goldmagnet);
+		label = label.Replace ("_", " "); //replace "_" with space
+		invText[5].text = label;
 
-		temp = gameMain.ReadLine ("timestretcher") + " X " + (playerMain.currentPlayer.inventory.timeStretch + playerMain.currentLevel.inventory.timeStretch);
-		temp = temp.Replace ("_", " "); //replace "_" with space
-		invText[6].text = temp;
+		label = gameMain.ReadLine ("timestretcher") + " X " + (playerMain.currentPlayer.inventory.timeStretch + playerMain.currentLevel.inventory.timeStretch);
+		label = label.Replace ("_", " "); //replace "_" with space
+		invText[6].text = label;
 
-		temp = gameMain.ReadLine ("levelhint") + " X " + (playerMain.currentPlayer.inventory.levelhint + playerMain.currentLevel.inventory.levelhint);
-		temp = temp.Replace ("_", " "); //replace "_" with space
-		invText[7].text = temp;
+		label = gameMain.ReadLine ("levelhint") + " X " + (playerMain.currentPlayer.inventory.levelhint + playerMain.currentLevel.inventory.levelhint);
+		label = label.Replace ("_", " "); //replace "_" with space
+		invText[7].text = label;
 
 		invText[8].text = gameMain.ReadLine ("radio") + " X " + (playerMain.currentPlayer.inventory.radio + playerMain.currentLevel.inventory.radio);
 	}
@@ -97,9 +96,9 @@ public class ShowInventory : MonoBehaviour // used to show Inventory on Pause
 			// input back.
 			if (!(cam.localPosition.y >= -0.7f))
 			{
-				Vector3 temp = cam.localPosition;
-				temp.y = -0.7f;
-				cam.localPosition = temp;
+				Vector3 camPos = cam.localPosition;
+				camPos.y = -0.7f;
+				cam.localPosition = camPos;
 				moveSpeed = Vector3.zero;
 				if (ingame)
 				{
@@ -118,9 +117,9 @@ public class ShowInventory : MonoBehaviour // used to show Inventory on Pause
 			if (!(cam.localPosition.y <= 0))
 			{
 				moveSpeed = Vector3.zero;
-				Vector3 temp2 = cam.localPosition;
-				temp2.y = 0;
-				cam.localPosition = temp2;
+				Vector3 camPos = cam.localPosition;
+				camPos.y = 0;
+				cam.localPosition = camPos;
 				if (ingame)
 				{
 					if (wasPaused == true)
