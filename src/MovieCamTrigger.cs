@@ -20,8 +20,8 @@ public class MovieCamTrigger : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter(Collider hit) {
 		if(hit.tag == "MineCart"){
-			FollowCam FC = GameObject.Find("CartCam1").GetComponent<FollowCam>();
-			FC.SetCam(camstate, lockRoll, restoretime, camposition, eulerRot, offset, newHeight, newDist, newHeightDamp, zoomFactor);
+			FollowCam followCam = GameObject.Find("CartCam1").GetComponent<FollowCam>();
+			followCam.SetCam(camstate, lockRoll, restoretime, camposition, eulerRot, offset, newHeight, newDist, newHeightDamp, zoomFactor);
 			transform.collider.enabled = false;
 			myTimer = restoretime;
 			// A restoretime of 0 would re-arm the trigger at once, so a 2 second hold is used
