@@ -19,8 +19,7 @@ public class TransformScroller : MonoBehaviour
 
     public virtual void Start()
     {
-        BoxCollider boxCollider = null;
-        boxCollider = (BoxCollider)gameObject.AddComponent(typeof(BoxCollider));
+        BoxCollider boxCollider = (BoxCollider)gameObject.AddComponent(typeof(BoxCollider));
         // The collider has zero thickness on x. scrollSize.x sets its z extent and scrollSize.y
         // its y extent.
         boxCollider.size = new Vector3(0, scrollSize.y, scrollSize.x);
@@ -34,8 +33,8 @@ public class TransformScroller : MonoBehaviour
         // after the pointer leaves, until it is released.
         if (Interface.IsHitting())
         {
-            GameObject gameObject = Interface.ObjectFromHit(cameraCurrent);
-            if (gameObject == this.gameObject)
+            GameObject hitObject = Interface.ObjectFromHit(cameraCurrent);
+            if (hitObject == this.gameObject)
             {
                 Scroll(Interface.CheckForSwipe());
                 isScrolling = true;
@@ -143,42 +142,42 @@ public class TransformScroller : MonoBehaviour
 
     public virtual void CreateList()
     {
-        Transform transform = null;
+        Transform copy = null;
         int index = 0;
         // Copies are laid out in world space: each one is offset by the previous copy's scale plus
         // spacing, going +x for horizontal or -z otherwise.
-        Vector3 vector3 = this.transform.position;
+        Vector3 nextPos = this.transform.position;
         instList = new Transform[transformList.Length];
         for (; index < transformList.Length; ++index)
         {
-            transform = (Transform)UnityEngine.Object.Instantiate((UnityEngine.Object)transformList[index], new Vector3(vector3.x, this.transform.position.y, vector3.z), this.transform.rotation);
-            if (direction == ScrollDirection.Horizontal) vector3 += new Vector3(transform.localScale.x + spacing, 0, 0);
-            else vector3 -= new Vector3(0, 0, transform.localScale.z + spacing);
+            copy = (Transform)UnityEngine.Object.Instantiate((UnityEngine.Object)transformList[index], new Vector3(nextPos.x, this.transform.position.y, nextPos.z), this.transform.rotation);
+            if (direction == ScrollDirection.Horizontal) nextPos += new Vector3(copy.localScale.x + spacing, 0, 0);
+            else nextPos -= new Vector3(0, 0, copy.localScale.z + spacing);
             // The source name is kept so TransformInstance(string) can find the copy.
-            transform.name = transformList[index].name;
-            transform.parent = this.transform;
-            instList[index] = transform; 
+            copy.name = transformList[index].name;
+            copy.parent = this.transform;
+            instList[index] = copy; 
         }
     }
 
     public virtual bool ScrollAllowed(Vector2 swipe)
     {
-        bool flag = false;
+        bool allowed = false;
         if (direction == ScrollDirection.Horizontal)
         {
             // A move is allowed only if the centre stays between the first and last copy, so the
             // row can't scroll past its ends.
             if (instList[0].position.x + swipe.x <= transform.position.x && instList[instList.Length - 1].position.x + swipe.x >= transform.position.x)
-                flag = true;
+                allowed = true;
         }
         else
         {
             // In the vertical layout, swipe.y moves along z, and the first copy lies at the larger
             // z.
             if (instList[0].position.z + swipe.y >= transform.position.z && instList[instList.Length - 1].position.z + swipe.y <= transform.position.z)
-                flag = true;
+                allowed = true;
         }
-        return flag;
+        return allowed;
     }
 
     public virtual Transform TransformInstance(int pos)
@@ -188,39 +187,37 @@ public class TransformScroller : MonoBehaviour
 
     public virtual Transform TransformInstance(string name)
     {
-        Transform transform = null;
+        Transform found = null;
         int index = 0;
         for (; index < instList.Length; ++index)
         {
             // Returns the first copy with a matching name, or null when none matches.
             if (instList[index].name == name)
             {
-                transform = instList[index];
+                found = instList[index];
                 break;
             }
         }
-        return transform;
+        return found;
     }
 
     public virtual Transform InstanceCurrent()
     {
-        Transform transform = null;
         int index = 0;
         // Finds the copy nearest this object by world distance. The loop starts from a large
         // bound, and with no copies the lookup at index 0 throws.
-        float num1 = 99999;
-        int num2 = 0;
-        float num3 = 0;
+        float nearestDistance = 99999;
+        int nearestIndex = 0;
+        float distance = 0;
         for (; index < instList.Length; ++index)
         {
-            num3 = Vector3.Distance(instList[index].position, this.transform.position);
-            if ((double)num3 < (double)num1)
+            distance = Vector3.Distance(instList[index].position, this.transform.position);
+            if (distance < nearestDistance)
             {
-                num1 = num3;
-                num2 = index;
+                nearestDistance = distance;
+                nearestIndex = index;
             }
         }
-        transform = instList[num2];
-        return transform;
+        return instList[nearestIndex];
     }
 }
