@@ -18,8 +18,7 @@ public class TileScoller : MonoBehaviour
         transportarray = new UnityScript.Lang.Array(flagsTrArray.Length).ToBuiltin(typeof(Transform)) as Transform[];
         for (int index = 0; index < flagsTrArray.Length; ++index)
         {
-            var transform = flagsTrArray[index];
-            transportarray[index] = transform;
+            transportarray[index] = flagsTrArray[index];
         }
         init = true;
     }
@@ -31,7 +30,7 @@ public class TileScoller : MonoBehaviour
         if ((double)Camera.main.transform.position.z != 2.0) return;
         for (int index = 0; index < flagsTrArray.Length; ++index)
         {
-            float num = 0;
+            float scale = 0;
             // The joystick axis moves every tile each frame, on top of whichever input below also
             // applies.
             transportarray[index].localPosition += new Vector3(0, 0, (-Input.GetAxis("Joystick1_Ver") * Time.deltaTime));
@@ -41,21 +40,21 @@ public class TileScoller : MonoBehaviour
                 transportarray[index].localPosition += new Vector3(0, 0, (-Interface.CheckForSwipe().x * Time.deltaTime / 8f));
             else if ((double)Mathf.Abs(Input.GetAxis("Vertical")) > 0.200000002980232)
                 transportarray[index].localPosition += new Vector3(0, 0, (float)((double)Input.GetAxis("Vertical") * (double)Time.deltaTime / 4.0));
-            else if ((bool)(UnityEngine.Object)trackTransform)
+            else if (trackTransform)
                 if ((double)trackTransform.localPosition.z > 0.00499999988824129)
                     transportarray[index].localPosition += new Vector3(0, 0, -trackTransform.localPosition.z * Time.deltaTime);
                 else if ((double)trackTransform.localPosition.z < -0.00499999988824129)
                     transportarray[index].localPosition -= new Vector3(0, 0, trackTransform.localPosition.z * Time.deltaTime);
             // Scale is 1 - 3|z|: z = 0.2 gives 0.4, and z = 1/3 gives 0.
             if ((double)transportarray[index].transform.localPosition.z < 0)
-                num = 1f + transportarray[index].transform.localPosition.z * 3f;
+                scale = 1f + transportarray[index].transform.localPosition.z * 3f;
             else if ((double)transportarray[index].transform.localPosition.z >= 0)
-                num = 1f - transportarray[index].transform.localPosition.z * 3f;
+                scale = 1f - transportarray[index].transform.localPosition.z * 3f;
             // Past ±0.553 the scale is forced to 0. Between 1/3 and 0.553 the formula gives a
             // negative scale.
             if ((double)transportarray[index].transform.localPosition.z > 0.552999973297119 || (double)transportarray[index].transform.localPosition.z < -0.552999973297119)
-                num = 0.0f;
-            transportarray[index].transform.localScale = new Vector3(num, num, num);
+                scale = 0.0f;
+            transportarray[index].transform.localScale = new Vector3(scale, scale, scale);
             // A scale above 0.9 means |z| is under about 0.033, so only the tile nearest the
             // centre becomes the tracked one.
             if (init && (double)transportarray[index].transform.localScale.z > 0.899999976158142)
