@@ -20,39 +20,37 @@ public class TrackBuilderScript : MonoBehaviour {
 	}
 	
 	public void Update () {
-		if (forwards != 0) {BuildNext(forwards);}
-		if (backwards != 0) {BuildLast(backwards);}
+		if (forwards != trackType.choose) {BuildNext(forwards);}
+		if (backwards != trackType.choose) {BuildLast(backwards);}
 	}
 
 	public void BuildNext(object trackType) {
 		print("BuildNext");
 		print(trackType);
 		// tracks must follow trackType order; entry 0 (choose) is never built from Update.
-		Transform NewT = (Transform)Instantiate(tracks[((int)forwards)], transform.position, transform.rotation);
+		Transform newTrack = (Transform)Instantiate(tracks[((int)forwards)], transform.position, transform.rotation);
 		forwards = global::trackType.choose;
-		Snap(NewT, "Bdir", "Adir");
+		Snap(newTrack, "Bdir", "Adir");
 	}	
 	public void BuildLast(object trackType) {
 		print("BuildLast");
 		print(trackType);
-		Transform NewT = (Transform)Instantiate(tracks[((int)backwards)], transform.position, transform.rotation);
+		Transform newTrack = (Transform)Instantiate(tracks[((int)backwards)], transform.position, transform.rotation);
 		backwards = global::trackType.choose;
-		Snap(NewT, "Adir", "Bdir");
+		Snap(newTrack, "Adir", "Bdir");
 	}
 
 	// Puts the new piece's end newEnd on this piece's end thisEnd: forwards its Bdir on this Adir,
 	// backwards its Adir on this Bdir.
-	void Snap(Transform NewT, string newEnd, string thisEnd) {
-		Transform oldAdir = NewT.transform.Find(newEnd);
-		oldAdir.parent = null;
+	void Snap(Transform newTrack, string newEnd, string thisEnd) {
+		Transform newEndPoint = newTrack.transform.Find(newEnd);
+		newEndPoint.parent = null;
 		// Hanging the piece under that end means placing the end drags the piece along.
-		NewT.transform.parent = oldAdir;
-		oldAdir.position = transform.Find(thisEnd).transform.position;
-		oldAdir.rotation = transform.Find(thisEnd).transform.rotation;
-		NewT.parent = null;
-		oldAdir.parent = NewT;
-		oldAdir = null;
-		NewT = null;
+		newTrack.transform.parent = newEndPoint;
+		newEndPoint.position = transform.Find(thisEnd).transform.position;
+		newEndPoint.rotation = transform.Find(thisEnd).transform.rotation;
+		newTrack.parent = null;
+		newEndPoint.parent = newTrack;
 		// Stops Update after one piece.
 		enabled = false;
 	}
