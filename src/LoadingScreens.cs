@@ -26,8 +26,7 @@ public class LoadingScreens : MonoBehaviour
 			// The same index picks the tip text, its localized line and the picture, so tips and
 			// pictures must be the same length.
 			int tipIndex = UnityEngine.Random.Range( 0, tips.Length );
-			string line = null;
-			line = ( (GameMain) GameObject.Find( "SYSTEM" ).GetComponent( typeof( GameMain ) ) ).ReadLine( "load" + tipIndex );
+			string line = ( (GameMain) GameObject.Find( "SYSTEM" ).GetComponent( typeof( GameMain ) ) ).ReadLine( "load" + tipIndex );
 			// An empty localized line falls back to the built-in tip.
 			if ( line == string.Empty )
 			{

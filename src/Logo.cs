@@ -52,13 +52,11 @@ public class Logo : MonoBehaviour
 
 	public virtual string GetLanguage()
 	{
-		string language = null;
-		string profile = null;
-		profile = Settings.ReadString( "currentProfile" );
+		string profile = Settings.ReadString( "currentProfile" );
 		Debug.Log( "Found currentPlayer from file: " + profile );
 		// Language is stored per profile, so the key joins "language" with the current profile
 		// name.
-		language = Settings.ReadString( "language" + profile );
+		string language = Settings.ReadString( "language" + profile );
 		Debug.Log( "GetLanguage From file = " + language );
 		// A missing setting defaults to English.
 		if ( language == string.Empty )
