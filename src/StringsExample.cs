@@ -23,7 +23,7 @@ public class StringsExample : MonoBehaviour
             var parameters = methods[i].GetParameters();
             int parameterCount = parameters.Length;
             for (int j = 0; j < parameterCount; j += 1)
-                result += string.Format("{0}{1}", parameters[j].ParameterType, j != (((Array)parameters).Length - 1) ? ", " : string.Empty);
+                result += string.Format("{0}{1}", parameters[j].ParameterType, j != (parameters.Length - 1) ? ", " : string.Empty);
             result += ")";
             Debug.Log(result);
         }

@@ -4,8 +4,8 @@ using UnityEngine;
 [Serializable]
 public class infoTab
 {
-    public Vector3 startPos = new Vector3((float)0, (float)0, (float)0);
-    public Vector3 targetPos = new Vector3((float)0, (float)0, (float)0);
+    public Vector3 startPos = new Vector3(0, 0, 0);
+    public Vector3 targetPos = new Vector3(0, 0, 0);
     public float nextStepTimer = 0.0f;
     public string targetAlpha;
     public Material picture;
