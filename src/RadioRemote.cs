@@ -7,7 +7,7 @@ public class RadioRemote : MonoBehaviour {
 	
 	private int myOpacity;
 	private Camera cam;
-	private GameObject obj;
+	private GameObject hitObject;
 	private Vector2 hit;
 	private float capTimer;
 	private float capTime;
@@ -100,9 +100,9 @@ public class RadioRemote : MonoBehaviour {
 				capTimer = 0;
 				capTime = 0.1f;
 				
-				obj = Interface.ObjectFromHit();
-				if (obj)
-					UpdatePannel(obj.name);
+				hitObject = Interface.ObjectFromHit();
+				if (hitObject)
+					UpdatePannel(hitObject.name);
 			}
 		} else if (Input.GetKey("escape")|| Input.GetButtonUp("Cancel")) { //get user input
 			slide = true;
@@ -113,10 +113,10 @@ public class RadioRemote : MonoBehaviour {
 		if (radioAudio.isPlaying) {
 			trackTime.text = gameMain.SecondsToDisplayTime(radio.songTime);	
 			//display name of current track
-			string tempString = string.Empty + radio.clip;
+			string clipName = string.Empty + radio.clip;
 			// The clip's string form carries a type suffix that is stripped, and underscores
 			// become spaces, so "Deep_Mine" shows as "Deep Mine".
-			trackText.text = tempString.Replace("(UnityEngine.AudioClip)",string.Empty);	
+			trackText.text = clipName.Replace("(UnityEngine.AudioClip)",string.Empty);	
 			trackText.text = trackText.text.Replace("_"," ");
 		} else {
 			trackTime.text = string.Empty;
@@ -159,9 +159,9 @@ public class RadioRemote : MonoBehaviour {
 			radio.StartRadio();
 		
 		//show track
-		string tempString = string.Empty + radio.clip;
-		tempString = tempString.Replace("RadioStatic",string.Empty);
-		trackText.text = tempString.Replace("(UnityEngine.AudioClip)",string.Empty);
+		string clipName = string.Empty + radio.clip;
+		clipName = clipName.Replace("RadioStatic",string.Empty);
+		trackText.text = clipName.Replace("(UnityEngine.AudioClip)",string.Empty);
 	}
 
 }
