@@ -21,9 +21,9 @@ public class GameOverScreen : MonoBehaviour
 	{
 		this.cam = GameObject.Find("Main Camera").transform;
 		// Integer Range excludes the max, so any index is valid; an empty array still throws.
-		int num = UnityEngine.Random.Range(0, this.gameOverScreens.Length);
-		this.screenDisplay.material = this.gameOverScreens[num];
-		if (num != 0)
+		int screenIndex = UnityEngine.Random.Range(0, this.gameOverScreens.Length);
+		this.screenDisplay.material = this.gameOverScreens[screenIndex];
+		if (screenIndex != 0)
 		{
 			UnityEngine.Object.Destroy(((ParticleSystem)this.GetComponentInChildren(typeof(ParticleSystem))).particleSystem.transform.gameObject);
 		}
@@ -38,9 +38,8 @@ public class GameOverScreen : MonoBehaviour
 			// Update stops running.
 			if (!(this.cam.localPosition.y >= -0.7513218f))
 			{
-				float num = -0.7513218f;
 				Vector3 localPosition = this.cam.localPosition;
-				localPosition.y = num;
+				localPosition.y = -0.7513218f;
 				this.cam.localPosition = localPosition;
 				this.run = false;
 				this.enabled = false;
