@@ -12,20 +12,18 @@ public class ScreenGuiPos : MonoBehaviour
 	{
 		// Viewport x 0 and 1 are the left and right screen edges; only their world z is used to
 		// place this object.
-		float depth = Camera.main.ViewportToWorldPoint( new Vector3( 0, 0, 0 ) ).z;
-		float depth2 = Camera.main.ViewportToWorldPoint( new Vector3( 1, 0, 0 ) ).z;
+		float leftEdgeZ = Camera.main.ViewportToWorldPoint( new Vector3( 0, 0, 0 ) ).z;
+		float rightEdgeZ = Camera.main.ViewportToWorldPoint( new Vector3( 1, 0, 0 ) ).z;
 		if (leftSide)
 		{
-			float zPos = offset + depth;
 			Vector3 selfPos = transform.position;
-			selfPos.z = zPos;
+			selfPos.z = offset + leftEdgeZ;
 			transform.position = selfPos;
 		}
 		else
 		{
-			float zPos = offset + depth2;
 			Vector3 selfPos = transform.position;
-			selfPos.z = zPos;
+			selfPos.z = offset + rightEdgeZ;
 			transform.position = selfPos;
 		}
 	}
