@@ -77,13 +77,13 @@ public class RoundFinisher3 : MonoBehaviour
 
 		//check for object touched (skip function etc.)
 		if (fast == 1) {
-			GameObject obj = Interface.ObjectFromHit();
-			if (obj) {
-				print(obj.name);
+			GameObject touched = Interface.ObjectFromHit();
+			if (touched) {
+				print(touched.name);
 				// Touching the fast button speeds up the timers, the tab movement, the fades and
 				// the gold count by four times for the rest of the screen.
-				if (obj.name == "fast") fast = 4;
-				obj = null;
+				if (touched.name == "fast") fast = 4;
+				touched = null;
 			}
 		}
 
@@ -584,27 +584,25 @@ public class RoundFinisher3 : MonoBehaviour
 	public void LinkTab()
 	{
 		activeText = (TextMesh)instance.GetComponentInChildren(typeof(TextMesh));
-		Component[] tInfo = instance.GetComponentsInChildren(typeof(MeshRenderer));
+		Component[] renderers = instance.GetComponentsInChildren(typeof(MeshRenderer));
 
 		int i;
 
-		for (i = 0; i < tInfo.Length; i++) {
+		for (i = 0; i < renderers.Length; i++) {
 			// The tab's picture is the child renderer named "Picture"; if there is none, the
 			// previous activePicture stays in use.
-			if (tInfo[i].transform.name == "Picture") activePicture = tInfo[i].transform;
+			if (renderers[i].transform.name == "Picture") activePicture = renderers[i].transform;
 		}
 
 		if (infoStep[step].targetAlpha == "fadein") {
-			int _a1 = 0;
 			Color fadeInColor = activeText.renderer.material.color;
-			fadeInColor.a = _a1;
+			fadeInColor.a = 0;
 			activeText.renderer.material.color = fadeInColor;
 			_targetAlpha = 1;
 			targetAlphaDone = false;
 		} else if (infoStep[step].targetAlpha == "fadeout") {
-			int _a2 = 1;
 			Color fadeOutColor = activeText.renderer.material.color;
-			fadeOutColor.a = _a2;
+			fadeOutColor.a = 1;
 			activeText.renderer.material.color = fadeOutColor;
 			_targetAlpha = 0;
 			targetAlphaDone = false;
