@@ -119,22 +119,22 @@ public class Radio : MonoBehaviour
 
     public int SelectSong()
     {
-        int num = 0;
+        int song = 0;
 
         UnityEngine.Random.seed = (int)(DateTime.Now.Ticks);
         // Tries at most Length+1 times. If all tries hit played songs, the last one drawn is
         // returned anyway.
         for (int i = 0; i <= songLengths.Length; i++)
         {
-            // The exclusive upper bound keeps num within 1 to Length-1.
-            num = UnityEngine.Random.Range(1, songLengths.Length);
-            if (!played[num])
+            // The exclusive upper bound keeps song within 1 to Length-1.
+            song = UnityEngine.Random.Range(1, songLengths.Length);
+            if (!played[song])
             {
                 playedCount += 1;
-                return num;
+                return song;
             }
         }
-        return num;
+        return song;
     }
 
     public void SetVolume(float newVolume)
