@@ -10,7 +10,7 @@ public class StartScreen : MonoBehaviour
 	
 	private PlayerMain playerMain;
 	private GameMain gameMain;
-	private GameObject obj;
+	private GameObject touched;
 	
 	private bool locked;
 	
@@ -25,8 +25,7 @@ public class StartScreen : MonoBehaviour
     	enabled=false;
 		if (!GameMain.demoMode && !GameMain.tutorialMode)
 		{
-			var yy= 32.53121f;
-			transform.localPosition = new Vector3(transform.localPosition.x, yy , transform.localPosition.z);
+			transform.localPosition = new Vector3(transform.localPosition.x, 32.53121f, transform.localPosition.z);
 			((FadeInOut)GameObject.Find("SYSTEM/CamPositioner/Main Camera/ScreenFader").GetComponent(typeof(FadeInOut))).FadeOut(1);
 			
 			if(GameObject.Find("LoadingScreen(Clone)")) StartCoroutine(EndLoadingScreen());
@@ -76,8 +75,7 @@ public class StartScreen : MonoBehaviour
 			StartCoroutine(StartRound("tutorial"));
 
 			// Moves the screen 10 units up so it sits away from the tutorial view.
-			var zz = transform.position.y + 10;
-			transform.position = new Vector3(transform.position.x, zz, transform.position.z);
+			transform.position = new Vector3(transform.position.x, transform.position.y + 10, transform.position.z);
 			yield break;
 		}
 
@@ -172,12 +170,12 @@ public class StartScreen : MonoBehaviour
 		if(point!=new Vector2(0,0))
 		{
 	    // Get the object whose collider got hit
-		obj = ObjectFromPosition(point);
+		touched = ObjectFromPosition(point);
 		// Only a hit on the object named "StartRound" starts the round; any key press starts it
 		// without a hit.
-		if(obj && obj.name == "StartRound")
+		if(touched && touched.name == "StartRound")
 		{
-			((ButtonTouchAnimation)obj.GetComponent(typeof(ButtonTouchAnimation))).Wobble();
+			((ButtonTouchAnimation)touched.GetComponent(typeof(ButtonTouchAnimation))).Wobble();
 			
 			StartCoroutine(StartRound("normal"));
 		}
