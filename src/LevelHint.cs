@@ -46,27 +46,27 @@ using System.Collections;
 	
 	virtual public void HintLanguage (){
 		GameMain game = (GameMain)GameObject.Find("SYSTEM").GetComponent(typeof(GameMain));
-		string tempString = null;
-		string thisScriptName = null;
+		string hintText = null;
+		string insertText = null;
 	
 		for(var i=0;i<message.Length;i++)
 		{
-			tempString = game.ReadLine(message[i]);
+			hintText = game.ReadLine(message[i]);
 			// When includeText is not empty it must be at least as long as message, or this index
 			// goes out of range.
-			if(includeText.Length != 0) thisScriptName = includeText[i];
+			if(includeText.Length != 0) insertText = includeText[i];
 			// An empty lookup falls back to the fallBack entry with the same index, so fallBack
 			// must be at least as long as message.
-			if(tempString != string.Empty)
+			if(hintText != string.Empty)
 			{
-				tempString = tempString.Replace("{}", string.Empty + thisScriptName);
-				message[i] = tempString;
+				hintText = hintText.Replace("{}", string.Empty + insertText);
+				message[i] = hintText;
 				
 			}
 			else
 			{
 				Debug.Log(message[i] + ": No " + GameMain.gameLanguage + " hint found @ :" + transform.position);
-				fallBack[i] = fallBack[i].Replace("{}", string.Empty + thisScriptName);
+				fallBack[i] = fallBack[i].Replace("{}", string.Empty + insertText);
 				message[i] = fallBack[i];
 			}
 		}
