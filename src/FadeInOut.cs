@@ -23,12 +23,9 @@ public class FadeInOut : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		int num = 0;
 		Vector3 localPosition = transform.localPosition;
-		float num2;
-		localPosition.y = num2 = num;
-		Vector3 vector;
-		transform.localPosition = vector = localPosition;
+		localPosition.y = 0;
+		transform.localPosition = localPosition;
 	}
 
 	/// <summary>
@@ -37,20 +34,14 @@ public class FadeInOut : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		float arg_0D_0 = this.alpha;
 		Color materialColor = renderer.material.color;
-		float num;
-		materialColor.a = num = arg_0D_0;
-		Color color;
-		renderer.material.color = color = materialColor;
+		materialColor.a = this.alpha;
+		renderer.material.color = materialColor;
 		if (joined)
 		{
-			float arg_36_0 = this.alpha;
 			Color materialColor2 = joined.renderer.material.color;
-			float num2;
-			materialColor2.a = num2 = arg_36_0;
-			Color color2;
-			joined.renderer.material.color = color2 = materialColor2;
+			materialColor2.a = this.alpha;
+			joined.renderer.material.color = materialColor2;
 		}
 		// In this class fadeIn counts alpha down toward invisible, and FadeOut counts it up.
 		if (this.fadeIn)
@@ -60,20 +51,14 @@ public class FadeInOut : MonoBehaviour
 			// renderer stays on.
 			if (!(this.alpha >= 0.1f))
 			{
-				int num3 = 0;
 				Color materialColor3 = renderer.material.color;
-				float num4;
-				materialColor3.a = num4 = num3;
-				Color color3;
-				renderer.material.color = color3 = materialColor3;
+				materialColor3.a = 0;
+				renderer.material.color = materialColor3;
 				if (joined)
 				{
-					int num5 = 0;
 					Color materialColor4 = joined.renderer.material.color;
-					float num6;
-					materialColor4.a = num6 = num5;
-					Color color4;
-					joined.renderer.material.color = color4 = materialColor4;
+					materialColor4.a = 0;
+					joined.renderer.material.color = materialColor4;
 				}
 				renderer.enabled = false;
 				enabled = false;
@@ -85,20 +70,14 @@ public class FadeInOut : MonoBehaviour
 			// Above 0.9 it snaps to opaque and stops updating.
 			if (!(this.alpha <= 0.9f))
 			{
-				int num7 = 1;
 				Color materialColor5 = renderer.material.color;
-				float num8;
-				materialColor5.a = num8 = num7;
-				Color color5;
-				renderer.material.color = color5 = materialColor5;
+				materialColor5.a = 1;
+				renderer.material.color = materialColor5;
 				if (joined)
 				{
-					int num9 = 1;
 					Color materialColor6 = joined.renderer.material.color;
-					float num10;
-					materialColor6.a = num10 = num9;
-					Color color6;
-					joined.renderer.material.color = color6 = materialColor6;
+					materialColor6.a = 1;
+					joined.renderer.material.color = materialColor6;
 				}
 				enabled = false;
 			}
@@ -110,22 +89,16 @@ public class FadeInOut : MonoBehaviour
 		if (on)
 		{
 			renderer.enabled = true;
-			float num = 0.5f;
 			Color materialColor = renderer.material.color;
-			float num2;
-			materialColor.a = num2 = num;
-			Color color;
-			renderer.material.color = color = materialColor;
+			materialColor.a = 0.5f;
+			renderer.material.color = materialColor;
 		}
 		else
 		{
 			renderer.enabled = false;
-			int num3 = 0;
 			Color materialColor2 = renderer.material.color;
-			float num4;
-			materialColor2.a = num4 = num3;
-			Color color2;
-			renderer.material.color = color2 = materialColor2;
+			materialColor2.a = 0;
+			renderer.material.color = materialColor2;
 		}
 	}
 
@@ -138,12 +111,9 @@ public class FadeInOut : MonoBehaviour
 		transform.renderer.enabled = true;
 		this.speed = 1 / duration;
 		this.alpha = 1;
-		float num = this.alpha;
 		Color materialColor = renderer.material.color;
-		float num2;
-		materialColor.a = num2 = num;
-		Color color;
-		renderer.material.color = color = materialColor;
+		materialColor.a = this.alpha;
+		renderer.material.color = materialColor;
 		this.fadeIn = true;
 		enabled = true;
 	}
@@ -154,12 +124,9 @@ public class FadeInOut : MonoBehaviour
 		renderer.enabled = true;
 		this.speed = 1 / duration;
 		this.alpha = 0;
-		float num = this.alpha;
 		Color materialColor = renderer.material.color;
-		float num2;
-		materialColor.a = num2 = num;
-		Color color;
-		renderer.material.color = color = materialColor;
+		materialColor.a = this.alpha;
+		renderer.material.color = materialColor;
 		this.fadeIn = false;
 		enabled = true;
 	}
