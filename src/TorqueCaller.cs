@@ -30,10 +30,8 @@ public class TorqueCaller : MonoBehaviour
         // cancel.
         Vector3 targetEuler=new Vector3(tilt.x*90, 0, -tilt.z*90);
         Quaternion rotation=myTransform.localRotation;
-        Vector3 appliedEuler;
-        rotation.eulerAngles= appliedEuler= targetEuler;
-        Quaternion appliedRotation;
-        myTransform.localRotation= appliedRotation= rotation;
+        rotation.eulerAngles= targetEuler;
+        myTransform.localRotation= rotation;
     }
 
 }
