@@ -33,7 +33,7 @@ public class DemoTimer : MonoBehaviour
         // Any key sets the countdown to 15 seconds, shorter than the first wait of 30.
         if (Input.anyKey)
             timer = 15;
-        else if (((float)Camera.main.transform.position.z) == 0)
+        else if (Camera.main.transform.position.z == 0)
         {
             timer -= Time.deltaTime;
             if (!(timer > 0))
@@ -48,12 +48,12 @@ public class DemoTimer : MonoBehaviour
 
     public virtual new IEnumerator LoadDemo()
     {
-        ShowMessage.DisplayText("Loading Demo...", 2, true, new Vector3((float)0, 0.006f, 0.378f), 0.015f);
+        ShowMessage.DisplayText("Loading Demo...", 2, true, new Vector3(0, 0.006f, 0.378f), 0.015f);
         ((MainSettings)GameObject.Find("SettingsPannel").GetComponent(typeof(MainSettings))).enabled = false;
-        ((FadeInOut)GameObject.Find("SYSTEM/CamPositioner/Main Camera/ScreenFader").GetComponent(typeof(FadeInOut))).FadeOut((float)1);
+        ((FadeInOut)GameObject.Find("SYSTEM/CamPositioner/Main Camera/ScreenFader").GetComponent(typeof(FadeInOut))).FadeOut(1);
         // Reseeds from the clock so each demo pick differs between launches.
         UnityEngine.Random.seed = (int)DateTime.Now.Ticks;
-        yield return new WaitForSeconds((float)1);
+        yield return new WaitForSeconds(1);
         string newDemo = lastDemo;
         // Draws again until the pick differs from the last demo, so no demo plays twice in a row.
         for (; lastDemo == newDemo; newDemo = GetNewDemo())
@@ -67,7 +67,7 @@ public class DemoTimer : MonoBehaviour
         string name = null;
         // The integer Range excludes its upper bound and the bound is already length minus 1, so
         // the last entry is never picked.
-        name = (string)demoScenes[((int)(UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(demoScenes) - 1)))];
+        name = demoScenes[UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(demoScenes) - 1)];
         return name;
     }
 
