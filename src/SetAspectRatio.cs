@@ -30,8 +30,8 @@ public class SetAspectRatio : MonoBehaviour
 		}
 		float windowAspect = (float)Screen.width / Screen.height;
 		// An exact match uses the full screen and destroys the background camera.
-		bool scaleHeight = windowAspect * 100 / 100f == wantedAspectRatio * 100 / 100f;
-		if (scaleHeight)
+		bool exactMatch = windowAspect * 100 / 100f == wantedAspectRatio * 100 / 100f;
+		if (exactMatch)
 		{
 			cam.rect = new Rect( 0, 0, 1.0f, 1.0f );
 			if (backgroundCam)
