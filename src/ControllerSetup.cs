@@ -27,7 +27,7 @@ public class ControllerSetup : MonoBehaviour
 
 	private int joyNum = -1;
 
-	private int index2;
+	private int pickedAxis;
 
 	/// <summary>
 	/// Stays disabled for a second so Update never runs before inputList is filled from PlayerMain.
@@ -73,29 +73,29 @@ public class ControllerSetup : MonoBehaviour
 			{
 				if (Mathf.Abs(SInput.GetAxisHor(index)) > 0.7f)
 				{
-					index2 = 1;
+					pickedAxis = 1;
 					this.inputList[this.step].linkedKeyCode = index.ToString();
 					// linkedAxis is zero-based (0 for horizontal, 1 for vertical), here and in the
 					// Axis record below.
-					this.inputList[this.step].linkedAxis = string.Empty + (index2 - 1);
+					this.inputList[this.step].linkedAxis = string.Empty + (pickedAxis - 1);
 				}
 				else if (Mathf.Abs(SInput.GetAxisVer(index)) > 0.7f)
 				{
-					index2 = 2;
+					pickedAxis = 2;
 					this.inputList[this.step].linkedKeyCode = index.ToString();
-					this.inputList[this.step].linkedAxis = string.Empty + (index2 - 1);
+					this.inputList[this.step].linkedAxis = string.Empty + (pickedAxis - 1);
 				}
 				// Nothing is saved until the stick is back in the middle, so one push is recorded
 				// once rather than on every frame it is held.
-				if (index2 > 0 && this.inputList[this.step].linkedKeyCode == index.ToString() && !(Mathf.Abs(SInput.GetAxisHor(index)) + Mathf.Abs(SInput.GetAxisVer(index)) >= 0.10f))
+				if (pickedAxis > 0 && this.inputList[this.step].linkedKeyCode == index.ToString() && !(Mathf.Abs(SInput.GetAxisHor(index)) + Mathf.Abs(SInput.GetAxisVer(index)) >= 0.10f))
 				{
 					Axis axis = new Axis();
 					string inputName = this.inputList[this.step].inputName;
 					axis.name = "Joystick_" + inputName;
 					axis.joyIndex = index.ToString();
-					axis.linkedAxis = (index2 - 1).ToString();
+					axis.linkedAxis = (pickedAxis - 1).ToString();
 					SInput.AxisAdd(axis);
-					index2 = 0;
+					pickedAxis = 0;
 					this.recState = "newKey";
 					this.step++;
 					this.StartCoroutine_Auto(this.GetInputType());
