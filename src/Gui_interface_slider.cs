@@ -93,8 +93,8 @@ public class Gui_interface_slider : MonoBehaviour
 		{
 			// The index into fronttext is the export value times myValueTextProd truncated, so the
 			// array must cover the highest export value times that factor.
-			int im = (int)(exportValue * myValueTextProd);
-			myValuetext.text = "" + fronttext[im] + " " + backtext;
+			int textIndex = (int)(exportValue * myValueTextProd);
+			myValuetext.text = "" + fronttext[textIndex] + " " + backtext;
 		}
 		if (playSound && exportValue != last)
 		{
