@@ -579,7 +579,7 @@ public class MineCartEngine : MonoBehaviour {
 			shiftCount = 3;
 			enabled = true;
 			
-			((Controller)GameObject.Find("SYSTEM").GetComponent(typeof(Controller))).SwitchCam((int)PlayerMain.Instance.currentPlayer.playerSystemSettings.preferedCamPos, false);
+			((Controller)GameObject.Find("SYSTEM").GetComponent(typeof(Controller))).SwitchCam(PlayerMain.Instance.currentPlayer.playerSystemSettings.preferedCamPos, false);
 			rigidbody.isKinematic = false;
 			StartCoroutine(StartShift());
 			
