@@ -307,9 +307,9 @@ public class PlayerMain : MonoBehaviour
 		
 		if(!forced){
 			TextMesh questionText = ((Transform)Instantiate(confirmDifficulty, new Vector3(-0.1f,-1,2), transform.rotation)).GetComponentInChildren<TextMesh>();
-			GameMain loca = GameObject.Find("SYSTEM").GetComponent<GameMain>();
-			questionText.text = loca.ReadLine("choosepro");
-			loca.GuiPosition("AskDifficulty",false);
+			GameMain gameMain = GameObject.Find("SYSTEM").GetComponent<GameMain>();
+			questionText.text = gameMain.ReadLine("choosepro");
+			gameMain.GuiPosition("AskDifficulty",false);
 		}else{
 		currentPlayer.profileName="Player1";
 		currentPlayer.name="Player 1";
