@@ -6,9 +6,9 @@ public class Interface : MonoBehaviour
 
 
 			public static bool IsHitting (){
-					var rString = false;
-				if (Input.touchCount != 0 || Input.GetMouseButton(0)) rString = true;				
-				return rString;		
+					var result = false;
+				if (Input.touchCount != 0 || Input.GetMouseButton(0)) result = true;				
+				return result;		
 			}
 			
 			public static void CheckForQuit (){
@@ -16,11 +16,11 @@ public class Interface : MonoBehaviour
 			}
 			
 			public static bool CheckForShake   () {
-					bool rString = false;
+					bool result = false;
 				// At rest the device reports about 1g, so this needs a jolt of more than half
 				// again gravity.
-				if (Input.acceleration.magnitude > 1.5f) rString = true;
-				return rString;
+				if (Input.acceleration.magnitude > 1.5f) result = true;
+				return result;
 			}
 			
 			
@@ -33,9 +33,9 @@ public class Interface : MonoBehaviour
 	
 
 			public static GameObject ObjectFromHitUp (Vector2 inputPos){
-					GameObject rString = null;
-					rString = ObjectFromPosition(inputPos, Camera.main, -1);
-			return rString;
+					GameObject result = null;
+					result = ObjectFromPosition(inputPos, Camera.main, -1);
+			return result;
 			}
 			
 			public static GameObject ObjectFromHit (){
@@ -51,12 +51,12 @@ public class Interface : MonoBehaviour
 			}
 			
 			public static GameObject ObjectFromHit (Camera cam, int layer){
-					GameObject rString = null;
+					GameObject result = null;
 					Vector2 checkPos = CheckForHit();
 				// CheckForHit returns zero when nothing is pressed, so a real press exactly at the
 				// screen origin is also treated as no hit.
-				if (checkPos != new Vector2(0,0)) rString = ObjectFromPosition(checkPos, cam, layer);
-			return rString;
+				if (checkPos != new Vector2(0,0)) result = ObjectFromPosition(checkPos, cam, layer);
+			return result;
 			}
 			
 			
@@ -76,43 +76,43 @@ public class Interface : MonoBehaviour
 			
 			
 			public static GameObject ObjectFromPosition (Vector2 position, Camera cam, int layer){
-				GameObject rString = null;
+				GameObject result = null;
 				RaycastHit hit;
 				
  	 			Ray ray = cam.ScreenPointToRay(position);
 				// The layer argument is used as a bit mask, not a layer index.
-				if (Physics.Raycast(ray, out hit, Mathf.Infinity, layer)) rString = hit.collider.gameObject;
-			return rString;	
+				if (Physics.Raycast(ray, out hit, Mathf.Infinity, layer)) result = hit.collider.gameObject;
+			return result;	
 			}
 	
 			
 			
 	
 			public static Vector2 CheckForHit (){
-					Vector2 rString = new Vector2();
+					Vector2 result = new Vector2();
 				
 				// Only a single touch counts; two or more touches fall through to the mouse and
 				// Submit checks.
 				if (Input.touchCount == 1){
-					rString = (Input.GetTouch(0).position); // per touch detection
+					result = Input.GetTouch(0).position; // per touch detection
 				}
 				
 				else if (Input.GetMouseButton(0)){
-					rString = Input.mousePosition;
+					result = Input.mousePosition;
 				}
 				else if (Input.GetButton("Submit")){
 						// Keyboard or gamepad submit uses the on-screen position of the object
 						// named GuiPointer; if no such object exists, Find returns null and this
 						// throws.
-						Transform posx = GameObject.Find("GuiPointer").transform;
+						Transform pointer = GameObject.Find("GuiPointer").transform;
 						
-						Vector3 worldPos2 = Camera.main.WorldToScreenPoint(posx.position);
+						Vector3 screenPos = Camera.main.WorldToScreenPoint(pointer.position);
 					
-						rString = (worldPos2);
+						result = screenPos;
 					
 				}
 				
-			return rString;
+			return result;
 			}
 			
 			
@@ -130,35 +130,35 @@ public class Interface : MonoBehaviour
 			
 			
 			public static Vector2 CheckForSwipe (){
-					Vector2 rString = new Vector2();
+					Vector2 result = new Vector2();
 				
 				if (Input.touchCount == 1){
-					if (Input.GetTouch(0).phase == TouchPhase.Moved) rString = Input.GetTouch(0).deltaPosition;
+					if (Input.GetTouch(0).phase == TouchPhase.Moved) result = Input.GetTouch(0).deltaPosition;
 				}
 				
 				else if (Input.GetMouseButton(0)){
-					rString.x = Input.GetAxis("Mouse X");
-					rString.y = Input.GetAxis("Mouse Y");
+					result.x = Input.GetAxis("Mouse X");
+					result.y = Input.GetAxis("Mouse Y");
 				}
 				
-			return rString;
+			return result;
 			}
 		
 			
 			public static Vector3 CheckForPinch (){
-				Vector3 rString = new Vector3();
+				Vector3 result = new Vector3();
 				
 				if (Input.touchCount == 2){
 					if (Input.GetTouch(0).phase == TouchPhase.Moved) if (Input.GetTouch(1).phase == TouchPhase.Moved) {
 					}
 				}
 				else{
-					rString.x = Input.GetAxis("Mouse X");
-					rString.y = Input.GetAxis("Mouse Y");
+					result.x = Input.GetAxis("Mouse X");
+					result.y = Input.GetAxis("Mouse Y");
 					// The scroll wheel is negated so that scrolling forward gives a negative z.
-					rString.z = -Input.GetAxis("Mouse ScrollWheel");	
+					result.z = -Input.GetAxis("Mouse ScrollWheel");	
 				}
-			return rString;
+			return result;
 			}
 		
 			
