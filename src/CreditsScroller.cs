@@ -35,22 +35,16 @@ public class CreditsScroller : MonoBehaviour
 		{
 			return;
 		}
-		float num = -0.5f;
 		Vector3 localPosition = transform.localPosition;
-		float num2;
-		localPosition.y = num2 = num;
-		Vector3 vector;
-		transform.localPosition = vector = localPosition;
+		localPosition.y = -0.5f;
+		transform.localPosition = localPosition;
 	}
 
 	public virtual void EndCredits()
 	{
-		int num = 0;
 		Vector3 localPosition = transform.localPosition;
-		float num2;
-		localPosition.y = num2 = num;
-		Vector3 vector;
-		transform.localPosition = vector = localPosition;
+		localPosition.y = 0;
+		transform.localPosition = localPosition;
 		enabled = false;
 	}
 
