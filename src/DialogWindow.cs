@@ -30,11 +30,11 @@ public class DialogWindow : MonoBehaviour
 
 	public virtual void Update()
 	{
-		GameObject gameObject = Interface.ObjectFromHit();
-		if ((bool)gameObject)
+		GameObject hitObject = Interface.ObjectFromHit();
+		if ((bool)hitObject)
 		{
-			if (gameObject.name == "OKButton") this.DialogDone("OK");
-			else if (gameObject.name == "CancelButton") this.DialogDone("CANCEL");
+			if (hitObject.name == "OKButton") this.DialogDone("OK");
+			else if (hitObject.name == "CancelButton") this.DialogDone("CANCEL");
 		}
 	}
 
@@ -53,20 +53,12 @@ public class DialogWindow : MonoBehaviour
 		{
 			if (cancelButton) return;
 		}
-		int num = 0;
 		Vector3 localPosition = this.okBut.localPosition;
-		int num2;
-		Vector3 vector;
-		float num3;
-		localPosition.z = num3 = num;
-		Vector3 vector2;
-		this.okBut.localPosition = vector2 = localPosition;
-		num2 = 0;
-		vector = this.canBut.localPosition;
-		float num4;
-		vector.z = num4 = num2;
-		Vector3 vector3;
-		this.canBut.localPosition = vector3 = vector;
+		localPosition.z = 0;
+		this.okBut.localPosition = localPosition;
+		Vector3 cancelPosition = this.canBut.localPosition;
+		cancelPosition.z = 0;
+		this.canBut.localPosition = cancelPosition;
 	}
 
 	/// <summary>
