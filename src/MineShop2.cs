@@ -91,17 +91,17 @@ public class MineShop2 : MonoBehaviour
 	{
 		playerMain = (PlayerMain)GameObject.Find("SYSTEM").GetComponent(typeof(PlayerMain));
 		gameMain = (GameMain)GameObject.Find("SYSTEM").GetComponent(typeof(GameMain));
-		float num = default(float);
+		float offsetZ = default(float);
 		Transform spawned = null;
 		int i = 0;
 		while (i < products.Length)
 		{
 			// Items are laid out along -z, itemSpacing apart, starting at the cabinet position.
-			spawned = (Transform)UnityEngine.Object.Instantiate(products[i].productItem, itemsCabinet.transform.position + new Vector3(0f, 0f, num), transform.rotation);
+			spawned = (Transform)UnityEngine.Object.Instantiate(products[i].productItem, itemsCabinet.transform.position + new Vector3(0f, 0f, offsetZ), transform.rotation);
 			spawned.parent = itemsCabinet.transform;
 			// transportarray must be at least as long as products or this index throws.
 			transportarray[i] = spawned.transform;
-			num -= itemSpacing;
+			offsetZ -= itemSpacing;
 			i++;
 		}
 		spawned = null;
@@ -111,18 +111,18 @@ public class MineShop2 : MonoBehaviour
 
 	public virtual void Update()
 	{
-		GameObject gameObject = Interface.ObjectFromHit();
+		GameObject hitObject = Interface.ObjectFromHit();
 		if (browsingproducts)
 		{
 			cnt = 0;
 			while (cnt < transportarray.Length)
 			{
-				float num = default(float);
+				float scale = default(float);
 				// Stick input scrolls all items by the same offset so their spacing is kept.
 				transportarray[cnt].localPosition += new Vector3(0f, 0f, -Input.GetAxis("Joystick1_Ver") * Time.deltaTime);
-				if (gameObject)
+				if (hitObject)
 				{
-					if (gameObject.name == "Desk")
+					if (hitObject.name == "Desk")
 					{
 						// Swipe distance is divided by 8 to damp touch scrolling relative to the
 						// stick.
@@ -159,19 +159,19 @@ public class MineShop2 : MonoBehaviour
 				{
 					// Scale falls off linearly with distance from the centre: z = 0.2 gives 1 -
 					// 0.36 = 0.64, z = -0.2 gives the same.
-					num = 1f - transportarray[cnt].transform.localPosition.z * 1.8f;
+					scale = 1f - transportarray[cnt].transform.localPosition.z * 1.8f;
 				}
 				else if (!(transportarray[cnt].transform.localPosition.z >= 0f))
 				{
-					num = 1f + transportarray[cnt].transform.localPosition.z * 1.8f;
+					scale = 1f + transportarray[cnt].transform.localPosition.z * 1.8f;
 				}
 				// Past |z| 0.553 the formula would give a scale near zero or negative, so items
 				// are hidden outright instead.
 				if (transportarray[cnt].transform.localPosition.z > 0.553f || !(transportarray[cnt].transform.localPosition.z >= -0.553f))
 				{
-					num = 0f;
+					scale = 0f;
 				}
-				transportarray[cnt].transform.localScale = new Vector3(num, num, num);
+				transportarray[cnt].transform.localScale = new Vector3(scale, scale, scale);
 				if (!(transportarray[cnt].transform.localScale.z <= 0.75f))
 				{
 					// The first item whose scale exceeds 0.75 (within about 0.14 of the centre)
@@ -183,33 +183,33 @@ public class MineShop2 : MonoBehaviour
 					infoText[1].text = gameMain.ReadLine(RuntimeServices.op_Addition("shop", cnt));
 					infoText[2].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(shopbuy, ": "), products[cnt].productPrice), " - "), shopsell), ": "), products[cnt].productPrice / 2), "\n"), shopinventory), ": "), GetInvItemCount());
 					infoText[3].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(shopgold, ": "), playerMain.currentPlayer.gold);
-					if (gameObject && menuReady)
+					if (hitObject && menuReady)
 					{
 						// Cleared so one press triggers only one action; it is set again only once
 						// no key or touch is held.
 						menuReady = false;
-						if (gameObject.name == "Button_buyItem")
+						if (hitObject.name == "Button_buyItem")
 						{
 							browsingproducts = false;
 							// The return leaves cnt pointing at the chosen product, which every
 							// later step (slider text, ConfirmBuy, ConfirmSell, GetInvItemCount)
 							// reads as products[cnt].
 							StartCoroutine_Auto(BuyItem(selectedItem, products[cnt].productPrice));
-							ButtonTouchAnimation buttonTouchAnimation = (ButtonTouchAnimation)gameObject.GetComponent(typeof(ButtonTouchAnimation));
+							ButtonTouchAnimation buttonTouchAnimation = (ButtonTouchAnimation)hitObject.GetComponent(typeof(ButtonTouchAnimation));
 							buttonTouchAnimation.Wobble();
 							gameMain.GuiPosition("BuySellConfirm", false);
 							return;
 						}
-						else if (gameObject.name == "Button_sellItem")
+						else if (hitObject.name == "Button_sellItem")
 						{
 							browsingproducts = false;
 							StartCoroutine_Auto(SellItem(selectedItem, products[cnt].productPrice));
-							ButtonTouchAnimation buttonTouchAnimation2 = (ButtonTouchAnimation)gameObject.GetComponent(typeof(ButtonTouchAnimation));
+							ButtonTouchAnimation buttonTouchAnimation2 = (ButtonTouchAnimation)hitObject.GetComponent(typeof(ButtonTouchAnimation));
 							buttonTouchAnimation2.Wobble();
 							gameMain.GuiPosition("BuySellConfirm", false);
 							return;
 						}
-						else if (gameObject.name == "ShowInventory")
+						else if (hitObject.name == "ShowInventory")
 						{
 							// Checked by clone name so only one inventory window exists at a time.
 							if (!GameObject.Find("ShowInventory(Clone)"))
@@ -218,12 +218,12 @@ public class MineShop2 : MonoBehaviour
 								gameMain.GuiPosition("Inventory", false);
 							}
 						}
-						else if (gameObject.name == "CallInventory")
+						else if (hitObject.name == "CallInventory")
 						{
 							// Assumes the inventory window exists, as CallInventory is only
 							// reachable from it.
 							ShowInventory inventoryWindow = (ShowInventory)GameObject.Find("ShowInventory(Clone)").GetComponent(typeof(ShowInventory));
-							SoundFX.io(18, 1f);
+							SoundFX.io(SoundFXlist.unInventory, 1f);
 							inventoryWindow.state = "PoppingDown";
 							inventoryWindow.moveSpeed = new Vector3(0f, 1.5f, 0f);
 							gameMain.GuiPosition("back", true);
@@ -233,13 +233,13 @@ public class MineShop2 : MonoBehaviour
 				cnt++;
 			}
 		}
-		else if (gameObject && menuReady)
+		else if (hitObject && menuReady)
 		{
-			if (gameObject.name == "Gui_sliderTouchArea")
+			if (hitObject.name == "Gui_sliderTouchArea")
 			{
 				// The slider value is truncated to an int and becomes the quantity used by the
 				// confirm coroutines.
-				amount = (int)((Gui_interface_slider)gameObject.transform.parent.GetComponent(typeof(Gui_interface_slider))).exportValue;
+				amount = (int)((Gui_interface_slider)hitObject.transform.parent.GetComponent(typeof(Gui_interface_slider))).exportValue;
 				// cnt here still holds the index saved when browsing stopped, since the browsing
 				// loop does not run in this state.
 				string text = gameMain.ReadLine(RuntimeServices.op_Addition(string.Empty, products[cnt].productTitle.ToLower()));
@@ -253,10 +253,10 @@ public class MineShop2 : MonoBehaviour
 					((TextMesh)instance.transform.GetComponentInChildren(typeof(TextMesh))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(shopsell, " "), amount), " "), text), "\n"), shopfor), " "), products[cnt].productPrice * amount / 2), " "), shopgold), "?");
 				}
 			}
-			if (gameObject.name == "ConfirmBuy")
+			if (hitObject.name == "ConfirmBuy")
 			{
 				menuReady = false;
-				ButtonTouchAnimation buttonTouchAnimation3 = (ButtonTouchAnimation)gameObject.GetComponent(typeof(ButtonTouchAnimation));
+				ButtonTouchAnimation buttonTouchAnimation3 = (ButtonTouchAnimation)hitObject.GetComponent(typeof(ButtonTouchAnimation));
 				buttonTouchAnimation3.Wobble();
 				if (buy)
 				{
@@ -267,7 +267,7 @@ public class MineShop2 : MonoBehaviour
 					StartCoroutine_Auto(ConfirmSell());
 				}
 			}
-			else if (gameObject.name == "CancelBuy")
+			else if (hitObject.name == "CancelBuy")
 			{
 				menuReady = false;
 				// Parks the dialog out of view before ResetShop clears instance.
@@ -275,13 +275,13 @@ public class MineShop2 : MonoBehaviour
 				gameMain.GuiPosition("back", false);
 				ResetShop();
 			}
-			else if (gameObject.name == "OKButton")
+			else if (hitObject.name == "OKButton")
 			{
 				StartCoroutine_Auto(RebootShop());
 				gameMain.GuiPosition("back", true);
 			}
 		}
-		gameObject = null;
+		hitObject = null;
 		if (!Input.anyKey && Input.touchCount == 0)
 		{
 			// Re-arms input handling after the player lets go, debouncing every button in this
@@ -379,9 +379,8 @@ public class MineShop2 : MonoBehaviour
 			instance = dialogWindow;
 			instance.position = new Vector3(-0.054f, 0f, -6f);
 			gameMain.GuiPosition("ShopSellDialog", false);
-			string text2 = null;
-			text2 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(shopsold, "\n"), amount), " "), text), "\n"), shopfor), ": "), products[cnt].productPrice * amount / 2), " "), shopgold);
-			((DialogWindow)instance.GetComponent(typeof(DialogWindow))).SetDialog(text2, true, false);
+			string dialogText = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(shopsold, "\n"), amount), " "), text), "\n"), shopfor), ": "), products[cnt].productPrice * amount / 2), " "), shopgold);
+			((DialogWindow)instance.GetComponent(typeof(DialogWindow))).SetDialog(dialogText, true, false);
 		}
 		else
 		{
@@ -448,9 +447,8 @@ public class MineShop2 : MonoBehaviour
 			instance = dialogWindow;
 			instance.position = new Vector3(-0.054f, 0f, -6f);
 			gameMain.GuiPosition("ShopSellDialog", false);
-			string text2 = null;
-			text2 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(shopbought, "\n"), amount), " "), text), "\n"), shopfor), ": "), products[cnt].productPrice * amount), " "), shopgold);
-			((DialogWindow)instance.GetComponent(typeof(DialogWindow))).SetDialog(text2, true, false);
+			string dialogText = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(shopbought, "\n"), amount), " "), text), "\n"), shopfor), ": "), products[cnt].productPrice * amount), " "), shopgold);
+			((DialogWindow)instance.GetComponent(typeof(DialogWindow))).SetDialog(dialogText, true, false);
 		}
 		else
 		{
