@@ -255,12 +255,11 @@ if (Input.GetKeyUp("escape") || Input.GetButtonUp("Cancel"))
     {
         if (hit.tag == "TutorialInfoItem")
         {
-            tutorialInfo info = ((TutorialTrigger)((Transform)hit.transform).GetComponent(typeof(TutorialTrigger))).info;
-            string message = null ;
+            tutorialInfo info = ((TutorialTrigger)hit.transform.GetComponent(typeof(TutorialTrigger))).info;
             // Text comes from ReadLine only for keys that start with "tutorial" but are not
             // exactly "tutorial"; otherwise, or when it is empty, the trigger's own message is
             // used.
-            message = gameMain.ReadLine(info.tutorialName);
+            string message = gameMain.ReadLine(info.tutorialName);
             if (info.tutorialName == "tutorial")
             {
                 message = string.Empty;
@@ -339,9 +338,8 @@ if (Input.GetKeyUp("escape") || Input.GetButtonUp("Cancel"))
             grow = true;
             ((TextMesh)messageText.GetComponentInChildren(typeof(TextMesh))).text = message;
             messageText.localPosition = messagePos;
-            Vector3 rot = new Vector3(0, 90, 0);
             Quaternion q = messageText.localRotation;
-            q.eulerAngles = rot;
+            q.eulerAngles = new Vector3(0, 90, 0);
             messageText.localRotation = q;
         }
         if (pointerPos != Vector3.zero && !GameMain.demoMode)
@@ -349,9 +347,8 @@ if (Input.GetKeyUp("escape") || Input.GetButtonUp("Cancel"))
             if ((bool)(pointer))
             {
                 pointer.localPosition = pointerPos;
-                Vector3 rot0 = pointerRot;
                 Quaternion q0 = pointer.localRotation;
-                q0.eulerAngles = rot0;
+                q0.eulerAngles = pointerRot;
                 pointer.localRotation = q0;
             }
             // Blinks six times, 0.15 s on and 0.15 s off, about 1.8 s in all.
