@@ -87,9 +87,8 @@ public class FollowCam : MonoBehaviour {
 			enabled = false;
 			myTransform.parent= target.transform;
 			myTransform.localPosition=newoffset;
-			Vector3 e1 = Vector3.zero;
 			Quaternion q1=	myTransform.localRotation;
-			q1.eulerAngles = e1;
+			q1.eulerAngles = Vector3.zero;
 			myTransform.localRotation=q1;
 			GameMain.chaseMode=false;
 		}
@@ -97,9 +96,8 @@ public class FollowCam : MonoBehaviour {
 			enabled = false;
 			myTransform.parent= target.transform;
 			myTransform.localPosition=camposition;
-			Vector3 e = eulerRot;
 			Quaternion q =	myTransform.localRotation;
-			q.eulerAngles = e;
+			q.eulerAngles = eulerRot;
 			myTransform.localRotation=q;
 			GameMain.chaseMode=false;
 		}
