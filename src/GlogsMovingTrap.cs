@@ -71,13 +71,12 @@ public void OnTriggerEnter (Collider hit)
 	if (hit.tag == "Stopper") {
 
 		StartCoroutine(DisableStopper(hit.transform));
-		Transform temp;
-		temp = (Transform)Instantiate(woodparticle, hit.transform.localPosition + particlePos, transform.rotation);				
+		Transform splinters = (Transform)Instantiate(woodparticle, hit.transform.localPosition + particlePos, transform.rotation);				
 
-		Quaternion tempRotation = temp.transform.rotation;
+		Quaternion rotation = splinters.transform.rotation;
 		// The splinter effect is turned 90° about Y relative to the log.
-		tempRotation.eulerAngles = tempRotation.eulerAngles + new Vector3(0,90,0);
-		temp.transform.rotation = tempRotation;
+		rotation.eulerAngles = rotation.eulerAngles + new Vector3(0,90,0);
+		splinters.transform.rotation = rotation;
 	}
 			
 }
