@@ -24,9 +24,8 @@ public class ShowMessage : MonoBehaviour {
 			// Alpha follows the remaining time over the last second, so a 3s message is opaque for
 			// 2s and then fades to 0.
 			if (msgTimer <= 1) {
-				float currentAlfa = msgTimer;
 				Color currentColor = userMessage.renderer.material.color;
-				currentColor.a = currentAlfa;
+				currentColor.a = msgTimer;
 				userMessage.renderer.material.color = currentColor;
 			}
 			// Clearing the references makes the next DisplayText look up the display objects
@@ -63,22 +62,20 @@ public class ShowMessage : MonoBehaviour {
 			textBox.localPosition = textPos + new Vector3(0,0,0.005f);
 			userMessage.transform.localScale = new Vector3(textSize,textSize,textSize);
 			if ((userMessage.text == string.Empty)) {
-				int currentAlfa = 0;
 				Color currentColor = userMessage.renderer.material.color;
-				currentColor.a = currentAlfa;
+				currentColor.a = 0;
 				userMessage.renderer.material.color = currentColor;
 				userMessage.renderer.enabled = false;
 				msgTimer = 0;
 			} else {
-				int currentAlfa = 1;
 				Color currentColor = userMessage.renderer.material.color;
-				currentColor.a = currentAlfa;
+				currentColor.a = 1;
 				userMessage.renderer.material.color = currentColor;
 				userMessage.renderer.enabled = true;
 				textBox.renderer.enabled = true;
-				Vector3 textSize2 = GameMain.GetTextSize(userMessage.renderer);
+				Vector3 textBounds = GameMain.GetTextSize(userMessage.renderer);
 				// The box takes the text bounds plus a 0.05 border on each axis.
-				textBox.localScale = new Vector3(textSize2.z, 0, textSize2.y) + new Vector3(textBorder, textBorder, textBorder);
+				textBox.localScale = new Vector3(textBounds.z, 0, textBounds.y) + new Vector3(textBorder, textBorder, textBorder);
 			}
 		}
 	}
