@@ -29,7 +29,7 @@ public class FireWorksLauncher : MonoBehaviour
     public virtual new IEnumerator Start()
     {
         rigidbody.isKinematic = true;
-        yield return new WaitForSeconds((float)3);
+        yield return new WaitForSeconds(3);
         rigidbody.isKinematic = false;
         force.x += UnityEngine.Random.Range(- variationForce, variationForce);
         force.z += UnityEngine.Random.Range(- variationForce, variationForce);
