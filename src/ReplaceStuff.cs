@@ -30,8 +30,8 @@ using UnityEngine;
 		for(var i=0;i<cratez.Length;i++)
 			if(cratez[i].GetComponent<ParticleSystem>()) skipped++;
 			else{
-				Transform ppp = (Transform)Instantiate(crate, cratez[i].transform.position, cratez[i].transform.rotation);
-				ppp.parent = cratez[i].transform.parent;
+				Transform newCrate = (Transform)Instantiate(crate, cratez[i].transform.position, cratez[i].transform.rotation);
+				newCrate.parent = cratez[i].transform.parent;
 				if (Application.isPlaying) Destroy(cratez[i].gameObject);
 				else DestroyImmediate(cratez[i].gameObject);
 				count++;
