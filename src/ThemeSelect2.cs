@@ -59,20 +59,20 @@ public class ThemeSelect2 : MonoBehaviour
 	// Update is called once per frame
 	public void Update () {	
 		
-		float a = 0;
-		float c = 0;
+		float zStep = 0;
+		float backgroundIndex = 0;
 	
 		// NEW SWIPE CODE
 		if(Interface.CheckForSwipe().x != 0){
 			// Dividing the swipe by 8 and by frame time gives a small z step per frame; the sign
 			// flip makes a leftward swipe move forward.
-			a = (-Interface.CheckForSwipe().x *Time.deltaTime) /8;
-			if(a > swipeTrsHold || a < -swipeTrsHold)imSwiping = true;			
+			zStep = (-Interface.CheckForSwipe().x *Time.deltaTime) /8;
+			if(zStep > swipeTrsHold || zStep < -swipeTrsHold)imSwiping = true;			
 					}else if(Input.GetAxis("Joystick1_Ver") != 0){
 						// Joystick dead zone of 0.5; below it swiping ends.
 						if(Mathf.Abs(Input.GetAxis("Joystick1_Ver")) >0.5f){
 									imSwiping = true;
-									a = Input.GetAxis("Joystick1_Ver") *Time.deltaTime;										
+									zStep = Input.GetAxis("Joystick1_Ver") *Time.deltaTime;										
 											} else imSwiping = false;
 					}
 	
@@ -102,8 +102,7 @@ public class ThemeSelect2 : MonoBehaviour
 						|| Input.GetButtonUp("Submit")
 						){
 				 Transform gp = GameObject.Find("GuiPointer").transform;
-				 Vector3 swip = Camera.main.WorldToScreenPoint(gp.position);
-				 swipeOrTap = swip;
+				 swipeOrTap = Camera.main.WorldToScreenPoint(gp.position);
 			 }}
 			 obj = Interface.ObjectFromHitUp(swipeOrTap);
 			 
@@ -127,10 +126,10 @@ public class ThemeSelect2 : MonoBehaviour
                      }else{
 				      string nr = obj.name;
 				      nr = nr.Replace("T",string.Empty);
-				      int x = (int)float.Parse(nr);				
+				      int theme = (int)float.Parse(nr);				
 				     //load level select
 					this.enabled = false;
-					StartCoroutine(LoadLevelSelect(x));
+					StartCoroutine(LoadLevelSelect(theme));
 			       }
               
 		        }else if(obj.name == "unlocklevel"){    // YES UNLOCK
@@ -171,13 +170,13 @@ public class ThemeSelect2 : MonoBehaviour
 	
 	
 	if(imSwiping){
-		transform.Translate(new Vector3(0,0,a));
+		transform.Translate(new Vector3(0,0,zStep));
 		// Maps z to the nearest background index: z 0.74 gives 1.98, truncated to 1, z 0.76 gives
 		// 2.02 or 2.
-		c = transform.localPosition.z * 2 + 0.5f;
+		backgroundIndex = transform.localPosition.z * 2 + 0.5f;
 		
 
-		StartCoroutine(SetBackGround((int)c));
+		StartCoroutine(SetBackGround((int)backgroundIndex));
 	}
 		else{
 
@@ -194,14 +193,14 @@ public class ThemeSelect2 : MonoBehaviour
 	Vector3 maxPos = transform.localPosition;
 	maxPos.z = spacing*themeItems.Length - spacing;
 	transform.localPosition = maxPos;
-	a = 0;
+	zStep = 0;
 	}
 	else if(transform.localPosition.z< 0){
 	
 	Vector3 minPos = transform.localPosition;
 	minPos.z = 0;
 	transform.localPosition = minPos;
-	a = 0;
+	zStep = 0;
 	}
 	
 	}
