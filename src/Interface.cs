@@ -33,9 +33,7 @@ public class Interface : MonoBehaviour
 	
 
 			public static GameObject ObjectFromHitUp (Vector2 inputPos){
-					GameObject result = null;
-					result = ObjectFromPosition(inputPos, Camera.main, -1);
-			return result;
+			return ObjectFromPosition(inputPos, Camera.main, -1);
 			}
 			
 			public static GameObject ObjectFromHit (){
